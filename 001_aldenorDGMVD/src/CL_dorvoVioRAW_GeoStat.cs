@@ -1,0 +1,72 @@
+/*
+ * Adapts the inherited geostatistical calculation to a VectorDraw document: the constructor passes
+ * the application object to the base class and keeps the document, and Calculate starts the base
+ * calculation with the argument false.
+ */
+using System.Windows.Forms;
+
+using C1.C1Excel;
+
+using VectorDraw.Actions;
+using VectorDraw.Geometry;
+using VectorDraw.Professional.ActionCollection;
+using VectorDraw.Professional.ActionUtilities;
+using VectorDraw.Professional.Actions;
+using VectorDraw.Professional.AutoCAD;
+using VectorDraw.Professional.Command;
+using VectorDraw.Professional.CommandLine;
+using VectorDraw.Professional.Constants;
+using VectorDraw.Professional.ConstObjects;
+using VectorDraw.Professional.vdCollections;
+using VectorDraw.Professional.vdFigures;
+using VectorDraw.Professional.vdObjects;
+using VectorDraw.Professional.vdPrimaries;
+using VectorDraw.Professional.vdSelection;
+using VectorDraw.Professional.vdZoom;
+
+using aldenor.Achse;
+using aldenor.DGM;
+using aldenor.Geometry;
+using aldenor.aldenorXls;
+using aldenor.VDCOLLECTIONS;
+using aldenor.VDOBJECTS;
+using aldenor.VDRAW;
+using aldenor.Zustrom;
+
+namespace aldenor.DGM_VD
+{
+    // ----------------------------------------------------------------------------------------
+    // KLASSE aldenor_GEO_STA
+    // ----------------------------------------------------------------------------------------
+    /// <summary>
+    /// Diese Klasse wird für die VD-Applikation gebraucht
+    /// Die Methoden sind genauso wie bei der Autocad-Variante, nur mit dem kleinen Unterschied dass
+    /// es für die VD-Methoden keinen CL_aldenorDGM_App ABM() gibt, deswegen braucht man die angepassten Methoden
+    /// </summary>
+    public class CL_dorvoVioRAW_GeoStat : CL_aldenorDGM_GeoStat
+    {
+        internal vdDocument m_clVdDocument;
+
+        private const string m_csApplicationName = "CYNETO_DGM_AACHEN_VDRAW";
+
+        /// <summary>
+        /// clDgmApp goes to the base constructor, which runs before m_clVdDocument is assigned, so
+        /// the base constructor cannot see the document.
+        /// </summary>
+        public CL_dorvoVioRAW_GeoStat(CL_aldenorDGM_App clDgmApp, vdDocument clVdDocument)
+            : base(clDgmApp)
+        {
+            m_clVdDocument = clVdDocument;
+        }
+
+        /// <summary>
+        /// Passes false to the inherited BvMuS_Calculate and returns nothing, so any results stay
+        /// wherever the base method puts them.
+        /// </summary>
+        public void Calculate()
+        {
+            //Berechnung im Insel-Modus
+            BvMuS_Calculate(false);
+        }
+    }
+}
