@@ -6,8 +6,6 @@ using aldenor.VDRAW;
 using VectorDraw.Actions;
 using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.vdObjects;
-using VectorDraw.Generics;
-using VectorDraw.Serialize;
 using VectorDraw.Professional.vdPrimaries;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.Constants;
@@ -108,7 +106,7 @@ namespace aldenor.DGM_VD
         }
 
         // Punkt schon vorhanden ?
-        if (Punkte.PunktExistiert(clPoint, 0.0, out nIndPktNew))
+        if (Punkte.PunktExistiert(clPoint, 0.0, ref nIndPktNew))
           continue;
 
         // Triangle für Punkt suchen
@@ -531,7 +529,7 @@ namespace aldenor.DGM_VD
 
       if (nKennungGrid > 0)
         clXData = new aldenor.VDRAW.CL_aldenorXData(
-                     this.m_csApplicationName, this.BaseName, nKennungGrid);
+                     m_csApplicationName, this.BaseName, nKennungGrid);
 
       for (int zIndex = 0; zIndex <= clGridNet.Count_HY; zIndex++)
       {
@@ -561,7 +559,7 @@ namespace aldenor.DGM_VD
 
       if (nKennungText > 0)
         clXData = new aldenor.VDRAW.CL_aldenorXData(
-                     this.m_csApplicationName, this.BaseName, nKennungText);
+                     m_csApplicationName, this.BaseName, nKennungText);
       else
         clXData = null;
 
@@ -609,7 +607,7 @@ namespace aldenor.DGM_VD
 
       if (nKennungText > 0)
         clXData = new aldenor.VDRAW.CL_aldenorXData(
-                            this.m_csApplicationName, this.BaseName, nKennungText);
+                            m_csApplicationName, this.BaseName, nKennungText);
 
       for (int zIndex = 0; zIndex < clGridNet.Count_HY; zIndex++)
       {

@@ -19,10 +19,8 @@ using aldenor.DGM;
 using aldenor.DGM_VD;
 using aldenor.DGM_VD.Properties;
 //unmanaged
-using Geo_XLS1;
 
 using VectorDraw.Geometry;
-using VectorDraw.Professional.Actions;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdObjects;
 using VectorDraw.Professional.vdPrimaries;

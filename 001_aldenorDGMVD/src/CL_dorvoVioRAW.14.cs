@@ -19,30 +19,16 @@ using C1.C1Excel;
 
 using VectorDraw.Actions;
 using VectorDraw.Geometry;
-using VectorDraw.Professional.ActionCollection;
-using VectorDraw.Professional.ActionUtilities;
-using VectorDraw.Professional.Actions;
-using VectorDraw.Professional.AutoCAD;
-using VectorDraw.Professional.Command;
-using VectorDraw.Professional.CommandLine;
 using VectorDraw.Professional.Constants;
-using VectorDraw.Professional.ConstObjects;
 using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdObjects;
 using VectorDraw.Professional.vdPrimaries;
-using VectorDraw.Professional.vdSelection;
-using VectorDraw.Professional.vdZoom;
 
 using aldenor.Achse;
 using aldenor.DGM;
 using aldenor.DGM_VD.Properties;
-using aldenor.Geometry;
-using aldenor.aldenorXls;
-using aldenor.VDCOLLECTIONS;
-using aldenor.VDOBJECTS;
 using aldenor.VDRAW;
-using aldenor.Zustrom;
 
 namespace aldenor.DGM_VD
 {
@@ -172,7 +158,7 @@ namespace aldenor.DGM_VD
                 }
                 else if (strAntwort.Equals(KeyWord(dorvoVioRes.KeyWord_Bruchkante)))
                 {
-                    // Picks repeat until getUserEntity returns anything other than Query; objects
+                    // Picks repeat until getUserEntity returns anything other than Success; objects
                     // that Is3DLineObject rejects are ignored without a message.
                     do
                     {
@@ -180,12 +166,12 @@ namespace aldenor.DGM_VD
                         res = m_clVdDocument.ActionUtility.getUserEntity(out selEnt, out pt);
                         m_clVdDocument.Prompt(null);
 
-                        if (res == StatusCode.Query)
+                        if (res == StatusCode.Success)
                             if (aldenor.VDRAW.CL_aldenorVDRAW.Is3DLineObject(selEnt)) AddEntitiyToSelection(selEnt.Handle, SelectionType.SEL_BRUCH, true);
 
-                    } while (res == StatusCode.Query);
+                    } while (res == StatusCode.Success);
 
-                    // The inner loop always ends with a status other than Query, so res must be
+                    // The inner loop always ends with a status other than Success, so res must be
                     // reset here to keep the outer menu open.
                     res = StatusCode.Query;
                 }
@@ -197,7 +183,7 @@ namespace aldenor.DGM_VD
                     res = m_clVdDocument.ActionUtility.getUserEntity(out selEnt, out pt);
                     m_clVdDocument.Prompt(null);
 
-                    if (res == StatusCode.Query)
+                    if (res == StatusCode.Success)
                     {
                         if (aldenor.VDRAW.CL_aldenorVDRAW.Is3DLineObject(selEnt)) AddEntitiyToSelection(selEnt.Handle, SelectionType.SEL_RAND, true);
                     }
@@ -219,7 +205,7 @@ namespace aldenor.DGM_VD
 
                         // Both tests are applied independently, so an object that meets both is
                         // passed to AddEntitiyToSelection twice, each time with SEL_SONST.
-                        if (res == StatusCode.Query)
+                        if (res == StatusCode.Success)
                         {
                             if (aldenor.VDRAW.CL_aldenorVDRAW.Is3DLineObject(selEnt)) AddEntitiyToSelection(selEnt.Handle, SelectionType.SEL_SONST, true);
 
@@ -230,7 +216,7 @@ namespace aldenor.DGM_VD
                             m_clVdDocument.Prompt("\r\n" + dorvoVioRes.IDS_DGM_32323);
                             m_clVdDocument.Prompt(null);
                         }
-                    } while (res == StatusCode.Query);
+                    } while (res == StatusCode.Success);
 
                     res = StatusCode.Query;
                 }
@@ -271,7 +257,7 @@ namespace aldenor.DGM_VD
                         res = m_clVdDocument.ActionUtility.getUserEntity(out selEnt, out pt);
                         m_clVdDocument.Prompt(null);
 
-                        if (res == StatusCode.Query)
+                        if (res == StatusCode.Success)
                         {
                             // A handle is removed from the first list that holds it, checked in
                             // the order Rand, Bruch, Sonst; List.Remove drops only its first
@@ -304,7 +290,7 @@ namespace aldenor.DGM_VD
                             m_clVdDocument.Prompt("\r\n" + dorvoVioRes.IDS_DGM_32323);
                             m_clVdDocument.Prompt(null);
                         }
-                    } while (res == StatusCode.Query);
+                    } while (res == StatusCode.Success);
                             
                     res = StatusCode.Query;
               }

@@ -16,7 +16,6 @@ using System.Windows.Forms;
 
 using aldenor;
 using aldenor.GEO;
-using aldenor.TOOLS;
 using aldenor.DGM;
 using aldenor.VDRAW;
 

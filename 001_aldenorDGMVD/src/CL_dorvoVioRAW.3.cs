@@ -818,14 +818,14 @@ public bool Load_aldenorDgmByNameFromDrawing(string csDgmName)
         //----------------------------------------------
         //  schreibe Punktnle Attribute ins Bild
         //----------------------------------------------
-        private void DrawText_PktSymbol(string szText, Point3D BasePoint, CL_aldenorDGM_PointSymbol clAktPktSymbol, eDGM_PntSymAttrPosition ePos, string csLayer, CL_aldenorDGM_FileFormat clAktFileFormat)
+        private void DrawText_PktSymbol(string szText, Point3D BasePoint, CL_aldenorDGM_PointSymbol clAktPktSymbol, int ePos, string csLayer, CL_aldenorDGM_FileFormat clAktFileFormat)
         {
             aldenorVDraw_MTEXT_POS dPos;
 
             Point3D OfPt = new Point3D();
             double dOfX, dOfY;
 
-            switch (ePos)
+            switch ((eDGM_PntSymAttrPosition)ePos)
             {
                 case eDGM_PntSymAttrPosition.SM:
                     dOfX = clAktPktSymbol.Xplus * clAktFileFormat.Massstab;
@@ -854,7 +854,7 @@ public bool Load_aldenorDgmByNameFromDrawing(string csDgmName)
             OfPt.X = BasePoint.X + dOfX;
             OfPt.Y = BasePoint.Y + dOfY;
             OfPt.Z = BasePoint.Z;
-            CL_aldenorVDRAW.CreateMText(this.m_clVdDocument, OfPt, szText, dPos, clAktFileFormat.TextHeight, 0.0, "", csLayer, null);
+            CL_aldenorVDRAW.CreateMText(this.m_clVdDocument, OfPt, szText, dPos, clAktFileFormat.TextHeight, 0.0, "", csLayer, 256, null);
         }
 
 

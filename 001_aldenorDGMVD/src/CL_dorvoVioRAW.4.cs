@@ -6,33 +6,23 @@ using VectorDraw.Professional.vdObjects;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.vdPrimaries;
-using VectorDraw.Professional.Utilities;
 using VectorDraw.Professional.Constants;
-using VectorDraw.Professional.CommandLine;
-using VectorDraw.Professional.dXFReadWrite;
-using VectorDraw.Professional.dXFReadWrite.DXFEntities;
 using VectorDraw.Geometry;
-using VectorDraw.Serialize;
-using VectorDraw.Professional.vdLibraries;
 
 // VG Klassen
-using aldenor.CAD;
 using aldenor.GEO;
-using aldenor.CAD_VD;
 using aldenor.VDRAW;
 using aldenor.TG;
 using aldenor.DGM;
 
 namespace aldenor.DGM_VD
   {
-  public class CL_dorvoVioRAW : CL_aldenorDGM
+  public partial class CL_dorvoVioRAW : CL_aldenorDGM
     {
 
     #region "Variablen "
     //------------------
 
-    internal aldenorGridNetExtended m_dDynDGM_Grid;
-    internal vdDocument m_clVdDocument;
 
     #endregion "allgemeine Variablen"
 

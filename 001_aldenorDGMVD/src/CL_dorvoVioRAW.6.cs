@@ -21,7 +21,6 @@ using aldenor.DGM_VD.Properties;
 using System.Globalization;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Render;
-using VectorDraw.Serialize;
 using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.Constants;
 using C1.C1Excel;
@@ -104,15 +103,15 @@ namespace aldenor.DGM_VD
                     else // Keyword
                     {
                         string csKeyword = (string)objgPt;
-                        if (csKeyword.Equals(this.KeyWord(dorvoVioRes.KeyWord_Symbol)))
+                        if (csKeyword.Equals(KeyWord(dorvoVioRes.KeyWord_Symbol)))
                         {
                             Dlg_QueryPunktsymbol();
                         }
-                        else if (csKeyword.Equals(this.KeyWord(dorvoVioRes.KeyWord_XYein)))
+                        else if (csKeyword.Equals(KeyWord(dorvoVioRes.KeyWord_XYein)))
                         {
                             bInPutXY = true;
                         }
-                        else if (csKeyword.Equals(this.KeyWord(dorvoVioRes.KeyWord_XYaus)))
+                        else if (csKeyword.Equals(KeyWord(dorvoVioRes.KeyWord_XYaus)))
                         {
                             bInPutXY = false;
                         }
@@ -181,7 +180,7 @@ namespace aldenor.DGM_VD
                 else
                 {
                     string csKeyword = (string)objgPt;
-                    if (csKeyword.Equals(this.KeyWord(dorvoVioRes.KeyWord_Hoehe)))
+                    if (csKeyword.Equals(KeyWord(dorvoVioRes.KeyWord_Hoehe)))
                     {
                         string csQuery = string.Format(CultureInfo.InvariantCulture, dorvoVioRes.IDS_DGM_32155, m_dAktDigiHoehe);
                         double dHoehe = 0;
@@ -225,7 +224,7 @@ namespace aldenor.DGM_VD
                 else
                 {
                     string csKeyword = (string)objgPt;
-                    if (csKeyword.Equals(this.KeyWord(dorvoVioRes.KeyWord_Hoehe)))
+                    if (csKeyword.Equals(KeyWord(dorvoVioRes.KeyWord_Hoehe)))
                     {
                         string csQuery = string.Format(CultureInfo.InvariantCulture, dorvoVioRes.IDS_DGM_32155, m_dAktDigiHoehe);
                         double dHoehe = 0;
@@ -237,7 +236,7 @@ namespace aldenor.DGM_VD
                         if (rc == StatusCode.Success)
                             m_dAktDigiHoehe = dHoehe;
                     }
-                    else if (csKeyword.Equals(this.KeyWord(dorvoVioRes.KeyWord_Schliessen)))
+                    else if (csKeyword.Equals(KeyWord(dorvoVioRes.KeyWord_Schliessen)))
                     { // Polygon schliesen
                         if (vdPolyHandle != null)
                             CL_aldenorVDRAW.DeleteEntity(m_clVdDocument, vdPolyHandle);
@@ -248,7 +247,7 @@ namespace aldenor.DGM_VD
                         m_clVdDocument.Redraw(true);
                         rc = StatusCode.Cancel;
                     }
-                    else if (csKeyword.Equals(this.KeyWord(dorvoVioRes.KeyWord_Zurueck)))
+                    else if (csKeyword.Equals(KeyWord(dorvoVioRes.KeyWord_Zurueck)))
                     {
                         // The start vertex is never removed, so at least one vertex remains and
                         // clPt stays valid.
@@ -509,13 +508,13 @@ namespace aldenor.DGM_VD
                         if (objgPt is string)
                         {
                             string csKeyword = (string)objgPt;
-                            if (csKeyword.Equals(this.KeyWord(dorvoVioRes.KeyWord_Hoehe)))
+                            if (csKeyword.Equals(KeyWord(dorvoVioRes.KeyWord_Hoehe)))
                             {
                                 rc = CmdLineDlg_DigiGetHoehe(dorvoVioRes.IDS_DGM_32180, ref m_dAktDigiHoehe);
                                 if (rc == StatusCode.Success)
                                     clSegment[clSegment.Count - 1].Z = m_dAktDigiHoehe;
                             }
-                            else if (csKeyword.Equals(this.KeyWord(dorvoVioRes.KeyWord_Schliessen)))
+                            else if (csKeyword.Equals(KeyWord(dorvoVioRes.KeyWord_Schliessen)))
                             { // Polygon schliesen
                                 if (vdPolyHandle != null)
                                     CL_aldenorVDRAW.DeleteEntity(m_clVdDocument, vdPolyHandle);
@@ -526,7 +525,7 @@ namespace aldenor.DGM_VD
                                 m_clVdDocument.Redraw(true);
                                 break;
                             }
-                            else if (csKeyword.Equals(this.KeyWord(dorvoVioRes.KeyWord_Zurueck)))
+                            else if (csKeyword.Equals(KeyWord(dorvoVioRes.KeyWord_Zurueck)))
                             { // letzen Punkt löschen
                                 // Only one vertex is removed, even if the last pick appended a
                                 // whole line; that object stays highlighted and listed in

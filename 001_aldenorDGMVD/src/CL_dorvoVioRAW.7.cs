@@ -9,10 +9,7 @@ using VectorDraw.Geometry;
 using VectorDraw.Actions;
 using System.Windows.Forms;
 using aldenor.GEO;
-using aldenor.TYP;
-using aldenor.IO;
 using aldenor.VDRAW;
-using aldenor.TOOLS;
 using aldenor.DGM_VD.Properties;
 
 namespace aldenor.DGM_VD
@@ -455,7 +452,7 @@ namespace aldenor.DGM_VD
                                 for (int j = 0; j < m_dDynDGM_Grid.Count_HY; j++)
                                 {
                                     m_dDynDGM_Grid.PunktKoordinaten(clTmpPkt, i, j);
-                                    if (this.InterpolPktHoehe(clTmpPkt, ref nIndex))
+                                    if (this.InterpolPktHoehe(clTmpPkt, out nIndex))
                                     {
                                         m_dDynDGM_Grid.ValueZ[i][j].Value = clTmpPkt.Z;
                                         m_dDynDGM_Grid.ValueZ[i][j].Defined = true;

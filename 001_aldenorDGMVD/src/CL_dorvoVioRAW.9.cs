@@ -2,16 +2,11 @@ using System;
 // Using für VDraw
 using VectorDraw.Actions;
 using VectorDraw.Geometry;
-using VectorDraw.Professional.ActionUtilities;
-using VectorDraw.Professional.Ctrl;
-using VectorDraw.Professional.dObjects;
-using VectorDraw.Professional.Interfaces.StateMachine;
 using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdObjects;
 using VectorDraw.Professional.vdPrimaries;
 using VectorDraw.Render;
-using VectorDraw.Serialize;
 using aldenor.GEO;
 using aldenor.TG;
 // Using für aldenor.DGM
@@ -354,7 +349,7 @@ namespace aldenor.DGM_VD
                     m_dDynDGM_Grid.PunktKoordinaten(clPkt, nInd, nInd2);
                     if(clPkt.X < clCreatedPNetz.Punkte.m_dR_min || clPkt.X > clCreatedPNetz.Punkte.m_dR_max || clPkt.Y < clCreatedPNetz.Punkte.m_dH_min || clPkt.Y > clCreatedPNetz.Punkte.m_dH_max)
                       continue;
-                    if(clCreatedPNetz.InterpolPktHoehe(clPkt, ref nLastTriangIndex))
+                    if(clCreatedPNetz.InterpolPktHoehe(clPkt, out nLastTriangIndex))
                       m_dDynDGM_Grid.Data[nInd][nInd2].Value = clPkt.Z;
                   }
               }
@@ -463,7 +458,7 @@ namespace aldenor.DGM_VD
             if(KantenSchnitt(clP1, clP2, ref clSchnitt, false))
               {
                 int nPktInd = -1;
-                if(PunktInclTriangHinzufuegen(clSchnitt, -1, ref nPktInd))
+                if(PunktInclTriangHinzufuegen(clSchnitt, -1, out nPktInd))
                   {
                     clNewPoint = Punkte[nPktInd];
                     return true;

@@ -9,29 +9,15 @@ using C1.C1Excel;
 
 using VectorDraw.Actions;
 using VectorDraw.Geometry;
-using VectorDraw.Professional.ActionCollection;
-using VectorDraw.Professional.ActionUtilities;
-using VectorDraw.Professional.Actions;
-using VectorDraw.Professional.AutoCAD;
-using VectorDraw.Professional.Command;
-using VectorDraw.Professional.CommandLine;
 using VectorDraw.Professional.Constants;
-using VectorDraw.Professional.ConstObjects;
 using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdObjects;
 using VectorDraw.Professional.vdPrimaries;
-using VectorDraw.Professional.vdSelection;
-using VectorDraw.Professional.vdZoom;
 
 using aldenor.Achse;
 using aldenor.DGM;
-using aldenor.Geometry;
-using aldenor.aldenorXls;
-using aldenor.VDCOLLECTIONS;
-using aldenor.VDOBJECTS;
 using aldenor.VDRAW;
-using aldenor.Zustrom;
 
 namespace aldenor.DGM_VD
 {

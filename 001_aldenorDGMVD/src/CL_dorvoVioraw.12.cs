@@ -51,7 +51,7 @@ namespace aldenor.DGM_VD
                 {
                     clGridNet.PunktKoordinaten(p3D, ni, nj);
                     // interpolate z-Coordinate
-                    if (!InterpolPktHoehe(p3D, ref nNr))
+                    if (!InterpolPktHoehe(p3D, out nNr))
                         p3D.Z = clGridNet.NullValue;
                     // The stored value is the raw interpolated height or NullValue. No ScaleZ or
                     // OffsetZ is applied here, unlike the mesh-drawing methods.
@@ -248,7 +248,7 @@ namespace aldenor.DGM_VD
                 {
                     clGridNet.PunktKoordinaten(p, ni, nj, 0);
                     // interpolate z-Coordinate
-                    if (!InterpolPktHoehe(p, ref nNr))
+                    if (!InterpolPktHoehe(p, out nNr))
                         p.Z = clGridNet.NullValue;
                     // special function
                     if ((clGridNet.ScaleZ != 1d))
@@ -290,19 +290,19 @@ namespace aldenor.DGM_VD
                     {
                         double dColorValue = 0;
                         clGridNet.PunktKoordinaten(p, ni, nj, 0);
-                        if (!InterpolPktHoehe(p, ref nNr))
+                        if (!InterpolPktHoehe(p, out nNr))
                             p.Z = clGridNet.NullValue;
                         dColorValue += p.Z;
                         clGridNet.PunktKoordinaten(p, ni + 1, nj, 0);
-                        if (!InterpolPktHoehe(p, ref nNr))
+                        if (!InterpolPktHoehe(p, out nNr))
                             p.Z = clGridNet.NullValue;
                         dColorValue += p.Z;
                         clGridNet.PunktKoordinaten(p, ni, nj + 1, 0);
-                        if (!InterpolPktHoehe(p, ref nNr))
+                        if (!InterpolPktHoehe(p, out nNr))
                             p.Z = clGridNet.NullValue;
                         dColorValue += p.Z;
                         clGridNet.PunktKoordinaten(p, ni + 1, nj + 1, 0);
-                        if (!InterpolPktHoehe(p, ref nNr))
+                        if (!InterpolPktHoehe(p, out nNr))
                             p.Z = clGridNet.NullValue;
                         dColorValue += p.Z;
 

@@ -27,9 +27,7 @@ namespace aldenor.DGM_VD
   using VectorDraw.Geometry;
   using VectorDraw.Render;
   using VectorDraw.Professional.Constants;
-  using VectorDraw.Professional.BaseObjects;
   using VectorDraw.Professional.vdCollections;
-  using VectorDraw.Professional.ObjectSnaping;
   using VectorDraw.Professional.vdObjects;
   using VectorDraw.Professional.vdPrimaries;
   using VectorDraw.Actions;

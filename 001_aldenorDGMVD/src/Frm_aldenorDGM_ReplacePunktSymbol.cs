@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using aldenor.VDRAW;
-using aldenor.DGM.Properties;
 using aldenor.DGM;
 using aldenor.DGM_VD.Properties;
 using System.IO;

@@ -1,0 +1,11 @@
+namespace aldenor.Achse
+{
+    /// <summary>
+    /// Teilung einer Diagrammachse.
+    /// </summary>
+    public enum eAchsTyp
+    {
+        /// <summary>Lineare Teilung.</summary>
+        Linear = 0
+    }
+}

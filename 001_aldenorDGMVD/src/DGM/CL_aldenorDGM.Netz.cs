@@ -1,0 +1,362 @@
+using System;
+using System.Collections.Generic;
+using aldenor.GEO;
+
+namespace aldenor.DGM
+{
+    public partial class CL_aldenorDGM
+    {
+        #region Issue-Titel
+        private const string ISSUE_06 = "Load a terrain model from 3D faces, polyfaces, or a model drawn earlier";
+        private const string ISSUE_07 = "Contour lines: styled, labelled, filled, and deleted again";
+        private const string ISSUE_08 = "Volumes (cut and fill) and intersection lines between two terrain models";
+        private const string ISSUE_10 = "Dynamic terrain model: cutting a tool's path into the model, on the net or on a grid";
+        private const string ISSUE_11 = "Edit the terrain model: heights, shift and scale, swap and delete triangles, add points, save";
+        #endregion Issue-Titel
+
+        #region Topologie
+        /// <summary>
+        /// Hängt das Dreieck (nIndPkt1, nIndPkt2, nIndPkt3) an und trägt es in die Kanten seiner
+        /// Punkte ein (Kante je Richtung, mit ein oder zwei angrenzenden Dreiecken).
+        /// Liefert den Index des neuen Dreiecks.
+        /// </summary>
+        public int AddDreieck(int nIndPkt1, int nIndPkt2, int nIndPkt3)
+        {
+            CL_aldenorDGM_TRIANG clDreieck = new CL_aldenorDGM_TRIANG(nIndPkt1, nIndPkt2, nIndPkt3);
+            m_vclDreiecke.Add(clDreieck);
+            KantenEintragen(clDreieck);
+            return m_vclDreiecke.Count - 1;
+        }
+
+        /// <summary>Trägt ein Dreieck in die Kanten seiner drei Punkte ein</summary>
+        private void KantenEintragen(CL_aldenorDGM_TRIANG clDreieck)
+        {
+            int[] vn = { clDreieck.m_lIndPkt1, clDreieck.m_lIndPkt2, clDreieck.m_lIndPkt3 };
+            for (int k = 0; k < 3; k++)
+            {
+                int a = vn[k], b = vn[(k + 1) % 3];
+                if (a < 0 || b < 0 || a >= m_clPunkte.Count || b >= m_clPunkte.Count || a == b) continue;
+                KanteHolen(a, b).AddDreieck(clDreieck);
+                KanteHolen(b, a).AddDreieck(clDreieck);
+            }
+        }
+
+        /// <summary>Die Kante a → b im Kantenverzeichnis von a (wird bei Bedarf angelegt)</summary>
+        private CL_aldenorDGM_Kante KanteHolen(int a, int b)
+        {
+            CL_aldenorDGM_Punkt clPkt = m_clPunkte[a];
+            int k = clPkt.SucheKante(b);
+            if (k >= 0) return clPkt.Kanten[k];
+            CL_aldenorDGM_Kante clKante = new CL_aldenorDGM_Kante(b);
+            clPkt.Kanten.Add(clKante);
+            return clKante;
+        }
+
+        /// <summary>
+        /// Baut die Kanten aller Punkte aus den Dreiecken neu auf und markiert
+        /// Bruchkanten, Innen- und Außenrand.
+        /// </summary>
+        private void KantenAufbauen()
+        {
+            for (int i = 0; i < m_clPunkte.Count; i++) m_clPunkte[i].Kanten.Clear();
+            foreach (CL_aldenorDGM_TRIANG clDr in m_vclDreiecke)
+                if (clDr.m_lIndPkt1 >= 0) KantenEintragen(clDr);
+            KantenMarkieren();
+        }
+
+        /// <summary>Setzt die Kantenart der Kanten, die auf Bruchkanten oder Rändern liegen</summary>
+        private void KantenMarkieren()
+        {
+            List<CL_aldenorDGM_POLYGON> vclPolygone = new List<CL_aldenorDGM_POLYGON>(m_vclBruchkanten);
+            if (m_clRand != null) vclPolygone.Add(m_clRand);
+            foreach (CL_aldenorDGM_POLYGON clPoly in vclPolygone)
+            {
+                aldenorDGM_BrkCode eCode = clPoly.PolyType == E_aldenorDGM_Poly.Innerrand ? aldenorDGM_BrkCode.Innerrand
+                    : clPoly.PolyType == E_aldenorDGM_Poly.eDgmPoly_Border ? aldenorDGM_BrkCode.Aussenrand : aldenorDGM_BrkCode.Bruchkante;
+                for (int i = 1; i < clPoly.Count; i++)
+                {
+                    int a = clPoly[i - 1], b = clPoly[i];
+                    if (a < 0 || b < 0 || a >= m_clPunkte.Count || b >= m_clPunkte.Count) continue;
+                    int k = m_clPunkte[a].SucheKante(b);
+                    if (k >= 0) m_clPunkte[a].Kanten[k].BrkCode = eCode;
+                    k = m_clPunkte[b].SucheKante(a);
+                    if (k >= 0) m_clPunkte[b].Kanten[k].BrkCode = eCode;
+                }
+            }
+        }
+        #endregion Topologie
+
+        #region Punktsuche und Höheninterpolation
+        /// <summary>Zuletzt gefundenes Dreieck (Suchbeginn der nächsten Interpolation)</summary>
+        private int m_nLetztesDreieck = 0;
+
+        /// <summary>
+        /// Index des Dreiecks, das den Punkt (Lage) enthält (Rand eingeschlossen), -1 außerhalb.
+        /// Die Suche beginnt beim Dreieck nStartTriang.
+        /// </summary>
+        public int SucheDreieckFuerPkt(Point3D clPkt, int nStartTriang = 0)
+        {
+            int nAnzahl = m_vclDreiecke.Count;
+            if (nAnzahl == 0 || clPkt == null) return -1;
+            if (nStartTriang < 0 || nStartTriang >= nAnzahl) nStartTriang = 0;
+            for (int n = 0; n < nAnzahl; n++)
+            {
+                int i = (nStartTriang + n) % nAnzahl;
+                if (PunktImDreieck(m_vclDreiecke[i], clPkt)) return i;
+            }
+            return -1;
+        }
+
+        /// <summary>TRUE, wenn der Punkt in der Lage im Dreieck oder auf seinem Rand liegt</summary>
+        private bool PunktImDreieck(CL_aldenorDGM_TRIANG clDr, Point3D p)
+        {
+            if (clDr.m_lIndPkt1 < 0) return false;
+            Point3D a = m_clPunkte[clDr.m_lIndPkt1].Koordinaten;
+            Point3D b = m_clPunkte[clDr.m_lIndPkt2].Koordinaten;
+            Point3D c = m_clPunkte[clDr.m_lIndPkt3].Koordinaten;
+            if (p.X < Math.Min(a.X, Math.Min(b.X, c.X)) - 1e-9 || p.X > Math.Max(a.X, Math.Max(b.X, c.X)) + 1e-9 ||
+                p.Y < Math.Min(a.Y, Math.Min(b.Y, c.Y)) - 1e-9 || p.Y > Math.Max(a.Y, Math.Max(b.Y, c.Y)) + 1e-9)
+                return false;
+            double dFlaeche = Orient(a, b, c);
+            if (dFlaeche == 0.0) return false;
+            double dEps = -1e-12 * Math.Abs(dFlaeche);
+            double d1 = Orient(a, b, p), d2 = Orient(b, c, p), d3 = Orient(c, a, p);
+            if (dFlaeche < 0) { d1 = -d1; d2 = -d2; d3 = -d3; }
+            return d1 >= dEps && d2 >= dEps && d3 >= dEps;
+        }
+
+        /// <summary>Doppelte vorzeichenbehaftete Fläche (positiv, wenn c links von a→b liegt)</summary>
+        private static double Orient(Point3D a, Point3D b, Point3D c)
+        {
+            return (b.X - a.X) * (c.Y - a.Y) - (b.Y - a.Y) * (c.X - a.X);
+        }
+
+        /// <summary>
+        /// Setzt clPkt.Z auf die Höhe des Netzes an der Lage des Punktes (Ebene des Dreiecks).
+        /// nTriang ist das gefundene Dreieck; FALSE (und -1) außerhalb des Netzes.
+        /// </summary>
+        public bool InterpolPktHoehe(Point3D clPkt, out int nTriang)
+        {
+            nTriang = SucheDreieckFuerPkt(clPkt, m_nLetztesDreieck);
+            if (nTriang < 0) return false;
+            m_nLetztesDreieck = nTriang;
+            CL_aldenorDGM_TRIANG clDr = m_vclDreiecke[nTriang];
+            Point3D a = m_clPunkte[clDr.m_lIndPkt1].Koordinaten;
+            Point3D b = m_clPunkte[clDr.m_lIndPkt2].Koordinaten;
+            Point3D c = m_clPunkte[clDr.m_lIndPkt3].Koordinaten;
+            double dFlaeche = Orient(a, b, c);
+            double wa = Orient(b, c, clPkt) / dFlaeche;
+            double wb = Orient(c, a, clPkt) / dFlaeche;
+            double wc = 1.0 - wa - wb;
+            clPkt.Z = wa * a.Z + wb * b.Z + wc * c.Z;
+            return true;
+        }
+        #endregion Punktsuche und Höheninterpolation
+
+        #region Teilnetz
+        /// <summary>
+        /// Kopiert die Dreiecke, die ganz im Rechteck clPktMin–clPktMax (Lage) liegen, mit ihren
+        /// Punkten (neu nummeriert) in das Modell clZiel. FALSE, wenn kein Dreieck darin liegt.
+        /// </summary>
+        public bool iCreateSubNet(CL_aldenorDGM clZiel, Point3D clPktMin, Point3D clPktMax)
+        {
+            if (clZiel == null || clPktMin == null || clPktMax == null) return false;
+            double dXmin = Math.Min(clPktMin.X, clPktMax.X), dXmax = Math.Max(clPktMin.X, clPktMax.X);
+            double dYmin = Math.Min(clPktMin.Y, clPktMax.Y), dYmax = Math.Max(clPktMin.Y, clPktMax.Y);
+            Func<int, bool> fnInnen = n =>
+            {
+                Point3D p = m_clPunkte[n].Koordinaten;
+                return p.X >= dXmin && p.X <= dXmax && p.Y >= dYmin && p.Y <= dYmax;
+            };
+
+            clZiel.Clear();
+            int[] vnNeu = new int[m_clPunkte.Count];
+            for (int i = 0; i < vnNeu.Length; i++) vnNeu[i] = -1;
+            foreach (CL_aldenorDGM_TRIANG clDr in m_vclDreiecke)
+            {
+                if (clDr.m_lIndPkt1 < 0) continue;
+                if (!fnInnen(clDr.m_lIndPkt1) || !fnInnen(clDr.m_lIndPkt2) || !fnInnen(clDr.m_lIndPkt3)) continue;
+                int[] vnPkt = { clDr.m_lIndPkt1, clDr.m_lIndPkt2, clDr.m_lIndPkt3 };
+                foreach (int n in vnPkt)
+                {
+                    if (vnNeu[n] >= 0) continue;
+                    CL_aldenorDGM_Punkt clAlt = m_clPunkte[n];
+                    CL_aldenorDGM_Punkt clNeu = new CL_aldenorDGM_Punkt(new Point3D(clAlt.Koordinaten), clAlt.PunktNr);
+                    clNeu.Attribut = clAlt.Attribut;
+                    clNeu.Beruecksichtigen = clAlt.Beruecksichtigen;
+                    clZiel.m_clPunkte.Add(clNeu);
+                    vnNeu[n] = clZiel.m_clPunkte.Count - 1;
+                }
+                clZiel.AddDreieck(vnNeu[vnPkt[0]], vnNeu[vnPkt[1]], vnNeu[vnPkt[2]]);
+            }
+            clZiel.m_bMitAttributen = m_bMitAttributen;
+            clZiel.m_bImBksTrianguliert = m_bImBksTrianguliert;
+            clZiel.m_clUCS.Set(m_clUCS);
+            if (!string.IsNullOrEmpty(m_csFileName_Pkt))
+                clZiel.FileName_Pkt = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(m_csFileName_Pkt) ?? "", BaseName + "_Sub.koo");
+            return clZiel.m_vclDreiecke.Count > 0;
+        }
+        #endregion Teilnetz
+
+        #region Laden aus Zeichnungselementen (Issue 6)
+        /// <summary>Übernimmt eine Polylinie als Außenrand</summary>
+        public void ConvertToRnd(PolyLine3D clPolyLine, ref CL_aldenorDGM_POLYGON clRand)
+        {
+            throw new NotImplementedException(ISSUE_06);
+        }
+
+        /// <summary>Übernimmt eine Polylinie als Bruchkante bzw. Innenrand (bInnenrand)</summary>
+        public void ConvertToBrk(PolyLine3D clPolyLine, ref CL_aldenorDGM_POLYGON clBrk, bool bInnenrand)
+        {
+            throw new NotImplementedException(ISSUE_06);
+        }
+
+        /// <summary>Fragt eine DG3-Datei ab und lädt sie</summary>
+        public bool QueryAndLoad_DG3(string csTitel, string csPfad, string csCmdName, bool bOpenErrDatei, bool bMitFehlerdatei)
+        {
+            throw new NotImplementedException(ISSUE_06);
+        }
+        #endregion Laden aus Zeichnungselementen (Issue 6)
+
+        #region Höhenlinien (Issue 7)
+        /// <summary>Berechnet die Höhenlinien-Segmente der Höhe dZ nach ContourLines</summary>
+        public void IsolinienBerechnen(double dZ)
+        {
+            throw new NotImplementedException(ISSUE_07);
+        }
+
+        /// <summary>Die Höhenlinien der Höhe dZ als Polylinien</summary>
+        public List<PolyLine3D> GetContourLines(double dZ, bool bMitTextluecken, double dTextAbstand)
+        {
+            throw new NotImplementedException(ISSUE_07);
+        }
+        #endregion Höhenlinien (Issue 7)
+
+        #region Massen (Issue 8)
+        /// <summary>Massenbilanz (Auf- und Abtrag) zwischen diesem Modell und clDgm2</summary>
+        public bool Massenbilanz(CL_aldenorDGM clDgm2, CL_aldenorDGM_Parameter_Massen clParameter, ref CL_aldenorDGM_AufAbtragRaster clRaster,
+            out double dSummeAuftrag, out double dSummeAbtrag, out double dGrundflaecheAuftrag, out double dGrundflaecheAbtrag)
+        {
+            throw new NotImplementedException(ISSUE_08);
+        }
+
+        /// <summary>Durchdringungslinien dieses Modells mit clDgm2 nach ContourLines</summary>
+        public void Durchdringungslinien(CL_aldenorDGM clDgm2)
+        {
+            throw new NotImplementedException(ISSUE_08);
+        }
+
+        /// <summary>Entfernt die Dreiecke außerhalb des Polygons</summary>
+        public bool DelTriangsOutOfPolygon(PolyLine3D clPolygon)
+        {
+            throw new NotImplementedException(ISSUE_08);
+        }
+
+        /// <summary>Lädt das Differenzmodell (FileName_Dg3) komplett</summary>
+        public bool LoadKomplett_DG3(bool bMitFehlerdatei)
+        {
+            throw new NotImplementedException(ISSUE_08);
+        }
+        #endregion Massen (Issue 8)
+
+        #region Dynamisches DGM (Issue 10)
+        /// <summary>Berechnet die Ebenenparameter der Dreiecke</summary>
+        public bool EbenenParameterBerechnen()
+        {
+            throw new NotImplementedException(ISSUE_10);
+        }
+
+        /// <summary>TRUE, wenn der Punkt unter dem Netz liegt; dZdgm = Netzhöhe, clPktDgm = Punkt auf dem Netz</summary>
+        public bool PunktUnterhalbVomDGM(Point3D clPkt, out double dZdgm, ref Point3D clPktDgm)
+        {
+            throw new NotImplementedException(ISSUE_10);
+        }
+
+        /// <summary>TRUE, wenn der Punkt unter oder auf dem Netz liegt</summary>
+        public bool PunktUnterhalbVomOderAufDGM(Point3D clPkt, out double dZdgm, ref Point3D clPktDgm)
+        {
+            throw new NotImplementedException(ISSUE_10);
+        }
+
+        /// <summary>Schnittpunkt der Strecke clPkt1–clPkt2 mit der Netzoberfläche</summary>
+        public bool Get_IntersectionPoint(Point3D clPkt1, Point3D clPkt2, ref Point3D clSchnitt)
+        {
+            throw new NotImplementedException(ISSUE_10);
+        }
+
+        /// <summary>Erster Schnitt der Strecke clPkt1–clPkt2 mit einer Netzkante</summary>
+        public bool KantenSchnitt(Point3D clPkt1, Point3D clPkt2, ref Point3D clSchnitt, bool bMitEndpunkten)
+        {
+            throw new NotImplementedException(ISSUE_10);
+        }
+        #endregion Dynamisches DGM (Issue 10)
+
+        #region Bearbeiten (Issue 11)
+        /// <summary>Interpoliert das Attribut an der Lage des Punktes</summary>
+        public bool InterpolPktAttribut(Point3D clPkt, out int nTriang, out double dAttribut)
+        {
+            throw new NotImplementedException(ISSUE_11);
+        }
+
+        /// <summary>TRUE, wenn der Punkt im oder auf dem Rand des Netzes liegt</summary>
+        public bool IsPunktInOnDgmRand(Point3D clPkt)
+        {
+            throw new NotImplementedException(ISSUE_11);
+        }
+
+        /// <summary>Fügt einen Punkt außerhalb des Netzrandes hinzu und vermascht ihn</summary>
+        public bool AddPunktAusserhalbVomRand(Point3D clPkt, double dHoehe)
+        {
+            throw new NotImplementedException(ISSUE_11);
+        }
+
+        /// <summary>Fügt einen Punkt in das Netz ein (Dreieck nStartTriang als Suchbeginn)</summary>
+        public bool PunktInclTriangHinzufuegen(Point3D clPkt, int nStartTriang, out int nNeuerPunkt)
+        {
+            throw new NotImplementedException(ISSUE_11);
+        }
+
+        /// <summary>Verschiebt alle Höhen um dOffset</summary>
+        public void Translation_Z(double dOffset)
+        {
+            throw new NotImplementedException(ISSUE_11);
+        }
+
+        /// <summary>Skaliert alle Höhen mit dFaktor</summary>
+        public void Scale_Z(double dFaktor)
+        {
+            throw new NotImplementedException(ISSUE_11);
+        }
+
+        /// <summary>Tauscht die gemeinsame Kante zweier Dreiecke</summary>
+        public bool TauscheDreiecke(CL_aldenorDGM_TRIANG clDreieck1, CL_aldenorDGM_TRIANG clDreieck2, int nKantePkt1, int nKantePkt2, int nGegenPkt1, int nGegenPkt2)
+        {
+            throw new NotImplementedException(ISSUE_11);
+        }
+
+        /// <summary>TRUE, wenn das Viereck zweier Nachbardreiecke konvex ist</summary>
+        public bool Dreieckspaar_konvex(int nKantePkt1, int nKantePkt2, int nGegenPkt1, int nGegenPkt2)
+        {
+            throw new NotImplementedException(ISSUE_11);
+        }
+
+        /// <summary>Löscht die Dreiecke, die von der Linie geschnitten werden</summary>
+        public bool DeleteTrianglesByLine(Point3D clPkt1, Point3D clPkt2)
+        {
+            throw new NotImplementedException(ISSUE_11);
+        }
+
+        /// <summary>Löscht ein Dreieck und führt Bruchkanten und Rand nach</summary>
+        public void UpdateBrksAndDelTriang(int nTriang)
+        {
+            throw new NotImplementedException(ISSUE_11);
+        }
+
+        /// <summary>Entfernt gelöschte Dreiecke und unbenutzte Punkte</summary>
+        public void KomprimiereDGM(bool bPunkteEntfernen)
+        {
+            throw new NotImplementedException(ISSUE_11);
+        }
+        #endregion Bearbeiten (Issue 11)
+    }
+}

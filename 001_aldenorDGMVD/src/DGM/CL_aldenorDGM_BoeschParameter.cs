@@ -1,0 +1,41 @@
+namespace aldenor.DGM
+{
+    /// <summary>
+    /// DGM: Parameter der Böschungsplanung bzw. des Versetzens einer 3D-Polylinie
+    /// </summary>
+    public class CL_aldenorDGM_BoeschParameter
+    {
+        #region Variablen
+        /// <summary>Layer der erzeugten Linien (leer = aktueller Layer)</summary>
+        public string m_csLayer;
+        /// <summary>Farbindex der erzeugten Linien (256 = VonLayer)</summary>
+        public int m_nFarbe;
+        /// <summary>Hilfslinien je Station zeichnen</summary>
+        public bool m_bPlotHilfslinien;
+        /// <summary>Ausgangspolygon nochmals zeichnen</summary>
+        public bool m_bPlotPolygon;
+        /// <summary>links vom Polygon (in Richtung des Polygons)</summary>
+        public bool m_bDoLinksVomPolygon;
+        /// <summary>Stationsabstand</summary>
+        public double m_dStep;
+        /// <summary>horizontaler Abstand (Breite)</summary>
+        public double m_dBreite;
+        #endregion Variablen
+
+        #region Konstruktor
+        /// <summary>
+        /// Standardwerte: links, Station alle 1 m, Breite 1 m, mit Hilfslinien
+        /// </summary>
+        public CL_aldenorDGM_BoeschParameter()
+        {
+            m_csLayer = string.Empty;
+            m_nFarbe = 256;
+            m_bPlotHilfslinien = true;
+            m_bPlotPolygon = false;
+            m_bDoLinksVomPolygon = true;
+            m_dStep = 1.0;
+            m_dBreite = 1.0;
+        }
+        #endregion Konstruktor
+    }
+}

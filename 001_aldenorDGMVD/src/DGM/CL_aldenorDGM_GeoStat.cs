@@ -1,0 +1,43 @@
+/*
+ * Basisklasse der geostatistischen Berechnung (CL_dorvoVioRAW_GeoStat leitet davon ab). Sie hält
+ * das Anwendungsobjekt. Was die Berechnung BvMuS_Calculate liest und schreibt, zeigt keine Datei
+ * dieses Quellstands (der Adapter ruft sie nur mit false auf und wertet nichts aus); sie ist
+ * deshalb nicht Teil dieses Quellstands und meldet das.
+ */
+using System;
+
+namespace aldenor.DGM
+{
+    /// <summary>
+    /// DGM: geostatistische Berechnung (Basisklasse)
+    /// </summary>
+    public class CL_aldenorDGM_GeoStat
+    {
+        #region Variablen
+        /// <summary>das Anwendungsobjekt (Einstellungen)</summary>
+        protected CL_aldenorDGM_App m_clDgmApp;
+        #endregion Variablen
+
+        #region Konstruktor
+        /// <summary>
+        /// hält das Anwendungsobjekt
+        /// </summary>
+        /// <param name="clDgmApp">Anwendungsobjekt</param>
+        public CL_aldenorDGM_GeoStat(CL_aldenorDGM_App clDgmApp)
+        {
+            m_clDgmApp = clDgmApp;
+        }
+        #endregion Konstruktor
+
+        #region Berechnung
+        /// <summary>
+        /// geostatistische Berechnung; Ein- und Ausgaben sind nicht Teil dieses Quellstands
+        /// </summary>
+        /// <param name="bSchalter">Schalter, dessen Bedeutung keine Datei zeigt (der Adapter übergibt false)</param>
+        protected void BvMuS_Calculate(bool bSchalter)
+        {
+            throw new NotSupportedException("BvMuS_Calculate: the inputs and outputs of this geostatistical calculation are not part of this code base; nothing in its files shows what it reads or writes.");
+        }
+        #endregion Berechnung
+    }
+}
