@@ -327,7 +327,7 @@ namespace aldenor.DGM_VD
                   csPrompt = string.Format(
                         System.Globalization.CultureInfo.InvariantCulture,
                         Properties.dorvoVioRes.IDS_DGM_32403,
-                        dScaleZ);
+                        clPointWork.Z);
 
                   m_clVdDocument.Prompt(csPrompt);
 
@@ -396,19 +396,19 @@ namespace aldenor.DGM_VD
             break;
 
           case eEDIT_Cmd.TAUSCHEN:
-            bChanged_Dgm = Edit_DreieckeTauschen(
+            bChanged_Dgm |= Edit_DreieckeTauschen(
                       ref clAktView, bAutoNeuzeich, false, false);
             break;
 
           case eEDIT_Cmd.LOESCHEN:
-            bChanged_Dgm = Edit_DreieckeLoeschen(
+            bChanged_Dgm |= Edit_DreieckeLoeschen(
                                        ref clAktView,
                                        bAutoNeuzeich,
                                        false, true, eDeleteTriangles.ByPointOrLine);
             break;
 
           case eEDIT_Cmd.ADDPUNKT:
-            bChanged_Dgm = Edit_AddPunkt(ref clAktView, bAutoNeuzeich);
+            bChanged_Dgm |= Edit_AddPunkt(ref clAktView, bAutoNeuzeich);
             break;
 
           case eEDIT_Cmd.NEUZ:
@@ -505,6 +505,7 @@ namespace aldenor.DGM_VD
 
       if (dlgrc != System.Windows.Forms.DialogResult.OK)
         return System.Windows.Forms.DialogResult.Cancel;
+      enDelOption = clDlg.DelLayerItems;
 
       if (enDelOption != eDgmDelLayerItems.None)
         this.DropOnLayer(this.LayerRas, DGM_XDKZ_RAS, enDelOption);
@@ -658,6 +659,7 @@ namespace aldenor.DGM_VD
 
       vdPoly.SetUnRegisterDocument(m_clVdDocument);
       vdPoly.setDocumentDefaults();
+      vdPoly.Layer = m_clVdDocument.Layers.FindName(this.LayerRas);
 
       for (int zIndex = 0; zIndex <= clGridNet.Count_HY; zIndex++)
       {
@@ -988,9 +990,9 @@ namespace aldenor.DGM_VD
 
       double[,] dVdGrid = new double[clGridNet.Count_RX, clGridNet.Count_HY];
 
-      for (int zIndex = 0; zIndex < clGridNet.Count_HY - 1; zIndex++)
+      for (int zIndex = 0; zIndex < clGridNet.Count_HY; zIndex++)
       {
-        for (int sIndex = 0; sIndex < clGridNet.Count_RX - 1; sIndex++)
+        for (int sIndex = 0; sIndex < clGridNet.Count_RX; sIndex++)
         {
           double dHoehe = 0.0;
 

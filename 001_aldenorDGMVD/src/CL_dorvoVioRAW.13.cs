@@ -210,7 +210,7 @@ namespace aldenor.DGM_VD
                 // Both models are clipped to the polygon before DefineDefaultGrid, which is then
                 // given the trimmed models.
                 var bResult = DelTriangsOutOfPolygon(clPoly);// rausloeschen
-                bResult = clDgm2.DelTriangsOutOfPolygon(clPoly);// rausloeschen
+                bResult &= clDgm2.DelTriangsOutOfPolygon(clPoly);// rausloeschen
                 // A failed clip returns the invalid-polygon result before any grid is defined.
                 if (!bResult)
                     return DGM_Result.DGM_RES_ERR_INVALID_POLYGON_ITEM;
@@ -289,9 +289,9 @@ namespace aldenor.DGM_VD
                 bool bExistLayer2 = CL_aldenorVDRAW.LayerExist(csNewLayer2, m_clVdDocument);
                 if (bExistLayer1 || bExistLayer2)
                 {
-                    // The dialog is given the second name when the first exists, otherwise the
-                    // first.
-                    string csLayer = bExistLayer1 ? csNewLayer2 : csNewLayer1;
+                    // The dialog is given the first name when the first exists, otherwise the
+                    // second.
+                    string csLayer = bExistLayer1 ? csNewLayer1 : csNewLayer2;
                     var eDelLayerItems = eDgmDelLayerItems.DGM_DLI_ALL;
 
                     using (clDlgDelLayer = new Frm_aldenorDGM_DelLayer(csLayer))

@@ -137,6 +137,7 @@ namespace aldenor.DGM_VD
                 {
                     // The lists are not emptied after saving, so the user can keep picking and
                     // save again.
+                    Clear();
                     SaveSelectedEntities();
                 }
                 else if (strAntwort.Equals(KeyWord(dorvoVioRes.KeyWord_PSmuster)))

@@ -282,6 +282,7 @@ namespace aldenor.DGM_VD
             Point3D clPktActiv = null;
             int iOrgPktNr = -1;
             int[] PktCoodNetz = new int[4];
+            int nOffset = this.Punkte.Count;
 
             //-------------------------------
             for (int j = 0; j < VdPolyface.VertexList.Count; j++)
@@ -309,10 +310,10 @@ namespace aldenor.DGM_VD
                 PktCoodNetz[2] = VdPolyface.FaceList[i++] - 1;
                 PktCoodNetz[3] = VdPolyface.FaceList[i++] - 1;
 
-                AddDreieck(PktCoodNetz[0], PktCoodNetz[1], PktCoodNetz[2]);
+                AddDreieck(nOffset + PktCoodNetz[0], nOffset + PktCoodNetz[1], nOffset + PktCoodNetz[2]);
 
                 if (PktCoodNetz[3] >= 0 && PktCoodNetz[3] != PktCoodNetz[0])
-                    AddDreieck(PktCoodNetz[0], PktCoodNetz[2], PktCoodNetz[3]);
+                    AddDreieck(nOffset + PktCoodNetz[0], nOffset + PktCoodNetz[2], nOffset + PktCoodNetz[3]);
             }
 
             this.CurrentColor = VdPolyface.PenColor.SystemColor;
@@ -582,7 +583,7 @@ public bool Load_aldenorDgmByNameFromDrawing(string csDgmName)
 
             // DGM-Namen holen
             if (!string.IsNullOrEmpty(csDgmName)) this.FileName_Pkt = csDgmName;
-            else if (!string.IsNullOrEmpty(this.FileName_Pkt)) this.FileName_Pkt = "TempDGM";
+            else if (string.IsNullOrEmpty(this.FileName_Pkt)) this.FileName_Pkt = "TempDGM";
 
             //-------------------------------
             //Daten laden
@@ -604,14 +605,14 @@ public bool Load_aldenorDgmByNameFromDrawing(string csDgmName)
                 if (IstDGM(clFigure, CL_dorvoVioRAW.DGM_XDKZ_IRND, csDgmName))
                 {
                     PolyLine3D clRandKanten = CL_aldenorVDRAW.GetPolyVekFromEntity(clFigure, true);
-                    this.ConvertToBrk(clRandKanten, ref clBRK, true);
+                    this.ConvertToBrk(clRandKanten, ref cliRND, true);
 
-                    this.CurrentLayerBrk = clFigure.Layer.Name;
+                    this.CurrentLayerRnd = clFigure.Layer.Name;
                 }
                 if (IstDGM(clFigure, CL_dorvoVioRAW.DGM_XDKZ_BRK, csDgmName))
                 {
                     PolyLine3D clRandKanten = CL_aldenorVDRAW.GetPolyVekFromEntity(clFigure, true);
-                    this.ConvertToBrk(clRandKanten, ref cliRND, false);
+                    this.ConvertToBrk(clRandKanten, ref clBRK, false);
 
                     this.CurrentLayerBrk = clFigure.Layer.Name;
                 }

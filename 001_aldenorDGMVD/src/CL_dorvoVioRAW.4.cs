@@ -76,7 +76,7 @@ namespace aldenor.DGM_VD
         {
         LineInput = clStreamReader.ReadLine();
 
-        if(clAktFileFormat.WithFormFeed)
+        if(clAktFileFormat.WithFormFeed && LineInput.IndexOf('\f') >= 0)
           i = 0;
         if (clAktFileFormat.CountHeaderLines > 0 && i < clAktFileFormat.CountHeaderLines)
           i++;
@@ -99,8 +99,8 @@ namespace aldenor.DGM_VD
           if (clAktFileFormat.TransformPolarKoordinaten)
             {
             CL_aldenorPolarPoint clPolarKs = new CL_aldenorPolarPoint();
-            clPolarKs.m_dUpDownAngleInDegrees = clPkt.m_clPoint.X;
-            clPolarKs.m_dLeftRightAngleInDegrees = clPkt.m_clPoint.Y;
+            clPolarKs.m_dLeftRightAngleInDegrees = clPkt.m_clPoint.X;
+            clPolarKs.m_dUpDownAngleInDegrees = clPkt.m_clPoint.Y;
             objEarth.Geo2Iso(clPolarKs, clPkt.m_clPoint);
             }
 
@@ -261,7 +261,7 @@ namespace aldenor.DGM_VD
             if (clAktFileFormat.ColumnKzPolyEnd <= 0)
               continue;
 
-            csPolyEndSymbol = (string)clSheet[iRows, clAktFileFormat.ColumnKzPolyEnd - 1].Value;
+            csPolyEndSymbol = Convert.ToString(clSheet[iRows, clAktFileFormat.ColumnKzPolyEnd - 1].Value);
             if (csPolyEndSymbol.Equals(clAktFileFormat.PatternPolyEnd))
               if (!clAktFileFormat.KzPolyEndWithKoordinates)
                 {
@@ -275,7 +275,7 @@ namespace aldenor.DGM_VD
 
           // Punktnummer
           if (clAktFileFormat.ColumnPointNo > 0)
-            clPkt.m_csPunktnr = (string)clSheet[iRows, clAktFileFormat.ColumnPointNo - 1].Value;
+            clPkt.m_csPunktnr = Convert.ToString(clSheet[iRows, clAktFileFormat.ColumnPointNo - 1].Value);
           else
             clPkt.m_csPunktnr = "P_" + nPkt.ToString();
 

@@ -352,7 +352,7 @@ namespace aldenor.DGM_VD
         /// outside the range entered first count as undefined, so start and end heights are asked
         /// from the user and the segment is passed with the range to InterpoliereUndefHoehen before
         /// the final polyline is created. Used objects stay highlighted until their polygon is
-        /// done, and the command repeats while the closing question returns OK.
+        /// done, and the command repeats while the closing question returns Yes.
         /// </summary>
         internal void CmdLineDlg_DigitizeKombiPolygon()
         {
@@ -547,7 +547,7 @@ namespace aldenor.DGM_VD
                             waypoints.Add(gPt);
                             // A crossing selection with this single point collects the objects at
                             // the click; zero or several hits ignore the click and prompt again.
-                            vdSelection selPt = new vdSelection();
+                            vdSelection selPt = m_clVdDocument.Selections.Add("KombiPolygon");
                             selPt.RemoveAll();
                             selPt.Select(RenderSelect.SelectingMode.CrossingWindowRectangle, waypoints);
                             if (selPt.Count != 1)
@@ -638,10 +638,10 @@ namespace aldenor.DGM_VD
                 // All highlights of this polygon are removed, whether it was finished or aborted.
                 CL_aldenorVDRAW.HighLightEntities(m_clVdDocument, vHighLightEntity, false);
                 vHighLightEntity.Clear();
-                // OK starts a new polygon with the same range; any other answer ends the command.
+                // Yes starts a new polygon with the same range; any other answer ends the command.
                 dlgResult = CL_aldenorVDRAW.QueryYesNo(m_clVdDocument, dorvoVioRes.IDS_DGM_32182, true);
             }
-            while (dlgResult == DialogResult.OK);
+            while (dlgResult == DialogResult.Yes);
         }
 
 #endregion digitizing

@@ -41,10 +41,10 @@ namespace aldenor.DGM_VD
                 {
 
                     nPntFromGrd[nHy, nRx] = -1;
-                    if (!m_dDynDGM_Grid.Data[nHy][nRx].Defined) continue;
+                    if (!m_dDynDGM_Grid.Data[nRx][nHy].Defined) continue;
 
                     Point3D pktT = m_dDynDGM_Grid.PunktKoordinaten(nRx, nHy);
-                    pktT.Z = m_dDynDGM_Grid.Data[nHy][nRx].Value;
+                    pktT.Z = m_dDynDGM_Grid.Data[nRx][nHy].Value;
                     Punkte.AddNewPunkt(pktT, null, ref nPntCount);
 
                     nPntFromGrd[nHy, nRx] = nPntCount;

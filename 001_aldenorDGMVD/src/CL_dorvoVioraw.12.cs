@@ -37,17 +37,17 @@ namespace aldenor.DGM_VD
             // A single Point3D is refilled for every raster point; because Z is a double, vdData
             // receives a copy of each height rather than a reference to the point.
             Point3D p3D = new Point3D();
-            // The array is indexed [column, row]. With Count_RX = 4 and Count_HY = 3 it holds 12
-            // values, and vdData[3, 2] is the last one written.
-            double[,] vdData = new double[clGridNet.Count_RX, clGridNet.Count_HY];
+            // The array is indexed [column, row]. With Count_RX = 4 and Count_HY = 3 it holds 20
+            // values, and vdData[4, 3] is the last one written.
+            double[,] vdData = new double[clGridNet.Count_RX + 1, clGridNet.Count_HY + 1];
 
             // The same nNr is passed by ref to every InterpolPktHoehe call and is never reset, so
             // whatever the interpolation stores there carries over from one raster point to the
             // next.
             int nNr = -1;
-            for (int nj = 0; nj < clGridNet.Count_HY; nj++)
+            for (int nj = 0; nj <= clGridNet.Count_HY; nj++)
             {
-                for (int ni = 0; ni < clGridNet.Count_RX; ni++)
+                for (int ni = 0; ni <= clGridNet.Count_RX; ni++)
                 {
                     clGridNet.PunktKoordinaten(p3D, ni, nj);
                     // interpolate z-Coordinate
@@ -101,12 +101,11 @@ namespace aldenor.DGM_VD
             // drawn cell reports 0 %.
             nProgressCount = -1;
             nProgressTotalCount = (clGridNet.Count_HY + 1) * (clGridNet.Count_RX + 1);
-            // The loops stop at Count_HY - 2 and Count_RX - 2 so that ni + 1 and nj + 1 stay valid
-            // point indices. With Count_RX = 4 and Count_HY = 3 that is 3 × 2 = 6 cells, and
-            // vdDataMidPoint must be at least [Count_RX - 1, Count_HY - 1].
-            for (int nj = 0; nj < (clGridNet.Count_HY - 1); nj++)
+            // One fill per cell: with Count_RX = 4 and Count_HY = 3 that is 4 × 3 = 12 cells, and
+            // vdDataMidPoint must be at least [Count_RX, Count_HY].
+            for (int nj = 0; nj < clGridNet.Count_HY; nj++)
             {
-                for (int ni = 0; ni < (clGridNet.Count_RX - 1); ni++)
+                for (int ni = 0; ni < clGridNet.Count_RX; ni++)
                 {
                     // A NaN midpoint value marks a cell without data: nothing is drawn and the
                     // progress count does not advance. NullValue coming from GetPointDataArray
@@ -238,6 +237,7 @@ namespace aldenor.DGM_VD
             VectorDraw.Professional.vdFigures.vdPolyface oMesh = new VectorDraw.Professional.vdFigures.vdPolyface();
             oMesh.SetUnRegisterDocument(m_clVdDocument);
             oMesh.setDocumentDefaults();
+            oMesh.Layer = m_clVdDocument.Layers.FindName(LayerRas);
 
             // The bounds are inclusive, so the mesh gets (Count_RX + 1) × (Count_HY + 1) vertices
             // in row order. With Count_RX = 2 and Count_HY = 1 that gives 6 vertices: 3 in row 0,
@@ -691,9 +691,9 @@ namespace aldenor.DGM_VD
 
             nProgressCount = -1;
             nProgressTotalCount = (clGridNet.Count_HY + 1) * (clGridNet.Count_RX + 1);
-            for (int nj = 0; nj < (clGridNet.Count_HY - 1); nj++)
+            for (int nj = 0; nj < clGridNet.Count_HY; nj++)
             {
-                for (int ni = 0; ni < (clGridNet.Count_RX - 1); ni++)
+                for (int ni = 0; ni < clGridNet.Count_RX; ni++)
                 {
                     // NaN midpoint values skip the cell without drawing it or advancing progress.
                     if (Double.IsNaN(vdDataMidPoint[ni, nj]))

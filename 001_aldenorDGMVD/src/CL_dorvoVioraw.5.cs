@@ -313,10 +313,11 @@ namespace aldenor.DGM_VD
           // den gesamten Rest auf einmal zeichnen
           if (clContourStyle.DoSpline && clContourStyle.StepSpline == 0.0) // Bezier
           {
-            // When no further label fits, the rest is drawn with lLast - lFirst points. Example:
-            // lFirst 5 and lLast 12 draw points 5..11.
+            // When no further label fits, the rest is drawn up to point lLast (at most the last
+            // point). Example: lFirst 5 and lLast 12 (= lPointCount) draw points 5..11; a segment
+            // too long for labels (lLast = lFirst + 1) is drawn whole.
             CL_aldenorVDRAW.CreatePolyline2D(m_clVdDocument,
-              arrPoints, lFirst, lLast - lFirst, dZ,
+              arrPoints, lFirst, Math.Min(lLast + 1, lPointCount) - lFirst, dZ,
               VdConstSplineFlag.VdSfitPLine,
               clContourStyle.LineWidth,
               clContourStyle.FullLayer,
@@ -329,7 +330,7 @@ namespace aldenor.DGM_VD
           else
           {
             CL_aldenorVDRAW.CreatePolyline2D(m_clVdDocument,
-              arrPoints, lFirst, lLast - lFirst, dZ,
+              arrPoints, lFirst, Math.Min(lLast + 1, lPointCount) - lFirst, dZ,
               bSpline ? VdConstSplineFlag.VdSfitLW : VdConstSplineFlag.VdSfitNone,
               clContourStyle.LineWidth,
               clContourStyle.FullLayer,
@@ -339,11 +340,11 @@ namespace aldenor.DGM_VD
               BaseName
               );
           }
-          // The inner loop ends only when lLast reaches lPointCount, so the value
+          // The inner loop ends when lLast reaches the last point, so the value
           // BeschriftungMoeglich leaves in lLast decides when the run is finished.
           lFirst = lLast;
 
-        } while (lLast < lPointCount);
+        } while (lLast < lPointCount - 1);
 
         arrPoints = null;
         lPointCount = 0;
@@ -559,8 +560,8 @@ namespace aldenor.DGM_VD
           Application.Contours[li].Color.Argb = CL_aldenorVDRAW.ColorIndexToArgb(m_clVdDocument, Application.Contours[li].Color.ColorIndex);
       }
 
-      // Heights are walked from MaxContour down to MinContour, without rounding, so the highest
-      // areas are created first.
+      // Heights are walked from MaxContour down to MinContour, rounded to 6 decimals like
+      // CreateContourLines, so the highest areas are created first.
       double dErzeichnen = Application.Contours.MaxContour;
       while (dErzeichnen >= Application.Contours.MinContour)
       {
@@ -588,7 +589,7 @@ namespace aldenor.DGM_VD
           }
         }
         // Nächste Kontur berechnen
-        dErzeichnen -= Application.Contours.Step;
+        dErzeichnen = Math.Round(dErzeichnen - Application.Contours.Step, 6);
       }
     }
 
@@ -999,8 +1000,8 @@ namespace aldenor.DGM_VD
       m_clVdDocument.Prompt(null);
 
       // Abbruch
-      if (csString == null) return StatusCode.RTNONE;
-      // A null string means the input was cancelled and maps to RTNONE. An empty string (Enter)
+      if (csString == null) return StatusCode.RTCAN;
+      // A null string means the input was cancelled and maps to RTCAN. An empty string (Enter)
       // returns RTNORM and keeps dAktHoehe unchanged.
       if (String.IsNullOrEmpty(csString)) return StatusCode.RTNORM; // ENTER
 

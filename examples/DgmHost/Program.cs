@@ -145,8 +145,8 @@ namespace DgmHost
             t["Import_LandXML_Dialog"] = () => { M.Import_LandXML_Dialog(S("LandXML-Datei"), B("speichern")); return null; };
             t["Import_REB_Dialog"] = () => { M.Import_REB_Dialog(S("REB-Datei"), B("speichern")); return null; };
             // Böschungen, Versatz
-            t["Create_BoeschungFromPoly"] = () => M.Create_BoeschungFromPoly(Poly("Polylinie wählen"), new CL_aldenorDGM_BoeschParameter());
-            t["Create_BoeschungToHorizont"] = () => M.Create_BoeschungToHorizont(Poly("Polylinie wählen"), new CL_aldenorDGM_BoeschParameter());
+            t["Create_BoeschungFromPoly"] = () => M.Create_BoeschungFromPoly(Poly("Polylinie wählen"), new CL_aldenorDGM_BoeschParameter { m_dNeigung = D("Neigung 1:n, n"), m_bDoLinksVomPolygon = B("fällt nach links"), m_dStep = D("Stationsabstand") });
+            t["Create_BoeschungToHorizont"] = () => M.Create_BoeschungToHorizont(Poly("Polylinie wählen"), new CL_aldenorDGM_BoeschParameter { m_dNeigung = D("Neigung 1:n, n"), m_bDoLinksVomPolygon = B("fällt nach links"), m_dStep = D("Stationsabstand"), m_dHorizont = D("Höhe des Horizonts") });
             t["aldenorDGM_Poly3D_Versetzen"] = () => { M.aldenorDGM_Poly3D_Versetzen(); return null; };
             t["aldenorDGM_Poly3D_Offset"] = () => { M.aldenorDGM_Poly3D_Offset(); return null; };
             // Höhenlinien
@@ -196,8 +196,8 @@ namespace DgmHost
             t["DynDGM_Add_Points_Temp"] = () => M.DynDGM_Add_Points(P("links"), P("Mitte"), P("rechts"), B("neu zeichnen"), B("farbig"), B("temporäres DGM zeichnen"), B("temporäre Punkte zeichnen"));
             t["DynDGM_ConvertDg4xToDg1"] = () => M.DynDGM_ConvertDg4xToDg1();
             t["DynDGM_InterpolPktHoehe"] = () => { var p = P("Punkt"); return M.DynDGM_InterpolPktHoehe(p) + " Z=" + p.Z.ToString(CultureInfo.InvariantCulture); };
-            t["DynDGM_SchnittspurErweitern"] = () => M.DynDGM_SchnittspurErweitern(new CL_aldenorProfilePoly(), D("Wert für nicht interpolierte Punkte"));
-            t["DynDGM_SchnittspurInterpolieren"] = () => M.DynDGM_SchnittspurInterpolieren(new CL_aldenorProfilePoly(), D("Wert für nicht interpolierte Punkte"));
+            t["DynDGM_SchnittspurErweitern"] = () => M.DynDGM_SchnittspurErweitern(new CL_aldenorProfilePoly { P("Spur von"), P("Spur bis") }, D("Wert für nicht interpolierte Punkte"));
+            t["DynDGM_SchnittspurInterpolieren"] = () => M.DynDGM_SchnittspurInterpolieren(new CL_aldenorProfilePoly { P("Spur von"), P("Spur bis") }, D("Wert für nicht interpolierte Punkte"));
             t["DynDGM_Draw"] = () => { M.DynDGM_Draw(B("farbig")); return null; };
             t["SaveGridExtendedToFile"] = () => M.SaveGridExtendedToFile();
             // Bearbeiten
@@ -307,6 +307,16 @@ namespace DgmHost
             clFormat.InputFileName = S("Koordinatendatei");
             clFormat.FileType = E<eDGM_KooFileType>("Dateityp (ASCII/EXCEL)");
             clFormat.SymbolTableFileName = S("Symboltabelle (.syt)");
+            int[] anSpalten = S("Spalten PNr,X,Y,Z,KZ,Ende (0 = keine)").Split(',').Select(int.Parse).ToArray();
+            clFormat.ColumnPointNo = anSpalten[0]; clFormat.ColumnX_Value = anSpalten[1]; clFormat.ColumnY_Value = anSpalten[2];
+            clFormat.ColumnZ_Value = anSpalten[3]; clFormat.ColumnSymbol = anSpalten[4]; clFormat.ColumnKzPolyEnd = anSpalten[5];
+            clFormat.CountHeaderLines = I("Kopfzeilen");
+            clFormat.PatternPolyEnd = S("Endekennzeichen (leer = keine Polylinien)");
+            clFormat.UseKzPolyEnd = clFormat.CreatePolyline = clFormat.PatternPolyEnd.Length > 0;
+            clFormat.UseDefaultFormat = !clFormat.UseKzPolyEnd;
+            string csMeridian = S("Mittelmeridian der Polarkoordinaten (leer = keine)");
+            clFormat.TransformPolarKoordinaten = csMeridian.Length > 0;
+            if (csMeridian.Length > 0) clFormat.MittlMeridian = double.Parse(csMeridian, CultureInfo.InvariantCulture);
             return clFormat;
         }
         #endregion
@@ -343,7 +353,7 @@ namespace DgmHost
                     case vdPolyline pl: csDaten = (pl.Flag == VectorDraw.Professional.Constants.VdConstPlineFlag.PlFlagCLOSE ? "geschlossen " : "") + string.Join(" ", pl.VertexList.Cast<gPoint>().Select(G)); break;
                     case vdPolyface pf: csDaten = pf.VertexList.Count + " Punkte, " + pf.FaceList.Count / 5 + " Flächen: " + string.Join(" ", pf.VertexList.Cast<gPoint>().Select(G)); break;
                     case vd3DFace f3: csDaten = string.Join(" ", f3.VertexList.Cast<gPoint>().Select(G)); break;
-                    case vdInsert ins: csDaten = ins.Block?.Name + " " + G(ins.InsertionPoint) + " " + string.Join(" ", ins.Attributes.Select(a => a.ValueString)); break;
+                    case vdInsert ins: csDaten = ins.Block?.Name + " M=" + ins.Xscale.ToString(CultureInfo.InvariantCulture) + " " + G(ins.InsertionPoint) + " " + string.Join(" ", ins.Attributes.Select(a => a.ValueString)); break;
                     case vdPoint pt: csDaten = G(pt.InsertionPoint); break;
                     case vdText tx: csDaten = "\"" + tx.TextString + "\" " + G(tx.InsertionPoint); break;
                     case vdMText mt: csDaten = "\"" + mt.TextString + "\" " + G(mt.InsertionPoint); break;

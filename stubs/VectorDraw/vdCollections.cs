@@ -18,8 +18,6 @@ namespace VectorDraw.Professional.vdCollections
         private readonly List<vdFigure> m_lItems = new List<vdFigure>();
         private vdDocument m_clDocument;
 
-        public vdSelection() { }
-
         internal vdSelection(vdDocument clDocument, string csName)
         {
             m_clDocument = clDocument;
@@ -40,7 +38,7 @@ namespace VectorDraw.Professional.vdCollections
 
         private vdDocument Dokument
         {
-            get { return m_clDocument ?? vdDocument.LetztesDokument; }
+            get { return m_clDocument; }
         }
 
         public void AddItem(vdFigure clFigure)

@@ -45,11 +45,7 @@ namespace VectorDraw.Professional.vdObjects
             MeterProgress = new vdMeterProgress(this);
             CommandAction = new vdCommandAction(this);
             ActionUtility = new vdActionUtility(this);
-            LetztesDokument = this;
         }
-
-        /// <summary>The document created last (owner of selections made without a document).</summary>
-        internal static vdDocument LetztesDokument { get; private set; }
 
         #region Command line
         /// <summary>Typed input; Console.In when null.</summary>

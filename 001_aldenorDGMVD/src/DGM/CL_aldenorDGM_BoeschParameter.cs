@@ -20,11 +20,15 @@ namespace aldenor.DGM
         public double m_dStep;
         /// <summary>horizontaler Abstand (Breite)</summary>
         public double m_dBreite;
+        /// <summary>Böschungsneigung 1:n (n = horizontale Länge je 1 m Höhe)</summary>
+        public double m_dNeigung;
+        /// <summary>Höhe des Horizonts (Böschung bis Horizont)</summary>
+        public double m_dHorizont;
         #endregion Variablen
 
         #region Konstruktor
         /// <summary>
-        /// Standardwerte: links, Station alle 1 m, Breite 1 m, mit Hilfslinien
+        /// Standardwerte: links, Station alle 1 m, Breite 1 m, Neigung 1:1,5, Horizont 0, mit Hilfslinien
         /// </summary>
         public CL_aldenorDGM_BoeschParameter()
         {
@@ -35,6 +39,8 @@ namespace aldenor.DGM
             m_bDoLinksVomPolygon = true;
             m_dStep = 1.0;
             m_dBreite = 1.0;
+            m_dNeigung = 1.5;
+            m_dHorizont = 0.0;
         }
         #endregion Konstruktor
     }

@@ -1,10 +1,15 @@
 /*
  * Beschreibung einer Koordinatendatei für den Import von Punktsymbolen (Text oder Excel):
  * Spalten (1-basiert, 0 = keine), Kopfzeilen, Kennzeichen für das Polylinienende, Polarkoordinaten,
- * Symboltabelle und Darstellung. Das Lesen einer Textzeile (ScanLine) und die Prüfung der
- * Symboltabellen-Datei (CheckSymbolFile) kommen mit dem Import der Punktsymbole.
+ * Symboltabelle und Darstellung.
+ * Textzeile (ScanLine): Felder durch ';' oder Tabulator getrennt (leere Felder zählen), sonst durch
+ * Leerzeichen; Zahlen mit Dezimalpunkt. Eine Zeile, deren Koordinaten keine Zahlen sind, wird
+ * übergangen; eine Zeile mit dem Endekennzeichen braucht keine Koordinaten, wenn
+ * KzPolyEndWithKoordinates nicht gesetzt ist.
  */
 using System;
+using System.Globalization;
+using System.IO;
 
 namespace aldenor.DGM
 {
@@ -13,8 +18,6 @@ namespace aldenor.DGM
     /// </summary>
     public class CL_aldenorDGM_FileFormat
     {
-        private const string m_csIssueTitle = "Point symbols from coordinate files (text and Excel), and replacing symbols in the drawing";
-
         #region Konstruktor
         /// <summary>
         /// Standardformat: Textdatei, Spalten Punktnummer, X, Y, Z, Kennzeichen
@@ -139,22 +142,91 @@ namespace aldenor.DGM
 
         #region Methoden
         /// <summary>
-        /// liest eine Textzeile: Punkt (wird angelegt, wenn null), Kennzeichen und Endekennzeichen
+        /// liest eine Textzeile: Punkt (wird je Zeile neu angelegt), Kennzeichen und Endekennzeichen
         /// </summary>
         /// <returns>false, wenn die Zeile übergangen werden soll</returns>
         public bool ScanLine(string csLine, ref aldenorPointAttr clPkt, ref string csKzSymbol, ref string csPolyEndSymbol)
         {
-            throw new NotImplementedException(m_csIssueTitle);
+            if (string.IsNullOrWhiteSpace(csLine))
+                return false;
+
+            string[] acsFelder = (csLine.IndexOfAny(m_acTrenner) >= 0)
+                ? csLine.Split(m_acTrenner)
+                : csLine.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+
+            // neuer Punkt je Zeile: der Aufrufer sammelt die Punkte in Polylinien
+            clPkt = new aldenorPointAttr();
+            csKzSymbol = Feld(acsFelder, ColumnSymbol);
+            csPolyEndSymbol = UseDefaultFormat ? string.Empty : Feld(acsFelder, ColumnKzPolyEnd);
+
+            // Endekennzeichen ohne Koordinaten
+            if (UseKzPolyEnd && !KzPolyEndWithKoordinates && csPolyEndSymbol.Equals(PatternPolyEnd))
+                return true;
+
+            if (ColumnPointNo > 0)
+                clPkt.m_csPunktnr = Feld(acsFelder, ColumnPointNo);
+
+            double dX = 0.0, dY = 0.0, dZ = 0.0;
+            if (!Zahl(acsFelder, ColumnX_Value, ref dX) || !Zahl(acsFelder, ColumnY_Value, ref dY) || !Zahl(acsFelder, ColumnZ_Value, ref dZ))
+                return false;
+            clPkt.m_clPoint.Set(dX, dY, dZ);
+            return true;
         }
 
         /// <summary>
-        /// prüft bzw. sucht die Datei der Symboltabelle
+        /// prüft bzw. sucht die Datei der Symboltabelle: wie angegeben, sonst im Ordner der Benutzereinstellungen
+        /// (SymbolTableFileName erhält dann den gefundenen Namen)
         /// </summary>
+        /// <param name="clDgmApp">Einstellungen der Anwendung (Ordner)</param>
+        /// <param name="bOhneTabelle">true: ohne Dateinamen wird ohne Symboltabelle weitergearbeitet</param>
+        /// <param name="bMeldung">true: fehlt die Datei, wird eine Meldung angezeigt</param>
         /// <returns>false, wenn abgebrochen werden soll</returns>
-        public bool CheckSymbolFile(CL_aldenorDGM_App clDgmApp, bool b1, bool b2)
+        public bool CheckSymbolFile(CL_aldenorDGM_App clDgmApp, bool bOhneTabelle, bool bMeldung)
         {
-            throw new NotImplementedException(m_csIssueTitle);
+            string csMeldung;
+            if (string.IsNullOrEmpty(SymbolTableFileName))
+            {
+                if (bOhneTabelle)
+                    return true;
+                csMeldung = aldenor.DGM_VD.Properties.dorvoVioRes.ERR_NoFilenameGiven;
+            }
+            else
+            {
+                string csDatei = File.Exists(SymbolTableFileName) ? SymbolTableFileName : clDgmApp.FileNameAtUserIniPath(SymbolTableFileName);
+                if (File.Exists(csDatei))
+                {
+                    SymbolTableFileName = csDatei;
+                    return true;
+                }
+                csMeldung = aldenor.DGM_VD.Properties.dorvoVioRes.ERR_OpenSytFile + "\n" + SymbolTableFileName;
+            }
+
+            if (bMeldung)
+                System.Windows.Forms.MessageBox.Show(csMeldung, aldenor.DGM_VD.Properties.dorvoVioRes.MSG_Titel_Error,
+                    System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+            return false;
         }
         #endregion Methoden
+
+        #region Hilfsmethoden
+        /// <summary>Feldtrenner einer Textzeile (sonst Leerzeichen)</summary>
+        private static readonly char[] m_acTrenner = { ';', '\t' };
+
+        /// <summary>Text der Spalte nSpalte (1-basiert), leer wenn keine Spalte oder das Feld fehlt</summary>
+        private static string Feld(string[] acsFelder, int nSpalte)
+        {
+            if (nSpalte <= 0 || nSpalte > acsFelder.Length)
+                return string.Empty;
+            return acsFelder[nSpalte - 1].Trim();
+        }
+
+        /// <summary>Zahl der Spalte nSpalte; ohne Spalte bleibt dWert, false wenn das Feld keine Zahl ist</summary>
+        private static bool Zahl(string[] acsFelder, int nSpalte, ref double dWert)
+        {
+            if (nSpalte <= 0)
+                return true;
+            return double.TryParse(Feld(acsFelder, nSpalte), NumberStyles.Float, CultureInfo.InvariantCulture, out dWert);
+        }
+        #endregion Hilfsmethoden
     }
 }

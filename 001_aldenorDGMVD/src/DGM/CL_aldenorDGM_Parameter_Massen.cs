@@ -1,7 +1,7 @@
 /*
  * Die Einstellungen der Massenberechnung zwischen zwei DGMs in öffentlichen Feldern: mit oder ohne
  * Raster, was gezeichnet bzw. geschrieben wird, Schrifthöhe und das Raster. DefineDefaultGrid legt
- * das Raster über den gemeinsamen Bereich beider DGMs (kommt mit der Massenberechnung).
+ * das Raster über den gemeinsamen Bereich beider DGMs.
  */
 using System;
 
@@ -55,7 +55,24 @@ namespace aldenor.DGM
         /// <param name="clDgm2">zweites DGM</param>
         public void DefineDefaultGrid(CL_aldenorDGM clDgm1, CL_aldenorDGM clDgm2)
         {
-            throw new NotImplementedException("Volumes (cut and fill) and intersection lines between two terrain models");
+            // gemeinsames Rechteck der beiden Netze, etwa fünf Zellen einer runden Weite (1, 2, 5 · 10^n) je Seite
+            double dXmin1, dYmin1, dXmax1, dYmax1, dXmin2, dYmin2, dXmax2, dYmax2;
+            m_clGridNet = new aldenorGridNet();
+            if (!clDgm1.NetzAusdehnung(out dXmin1, out dYmin1, out dXmax1, out dYmax1) ||
+                !clDgm2.NetzAusdehnung(out dXmin2, out dYmin2, out dXmax2, out dYmax2))
+                return;
+            double dXmin = Math.Max(dXmin1, dXmin2), dXmax = Math.Min(dXmax1, dXmax2);
+            double dYmin = Math.Max(dYmin1, dYmin2), dYmax = Math.Min(dYmax1, dYmax2);
+            if (dXmax <= dXmin || dYmax <= dYmin) return;
+
+            double dWeite = Math.Max(dXmax - dXmin, dYmax - dYmin) / 5.0;
+            double dZehner = Math.Pow(10.0, Math.Floor(Math.Log10(dWeite)));
+            double dStep = dWeite <= dZehner * (1.0 + 1e-9) ? dZehner : dWeite <= 2.0 * dZehner * (1.0 + 1e-9) ? 2.0 * dZehner
+                : dWeite <= 5.0 * dZehner * (1.0 + 1e-9) ? 5.0 * dZehner : 10.0 * dZehner;
+            m_clGridNet.Point_BottomLeft = new Point3D(Math.Floor(dXmin / dStep) * dStep, Math.Floor(dYmin / dStep) * dStep, 0.0);
+            m_clGridNet.Step_RX = m_clGridNet.Step_HY = dStep;
+            m_clGridNet.Count_RX = Math.Max(1, (int)Math.Ceiling((dXmax - m_clGridNet.Point_BottomLeft.X) / dStep - 1e-9));
+            m_clGridNet.Count_HY = Math.Max(1, (int)Math.Ceiling((dYmax - m_clGridNet.Point_BottomLeft.Y) / dStep - 1e-9));
         }
 
         /// <summary>

@@ -149,10 +149,21 @@ namespace aldenor.DGM
             return m_vclPunkte[nIndPkt1].Kanten[nKante].BrkCode;
         }
 
-        /// <summary>Einfallen und Streichen des Dreiecks aus drei Punkten</summary>
+        /// <summary>
+        /// Einfallen und Streichen der Ebene durch drei Punkte (wie aldenorGeo.EinfallenStreichen),
+        /// in gon, ohne bGon in Grad; dDiff = Höhenunterschied der drei Punkte.
+        /// </summary>
         public void Einfallen(int nIndPkt1, int nIndPkt2, int nIndPkt3, bool bGon, out double dEinfallen, out double dStreichen, out double dDiff)
         {
-            throw new NotImplementedException("Dynamic terrain model: cutting a tool's path into the model, on the net or on a grid");
+            Point3D[] vPkt = { this[nIndPkt1].Koordinaten, this[nIndPkt2].Koordinaten, this[nIndPkt3].Koordinaten };
+            double dHorizontal;
+            aldenorGeo.EinfallenStreichen(vPkt, 3, out dHorizontal, out dEinfallen, out dStreichen);
+            dDiff = Math.Max(vPkt[0].Z, Math.Max(vPkt[1].Z, vPkt[2].Z)) - Math.Min(vPkt[0].Z, Math.Min(vPkt[1].Z, vPkt[2].Z));
+            if (!bGon)
+            {
+                dEinfallen *= 0.9;
+                dStreichen *= 0.9;
+            }
         }
         #endregion Methoden
     }

@@ -51,12 +51,22 @@ namespace aldenor.DGM
         }
 
         /// <summary>
-        /// Volumen zwischen Gelände (Z) und zweiter Fläche (Attribut) über dem Dreieck,
-        /// bezogen auf die Bezugshöhe dBezugsHoehe (Massenberechnung, DG3).
+        /// Volumen zwischen Gelände (Z) und zweiter Fläche (Attribut) über dem Dreieck: Prisma von
+        /// der Bezugshöhe dBezugsHoehe bis zum Gelände minus Prisma bis zur zweiten Fläche, also
+        /// positiv (Auftrag), wo die zweite Fläche höher liegt. dX, dY: Schwerpunkt, dZ: mittlere Differenz.
         /// </summary>
         public double DeltaVolumen_DG3(CL_aldenorDGM_Punkte clPunkte, double dBezugsHoehe, ref double dX, ref double dY, ref double dZ)
         {
-            throw new NotImplementedException("Volumes (cut and fill) and intersection lines between two terrain models");
+            if (m_lIndPkt1 < 0) return 0.0;
+            CL_aldenorDGM_Punkt p1 = clPunkte[m_lIndPkt1], p2 = clPunkte[m_lIndPkt2], p3 = clPunkte[m_lIndPkt3];
+            aldenor.GEO.Point3D a = p1.Koordinaten, b = p2.Koordinaten, c = p3.Koordinaten;
+            double dFlaeche = Math.Abs((b.X - a.X) * (c.Y - a.Y) - (b.Y - a.Y) * (c.X - a.X)) / 2.0;
+            double dZGelaende = (a.Z + b.Z + c.Z) / 3.0;
+            double dZFlaeche2 = (p1.Attribut + p2.Attribut + p3.Attribut) / 3.0;
+            dX = (a.X + b.X + c.X) / 3.0;
+            dY = (a.Y + b.Y + c.Y) / 3.0;
+            dZ = dZFlaeche2 - dZGelaende;
+            return dFlaeche * (dBezugsHoehe - dZGelaende) - dFlaeche * (dBezugsHoehe - dZFlaeche2);
         }
         #endregion Methoden
     }

@@ -28,6 +28,15 @@ namespace aldenor.DGM
             m_dWinkel = clReader.ReadDouble();
         }
 
+        /// <summary>Schreibt Ursprung und Drehwinkel (vier Doubles, Gegenstück zu Load)</summary>
+        public void Save(BinaryWriter clWriter)
+        {
+            clWriter.Write(m_dX0);
+            clWriter.Write(m_dY0);
+            clWriter.Write(m_dZ0);
+            clWriter.Write(m_dWinkel);
+        }
+
         /// <summary>Zurück auf das Weltsystem</summary>
         internal void Reset()
         {

@@ -72,6 +72,11 @@ namespace aldenor.DGM_VD
             Close();
         }
 
+        private void EDT_Datei_TextChanged(object sender, EventArgs e)
+        {
+            CL_aldenorDGM_Import.AuswahlFuellen(CB_Auswahl, CL_aldenorDGM_Import.LandXML_Flaechen(EDT_Datei.Text.Trim()));
+        }
+
         private void BUT_Cancel_Click(object sender, EventArgs e)
         {
             DialogResult = DialogResult.Cancel;
@@ -87,7 +92,7 @@ namespace aldenor.DGM_VD
         /// </summary>
         private bool Import(string csDatei, string csAuswahl, bool bSaveToFile)
         {
-            throw new NotImplementedException("Import a terrain model from LandXML or REB files");
+            return CL_aldenorDGM_Import.Importieren(m_clDgm, m_csEnvPath, csDatei, csAuswahl, bSaveToFile, CL_aldenorDGM_Import.LeseLandXML);
         }
 
         #endregion Import

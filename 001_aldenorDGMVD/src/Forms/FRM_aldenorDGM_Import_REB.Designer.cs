@@ -36,6 +36,7 @@ namespace aldenor.DGM_VD
             this.EDT_Datei.Name = "EDT_Datei";
             this.EDT_Datei.Size = new System.Drawing.Size(314, 20);
             this.EDT_Datei.TabIndex = 1;
+            this.EDT_Datei.TextChanged += new System.EventHandler(this.EDT_Datei_TextChanged);
             // BUT_Datei
             this.BUT_Datei.Location = new System.Drawing.Point(410, 10);
             this.BUT_Datei.Name = "BUT_Datei";

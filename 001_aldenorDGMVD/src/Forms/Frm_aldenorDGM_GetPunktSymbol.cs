@@ -110,7 +110,7 @@ namespace aldenor.DGM_VD
             double dTextHoehe = m_dTextHoehe;
 
             // Massstab
-            if (!Double.TryParse(EDT_Scale.Text, System.Globalization.NumberStyles.Number, m_CultureInfo, out dMasstab)
+            if (!Double.TryParse(EDT_Scale.Text, System.Globalization.NumberStyles.Float, m_CultureInfo, out dMasstab)
                 || dMasstab <= 0.0)
             {
                 MessageBox.Show(dorvoVioRes.ERR_IllegalMasstab, dorvoVioRes.MSG_Titel_Warning);
@@ -120,7 +120,7 @@ namespace aldenor.DGM_VD
 
             // Texthöhe
             if (m_bMitTexthoehe
-                && (!Double.TryParse(EDT_TextHight.Text, System.Globalization.NumberStyles.Number, m_CultureInfo, out dTextHoehe)
+                && (!Double.TryParse(EDT_TextHight.Text, System.Globalization.NumberStyles.Float, m_CultureInfo, out dTextHoehe)
                     || dTextHoehe <= 0.0))
             {
                 MessageBox.Show(dorvoVioRes.ERR_IllegalTextHeight, dorvoVioRes.MSG_Titel_Error);

@@ -133,7 +133,7 @@ namespace aldenor.DGM_VD
                 dWert = 0.0;
                 return true;
             }
-            return Double.TryParse(csText, NumberStyles.Number, CultureInfo.InvariantCulture, out dWert);
+            return Double.TryParse(csText, NumberStyles.Float, CultureInfo.InvariantCulture, out dWert);
         }
 
         /// <summary>

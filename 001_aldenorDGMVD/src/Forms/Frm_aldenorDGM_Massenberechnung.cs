@@ -114,7 +114,7 @@ namespace aldenor.DGM_VD
         /// </summary>
         private bool WertLesen(TextBox clEdit, out double dWert)
         {
-            if (Double.TryParse(clEdit.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out dWert) && dWert > 0.0)
+            if (Double.TryParse(clEdit.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out dWert) && dWert > 0.0)
                 return true;
             MessageBox.Show(dorvoVioRes.ERR_IllegalValue, dorvoVioRes.MSG_Titel_Error);
             clEdit.Focus();

@@ -122,7 +122,7 @@ namespace aldenor.DGM_VD
         /// </summary>
         private bool WertLesen(TextBox clEdit, out double dWert)
         {
-            if (Double.TryParse(clEdit.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out dWert))
+            if (Double.TryParse(clEdit.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out dWert))
                 return true;
             MessageBox.Show(dorvoVioRes.ERR_IllegalValue, dorvoVioRes.MSG_Titel_Error);
             clEdit.Focus();

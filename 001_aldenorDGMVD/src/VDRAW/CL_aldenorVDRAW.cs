@@ -999,15 +999,33 @@ namespace aldenor.VDRAW
     }
     #endregion
 
-    #region Polylinien versetzen (Issue 13)
-    private const string m_csIssue13 = "Slopes from a polyline, and 3D polyline offsets";
-
+    #region Polylinien versetzen
     /// <summary>
     /// Ermittelt, ob der Punkt links der Polylinie liegt.
     /// </summary>
     public static bool GetSideOfPoly(Point3D clPkt, PolyLine3D clPoly, ref bool bLinks)
     {
-      throw new NotImplementedException(m_csIssue13);
+      // Seite der naechstgelegenen Seite der Polylinie; false, wenn der Punkt darauf liegt
+      double dMin = double.MaxValue, dSeite = 0.0;
+      int nSeiten = clPoly.Closed ? clPoly.Count : clPoly.Count - 1;
+      for (int i = 0; i < nSeiten; i++)
+      {
+        Point3D a = clPoly[i], b = clPoly[(i + 1) % clPoly.Count];
+        double dX = b.X - a.X, dY = b.Y - a.Y, dL2 = dX * dX + dY * dY;
+        if (dL2 <= 0.0)
+          continue;
+        double dT = Math.Max(0.0, Math.Min(1.0, ((clPkt.X - a.X) * dX + (clPkt.Y - a.Y) * dY) / dL2));
+        double dEx = clPkt.X - a.X - dT * dX, dEy = clPkt.Y - a.Y - dT * dY;
+        if (dEx * dEx + dEy * dEy < dMin)
+        {
+          dMin = dEx * dEx + dEy * dEy;
+          dSeite = dX * (clPkt.Y - a.Y) - dY * (clPkt.X - a.X);
+        }
+      }
+      if (dSeite == 0.0)
+        return false;
+      bLinks = dSeite > 0.0;
+      return true;
     }
 
     /// <summary>
@@ -1015,7 +1033,23 @@ namespace aldenor.VDRAW
     /// </summary>
     public static vdHandle GetPolygon_LineArc(vdDocument clVdDocument, string csPrompt)
     {
-      throw new NotImplementedException(m_csIssue13);
+      while (true)
+      {
+        vdFigure clFigure;
+        gPoint clPickPkt;
+        clVdDocument.Prompt(csPrompt);
+        StatusCode eStatus = clVdDocument.ActionUtility.getUserEntity(out clFigure, out clPickPkt);
+        clVdDocument.Prompt(null);
+        if (eStatus == StatusCode.Success && Is3DLineObject(clFigure))
+        {
+          clFigure.HighLight = true;
+          return clFigure.Handle;
+        }
+        if (eStatus != StatusCode.Success && eStatus != StatusCode.Error)
+          return null;
+        clVdDocument.Prompt("\r\nKeine Polylinie, Linie oder Bogen gewählt.");
+        clVdDocument.Prompt(null);
+      }
     }
 
     /// <summary>
@@ -1023,7 +1057,11 @@ namespace aldenor.VDRAW
     /// </summary>
     public static bool Poly3D_Versetzen(PolyLine3D clPoly, ref PolyLine3D clResult, ref List<Line3D> vclHilfslinien, CL_aldenorPolyOffsetParameter clParameter)
     {
-      throw new NotImplementedException(m_csIssue13);
+      if (vclHilfslinien == null)
+        vclHilfslinien = new List<Line3D>();
+      double dAbstand = clParameter.m_bDoLinksVomPolygon ? clParameter.m_dHorizDist : -clParameter.m_dHorizDist;
+      clResult = Versatz(clPoly, dAbstand, clParameter.m_dVertDist, clParameter.m_dStep, vclHilfslinien);
+      return clResult.Count > 1;
     }
 
     /// <summary>
@@ -1032,7 +1070,39 @@ namespace aldenor.VDRAW
     public static bool Poly3D_Offset(vdDocument clVdDocument, PolyLine3D clPoly, ref List<PolyLine3D> vclSchnitte, ref PolyLine3D clOffset,
       double dHorizDist, double dVertDist, bool bLinks)
     {
-      throw new NotImplementedException(m_csIssue13);
+      // je Stuetzpunkt ein Schnitt: horizontal zum versetzten Punkt, dann senkrecht
+      List<Line3D> vclLinien = new List<Line3D>();
+      clOffset = Versatz(clPoly, bLinks ? dHorizDist : -dHorizDist, dVertDist, 0.0, vclLinien);
+      vclSchnitte = new List<PolyLine3D>();
+      foreach (Line3D clLinie in vclLinien)
+      {
+        PolyLine3D clSchnitt = new PolyLine3D();
+        clSchnitt.Append(new PolyLine3D { clLinie.Pkt0 });
+        clSchnitt.Append(new PolyLine3D { new Point3D(clLinie.Pkt1.X, clLinie.Pkt1.Y, clLinie.Pkt0.Z) });
+        clSchnitt.Append(new PolyLine3D { clLinie.Pkt1 });
+        vclSchnitte.Add(clSchnitt);
+      }
+      return clOffset.Count > 1;
+    }
+
+    /// <summary>
+    /// Die um dAbstand (links positiv) und dVert versetzte Polylinie (Stationen alle dStep, 0 = nur
+    /// die Stuetzpunkte, Ecken auf Gehrung); je Station eine Linie vom Ausgangs- zum versetzten Punkt.
+    /// </summary>
+    private static PolyLine3D Versatz(PolyLine3D clPoly, double dAbstand, double dVert, double dStep, List<Line3D> vclLinien)
+    {
+      List<Point3D> vclStation = new List<Point3D>(), vclQuer = new List<Point3D>();
+      aldenor.DGM.CL_aldenorDGM_Boeschung.Stationen(clPoly, dStep, dAbstand, vclStation, vclQuer);
+      PolyLine3D clVersatz = new PolyLine3D();
+      clVersatz.Closed = clPoly.Closed;
+      for (int i = 0; i < vclStation.Count; i++)
+      {
+        Point3D clSta = vclStation[i];
+        Point3D clPkt = new Point3D(clSta.X + dAbstand * vclQuer[i].X, clSta.Y + dAbstand * vclQuer[i].Y, clSta.Z + dVert);
+        clVersatz.Add(clPkt);
+        vclLinien.Add(new Line3D(clSta, clPkt));
+      }
+      return clVersatz;
     }
     #endregion
   }
