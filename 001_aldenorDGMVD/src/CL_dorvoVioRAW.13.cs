@@ -302,13 +302,15 @@ namespace aldenor.DGM_VD
                     }
 
                     // NONE keeps the old items; otherwise each existing layer is cleared in the
-                    // chosen mode, fill items by the MAS_FL key and texts by the MAS_TXT key.
+                    // chosen mode, fill items by the MAS_FL key, texts by the MAS_TXT key and grid
+                    // lines by the MAS_GRID key.
                     if (eDelLayerItems != eDgmDelLayerItems.DGM_DLI_NONE)
                     {
                         if (bExistLayer1)
                             DropOnLayer(csNewLayer1, DGM_XDKZ_MAS_FL, eDelLayerItems);
                         if (bExistLayer2)
                             DropOnLayer(csNewLayer2, DGM_XDKZ_MAS_TXT, eDelLayerItems);
+                        if (bExistLayer2) DropOnLayer(csNewLayer2, DGM_XDKZ_MAS_GRID, eDelLayerItems);
                     }
                 }
             }

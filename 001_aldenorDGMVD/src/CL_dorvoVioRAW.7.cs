@@ -170,7 +170,6 @@ namespace aldenor.DGM_VD
                     // Offset Polyline erzeugen
                     List<Line3D> vclPolylineHilfslinien = new List<Line3D>();
                     clOffsetParameter.m_dGeneralisierungsRadius = 0.01;
-                    clOffsetParameter.m_dToleranz = 1e-9;
                     PolyLine3D clPolyLineOffset = null;
                     if (CL_aldenorVDRAW.Poly3D_Versetzen(clPolyPkt, ref clPolyLineOffset, ref vclPolylineHilfslinien, clOffsetParameter))
                     {
@@ -297,6 +296,8 @@ namespace aldenor.DGM_VD
 
                         for (int i = 0; i < vclSchnitte.Count; i++)
                             CL_aldenorVDRAW.CreatePolyline3D(m_clVdDocument, vclSchnitte[i], csOldLayer, clOffsetParameter.m_nColorIndex, null);
+                        if (clPolyLineOffset.Count > 1)
+                            CL_aldenorVDRAW.CreatePolyline3D(m_clVdDocument, clPolyLineOffset, csOldLayer, clOffsetParameter.m_nColorIndex, null);
 
                         m_clVdDocument.CommandAction.Undo("end");
                         m_clVdDocument.Redraw(true);
@@ -309,7 +310,7 @@ namespace aldenor.DGM_VD
         #endregion Befehl: aldenorDGM_Poly3D_Versetzen
 
         #region aldenorDGM_PointToSymbol
-        internal void aldenorDGM_PointToSymbol()
+        public void aldenorDGM_PointToSymbol()
         {
             if (string.IsNullOrEmpty(m_csAktDigiLayer))
                 m_csAktDigiLayer = "0";

@@ -396,7 +396,7 @@ namespace aldenor.DGM_VD
           arrPoints.Add(new Point3D(ContourLines[l].Pkt1));
 
         // Zeichne Polylinie
-        CL_aldenorVDRAW.CreatePolyline2D(m_clVdDocument, arrPoints, 0.0, 0.0, csLayer, clColor, null);
+        CL_aldenorVDRAW.CreatePolyline2D(m_clVdDocument, arrPoints, 0.0, 0.0, csLayer, clColor, new CL_aldenorXData(m_csApplicationName, BaseName, DGM_XDKZ_RAS));
       } while (lLastPoint < ContourLines.Count);
 
       return true;

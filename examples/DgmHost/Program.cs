@@ -134,6 +134,7 @@ namespace DgmHost
             t["KeyWord"] = () => CL_dorvoVioRAW.KeyWord(S("Schlüsselworttext"));
             // Digitalisieren, Punktsymbole
             t["CmdLineDlg_Digitize"] = () => { M.CmdLineDlg_Digitize(); return null; };
+            t["aldenorDGM_PointToSymbol"] = () => { M.aldenorDGM_PointToSymbol(); return null; };
             t["CmdLineDlg_ReplacePunktsymbol"] = () => { M.CmdLineDlg_ReplacePunktsymbol(); return null; };
             t["aldenorDGM_LoadPktSymbole"] = () => { M.aldenorDGM_LoadPktSymbole(FileFormat()); return null; };
             t["CheckFilePunktsymbol"] = () => { string f; var r = M.CheckFilePunktsymbol(S("Punktsymbol"), out f); return r + " " + f; };
