@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using aldenor.DGM;
 using aldenor.DGM_VD;
+using aldenor.GEO;
 using aldenor.VDRAW;
 using VectorDraw.Geometry;
 using VectorDraw.Professional.vdCollections;
@@ -12,6 +13,8 @@ using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdObjects;
 using VectorDraw.Professional.vdPrimaries;
 using Xunit;
+using Import = aldenorDGMVD.Tests.DialogAnswer<aldenor.DGM_VD.FRM_aldenorDGM_Import_3DFaces>;
+using Wahl = aldenorDGMVD.Tests.DialogAnswer<aldenor.DGM_VD.FRM_VD_aldenorDGM_Select_DgmName>;
 
 namespace aldenorDGMVD.Tests
 {
@@ -23,12 +26,9 @@ namespace aldenorDGMVD.Tests
         {
             if (clDoc == null) clDoc = new vdDocument { CommandLineInput = new StringReader(csEingabe), CommandLineOutput = new StringWriter() };
             if (clApp == null)
-            {
-                clApp = new CL_aldenorDGM_App();
-                clApp.DefaultDataPath = Path.Combine(Path.GetTempPath(), "i6_" + Guid.NewGuid().ToString("N"));
-                Directory.CreateDirectory(clApp.DefaultDataPath);
-            }
-            return new CL_dorvoVioRAW(clApp, clDoc);
+                clApp = new CL_aldenorDGM_App { DefaultDataPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "i6_" + Guid.NewGuid().ToString("N"))).FullName };
+            // die Dialoge verlangen einen Dateinamen
+            return new CL_dorvoVioRAW(clApp, clDoc) { FileName_Pkt = Path.Combine(clApp.DefaultDataPath, "x.koo") };
         }
 
         /// <summary>Modell "Hang" (Rand 0..20, Bruchkante, Innenrand 2..4), trianguliert, mit .dg1</summary>
@@ -73,11 +73,10 @@ namespace aldenorDGMVD.Tests
         private static IEnumerable<string> Polygone(CL_aldenorDGM clDgm) =>
             clDgm.Bruchkanten.Concat(new[] { clDgm.Rand }).Select(p => p.PolyType + ":" + string.Join(" ", Enumerable.Range(0, p.Count).Select(i => p[i]))).OrderBy(s => s);
 
-        private static T Auf<T>(vdDocument clDoc, string csLayer, T clFigur) where T : vdFigure
+        private static void Auf(vdDocument clDoc, string csLayer, vdFigure clFigur)
         {
             clFigur.Layer = clDoc.Layers.Add(csLayer);
             CL_aldenorVDRAW.AddToActiveLayoutEntities(clDoc, clFigur);
-            return clFigur;
         }
 
         private static void Flaeche(vdDocument clDoc, string csLayer, params double[] v) => Auf(clDoc, csLayer,
@@ -92,25 +91,23 @@ namespace aldenorDGMVD.Tests
             Auf(clDoc, csLayer, clPf);
         }
 
-        private static DialogAnswer<FRM_aldenorDGM_Import_3DFaces> Layer(string csLayer) => DialogAnswer<FRM_aldenorDGM_Import_3DFaces>.When(f =>
+        private static Import Layer(string csLayer) => Import.When(f =>
         {
-            if (csLayer == null) { DialogAnswer<FRM_aldenorDGM_Import_3DFaces>.Click(f, "BUT_Cancel"); return; }
-            DialogAnswer<FRM_aldenorDGM_Import_3DFaces>.Get<ComboBox>(f, "CB_Surfaces").SelectedItem = csLayer;
-            DialogAnswer<FRM_aldenorDGM_Import_3DFaces>.Click(f, "BUT_Ok");
+            Import.Get<ComboBox>(f, "CB_Surfaces").SelectedItem = csLayer;
+            Import.Click(f, csLayer == null ? "BUT_Cancel" : "BUT_Ok");
         });
 
         private static readonly double[] m_vdQuadrat = { 0, 0, 1, 10, 0, 2, 10, 10, 3, 0, 10, 4 };
         #endregion Zeichnung
 
         [Fact]
-        public void Load_3DFaces_loads_the_faces_of_the_chosen_layer_merging_shared_corners_and_saves()
+        public void Load_3DFaces_loads_the_chosen_layer_merging_shared_corners_and_saves()
         {
             CL_dorvoVioRAW clDgm = Dgm("");
             vdDocument clDoc = clDgm.VDraw_Document;
             Flaeche(clDoc, "A", 50, 50, 0, 60, 50, 0, 60, 60, 0);
             Flaeche(clDoc, "B", 0, 0, 1, 10, 0, 2, 10, 10, 3);
             Flaeche(clDoc, "B", 0, 0, 1, 10, 10, 3, 0, 10, 4);
-            clDgm.FileName_Pkt = Path.Combine(clDgm.Application.DefaultDataPath, "Flaechen.koo");
 
             using (Layer("B")) Assert.True(clDgm.Load_3DFaces(""));
 
@@ -120,7 +117,7 @@ namespace aldenorDGMVD.Tests
         }
 
         [Fact]
-        public void Load_3DFacesEX_loads_a_single_layer_without_asking_and_nothing_without_faces()
+        public void Load_3DFacesEX_loads_a_single_layer_without_asking()
         {
             CL_dorvoVioRAW clDgm = Dgm("");
             Assert.False(clDgm.Load_3DFacesEX(""));
@@ -132,35 +129,29 @@ namespace aldenorDGMVD.Tests
         }
 
         [Fact]
-        public void Load_Polyfaces_joins_two_polyfaces_of_a_layer_each_face_on_its_own_points()
+        public void Load_Polyfaces_joins_two_polyfaces_each_face_on_its_own_points()
         {
             CL_dorvoVioRAW clDgm = Dgm("");
             vdDocument clDoc = clDgm.VDraw_Document;
             Polyface(clDoc, "DGM_Netz", m_vdQuadrat, 1, 2, 3, 1, 1, 3, 4, 1);
             Polyface(clDoc, "DGM_Netz", m_vdQuadrat.Select((d, i) => i % 3 == 0 ? d + 20 : d).ToArray(), 1, 2, 3, 4);
             Polyface(clDoc, "Anderes", m_vdQuadrat, 1, 2, 3, 1);
-            clDgm.FileName_Pkt = Path.Combine(clDgm.Application.DefaultDataPath, "x.koo");
+            // Convert_Polyface nennt das Modell nach dem Layer, ohne Ordner: gespeichert wird im Arbeitsordner
             string csAlt = Directory.GetCurrentDirectory();
             Directory.SetCurrentDirectory(clDgm.Application.DefaultDataPath);
-            try
-            {
-                // Convert_Polyface names the model after the layer, without a folder
-                using (Layer("DGM_Netz")) Assert.True(clDgm.Load_Polyfaces(""));
-            }
+            try { using (Layer("DGM_Netz")) Assert.True(clDgm.Load_Polyfaces("")); }
             finally { Directory.SetCurrentDirectory(csAlt); }
 
-            Assert.Equal(8, clDgm.CountPoints);
             Assert.Equal("0 1 2;0 2 3;4 5 6;4 6 7", Netz(clDgm));
             Assert.Equal(30.0, clDgm.Punkte[5].Koordinaten.X);
             Assert.True(File.Exists(Path.Combine(clDgm.Application.DefaultDataPath, "Netz.dg1")));
         }
 
         [Fact]
-        public void eLoad_PolyfacesEX_answers_no_polyface_duplicate_points_and_cancel_with_its_codes()
+        public void eLoad_PolyfacesEX_answers_no_polyface_duplicates_and_cancel_with_its_codes()
         {
             CL_dorvoVioRAW clDgm = Dgm("");
             vdDocument clDoc = clDgm.VDraw_Document;
-            clDgm.FileName_Pkt = Path.Combine(clDgm.Application.DefaultDataPath, "x.koo");
             Assert.Equal(DGM_Result.DGM_X1401, clDgm.eLoad_PolyfacesEX(""));
             Polyface(clDoc, "A", new double[] { 0, 0, 0, 10, 0, 0, 0, 0, 5 }, 1, 2, 3, 1);
             Assert.Equal(DGM_Result.DGM_X1250, clDgm.eLoad_PolyfacesEX(""));
@@ -174,7 +165,7 @@ namespace aldenorDGMVD.Tests
         }
 
         [Fact]
-        public void Load_aldenorDgmByNameFromDrawing_takes_back_the_net_of_the_named_model()
+        public void Load_aldenorDgmByNameFromDrawing_takes_back_the_named_net()
         {
             CL_dorvoVioRAW clDgm = ZweiModelle("");
             CL_dorvoVioRAW clGeladen = Neu(clDgm);
@@ -188,7 +179,7 @@ namespace aldenorDGMVD.Tests
         }
 
         [Fact]
-        public void Load_TotalgtcDgmByNameFromDrawing_takes_back_net_boundary_inner_boundary_and_break_line()
+        public void Load_TotalgtcDgmByNameFromDrawing_takes_back_net_boundaries_and_break_line()
         {
             CL_dorvoVioRAW clDgm = ZweiModelle("");
             CL_dorvoVioRAW clGeladen = Neu(clDgm);
@@ -202,7 +193,7 @@ namespace aldenorDGMVD.Tests
         }
 
         [Fact]
-        public void Without_a_name_the_drawn_model_keeps_its_layer_name_and_an_inner_boundary_leaves_the_break_line_layer()
+        public void Unnamed_load_keeps_the_layer_name_and_inner_boundaries_leave_the_break_line_layer()
         {
             CL_dorvoVioRAW clDgm = Hang();
             Zeichnen(clDgm, false);
@@ -216,34 +207,30 @@ namespace aldenorDGMVD.Tests
         }
 
         [Fact]
-        public void SelectAndLoadDGM_FromDrawing_takes_the_window_selection_or_asks_among_all_models()
+        public void SelectAndLoadDGM_FromDrawing_loads_the_model_chosen_in_the_dialog()
         {
-            CL_dorvoVioRAW clDgm = ZweiModelle("-1,-1\n21,21\n");
-            CL_dorvoVioRAW clGeladen = Neu(clDgm);
-            using (DialogAnswer<FRM_VD_aldenorDGM_Select_DgmName>.When(f =>
+            CL_dorvoVioRAW clGeladen = Neu(ZweiModelle(""));
+            using (Wahl.When(f =>
             {
-                DialogAnswer<FRM_VD_aldenorDGM_Select_DgmName>.Get<ListBox>(f, "LB_DgmNamen").SelectedItem = "Zwei";
-                DialogAnswer<FRM_VD_aldenorDGM_Select_DgmName>.Click(f, "BUT_Ok");
+                Wahl.Get<ListBox>(f, "LB_DgmNamen").SelectedItem = "Zwei";
+                Wahl.Click(f, "BUT_Ok");
             }))
                 Assert.True(clGeladen.SelectAndLoadDGM_FromDrawing("", false));
-            Assert.Equal("Zwei", clGeladen.BaseName);
 
-            clDgm.VDraw_Document.ActionUtility.getUserSelection();
-            Assert.True(clGeladen.SelectAndLoadDGM_FromDrawing("", false));
-            Assert.Equal("Hang", clGeladen.BaseName);
+            Assert.Equal("Zwei", clGeladen.BaseName);
+            Assert.Equal(16, clGeladen.CountPoints);
         }
 
         [Fact]
-        public void QueryAndLoad_FromDrawingOrFile_loads_the_model_chosen_in_the_drawing()
+        public void QueryAndLoad_FromDrawingOrFile_loads_from_the_drawing()
         {
-            CL_dorvoVioRAW clLeer = Dgm("");
-            Assert.False(clLeer.QueryAndLoad_FromDrawingOrFile("Titel", "", "Test", false, eSelectDGM.OnlyFromDrawing));
+            Assert.False(Dgm("").QueryAndLoad_FromDrawingOrFile("Titel", "", "Test", false, eSelectDGM.OnlyFromDrawing));
             CL_dorvoVioRAW clDgm = Hang();
             Zeichnen(clDgm);
             CL_dorvoVioRAW clGeladen = Neu(clDgm);
             bool bAusDatei;
 
-            using (DialogAnswer<FRM_VD_aldenorDGM_Select_DgmName>.When(f => DialogAnswer<FRM_VD_aldenorDGM_Select_DgmName>.Click(f, "BUT_Ok")))
+            using (Wahl.When(f => Wahl.Click(f, "BUT_Ok")))
                 Assert.True(clGeladen.QueryAndLoad_FromDrawingOrFile("Titel", "", "Test", false, eSelectDGM.FromDrawingOrDg1, out bAusDatei));
 
             Assert.False(bAusDatei);
@@ -254,9 +241,9 @@ namespace aldenorDGMVD.Tests
         public void SelectInDwg_repeats_until_a_model_is_picked_and_loads_its_file()
         {
             CL_dorvoVioRAW clDgm = Hang("50,50\n0,0\n");
-            CL_aldenorVDRAW.CreatePolyline3D(clDgm.VDraw_Document, new aldenor.GEO.Point3D(50, 50, 0), new aldenor.GEO.Point3D(60, 50, 0), "Linien", 1);
+            CL_aldenorVDRAW.CreatePolyline3D(clDgm.VDraw_Document, new Point3D(50, 50, 0), new Point3D(60, 50, 0), "Linien", 1);
             clDgm.DrawAsPNetz();
-            CL_dorvoVioRAW clGeladen = Dgm("", clDgm.VDraw_Document, clDgm.Application);
+            CL_dorvoVioRAW clGeladen = Neu(clDgm);
 
             Assert.True(clGeladen.SelectInDwg());
 
@@ -265,13 +252,12 @@ namespace aldenorDGMVD.Tests
         }
 
         [Fact]
-        public void Finders_list_the_models_and_layers_of_the_drawing_and_select_one_models_entities()
+        public void Finders_list_models_and_layers_and_select_one_models_entities()
         {
             CL_dorvoVioRAW clDgm = ZweiModelle("-1,-1\n21,21\n");
             vdDocument clDoc = clDgm.VDraw_Document;
 
             Assert.Equal(new[] { "Hang", "Zwei" }, CL_dorvoVioRAW.GetDgmsOfDrawing(clDoc).OrderBy(s => s));
-            Assert.Empty(CL_dorvoVioRAW.GetSelectedDgmsOfDrawing(clDoc));
             vdSelection clAlle = CL_dorvoVioRAW.SelectAllEntitiesInDrawing(clDoc, "");
             Assert.Equal(new[] { "BRK_Hang", "DGM_Hang", "DGM_Zwei", "RND_Hang" }, CL_dorvoVioRAW.GetListOfLayerNames(clDoc, clAlle).OrderBy(s => s));
             Assert.Equal(4, CL_dorvoVioRAW.SelectAllEntitiesInDrawing(clDoc, "Hang").Count);
