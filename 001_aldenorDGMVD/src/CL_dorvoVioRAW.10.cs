@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.IO;
 
 using VectorDraw.Professional.vdCollections;
@@ -8,9 +7,7 @@ using VectorDraw.Actions;
 using VectorDraw.Professional.vdPrimaries;
 using VectorDraw.Professional.vdObjects;
 using VectorDraw.Geometry;
-using VectorDraw.Render;
 using System.Windows.Forms;
-using VectorDraw.Professional.Constants;
 
 using aldenor.GEO;
 using aldenor.VDRAW;

@@ -4,9 +4,7 @@ using aldenor.DGM;
 using aldenor.VDRAW;
 
 using VectorDraw.Actions;
-using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.vdObjects;
-using VectorDraw.Professional.vdPrimaries;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.Constants;
 using VectorDraw.Geometry;

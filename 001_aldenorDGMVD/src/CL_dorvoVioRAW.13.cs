@@ -9,21 +9,17 @@
  * field and the m_SS_ lists are state shared between these methods.
  */
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 
-using aldenor;
 using aldenor.GEO;
 using aldenor.VDRAW;
 using aldenor.DGM;
-using aldenor.DGM_VD;
 using aldenor.DGM_VD.Properties;
 //unmanaged
 
 using VectorDraw.Geometry;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdObjects;
-using VectorDraw.Professional.vdPrimaries;
 using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.Constants;
 

@@ -8,10 +8,8 @@
  * base.Application.m_csDGMMatchPS is shared state: the dialog changes it for good, while the
  * overloads change it only during saving.
  */
-using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
 
@@ -19,16 +17,12 @@ using C1.C1Excel;
 
 using VectorDraw.Actions;
 using VectorDraw.Geometry;
-using VectorDraw.Professional.Constants;
 using VectorDraw.Professional.vdCollections;
-using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdObjects;
 using VectorDraw.Professional.vdPrimaries;
 
-using aldenor.Achse;
 using aldenor.DGM;
 using aldenor.DGM_VD.Properties;
-using aldenor.VDRAW;
 
 namespace aldenor.DGM_VD
 {

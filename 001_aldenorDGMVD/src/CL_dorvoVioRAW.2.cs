@@ -10,11 +10,9 @@
  * GrDraw.
  */
 using System;
-using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
-using aldenor;
 using aldenor.GEO;
 using aldenor.DGM;
 using aldenor.VDRAW;

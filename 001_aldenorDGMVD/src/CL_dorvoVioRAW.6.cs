@@ -19,11 +19,9 @@ using aldenor.GEO;
 using aldenor.DGM;
 using aldenor.DGM_VD.Properties;
 using System.Globalization;
-using VectorDraw.Professional.vdFigures;
 using VectorDraw.Render;
 using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.Constants;
-using C1.C1Excel;
 
 namespace aldenor.DGM_VD
 {

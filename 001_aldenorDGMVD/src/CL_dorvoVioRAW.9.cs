@@ -1,6 +1,5 @@
 using System;
 // Using für VDraw
-using VectorDraw.Actions;
 using VectorDraw.Geometry;
 using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.vdFigures;

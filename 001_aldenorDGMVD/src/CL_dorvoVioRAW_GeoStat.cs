@@ -3,7 +3,6 @@
  * the application object to the base class and keeps the document, and Calculate starts the base
  * calculation with the argument false.
  */
-using System.Windows.Forms;
 
 using C1.C1Excel;
 
@@ -13,11 +12,9 @@ using VectorDraw.Professional.Constants;
 using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdObjects;
-using VectorDraw.Professional.vdPrimaries;
 
 using aldenor.Achse;
 using aldenor.DGM;
-using aldenor.VDRAW;
 
 namespace aldenor.DGM_VD
 {

@@ -9,13 +9,10 @@
  * method ends with a single redraw.
  */
 using System;
-using System.Windows.Forms;
 using System.Drawing;
 
-using VectorDraw.Geometry;
 
 using VectorDraw.Professional.vdFigures;
-using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.vdPrimaries;
 using VectorDraw.Professional.vdObjects;
 

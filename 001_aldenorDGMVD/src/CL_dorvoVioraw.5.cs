@@ -19,15 +19,12 @@ namespace aldenor.DGM_VD
   using System.Windows.Forms;
   using System.Drawing;
 
-  using aldenor;
   using aldenor.GEO;
   using aldenor.VDRAW;
   using aldenor.DGM;
 
   using VectorDraw.Geometry;
-  using VectorDraw.Render;
   using VectorDraw.Professional.Constants;
-  using VectorDraw.Professional.vdCollections;
   using VectorDraw.Professional.vdObjects;
   using VectorDraw.Professional.vdPrimaries;
   using VectorDraw.Actions;
