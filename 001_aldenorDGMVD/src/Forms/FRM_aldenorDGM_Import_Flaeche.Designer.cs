@@ -1,6 +1,6 @@
 namespace aldenor.DGM_VD
 {
-    partial class FRM_aldenorDGM_Import_LandXML
+    partial class FRM_aldenorDGM_Import_Flaeche
     {
         private System.ComponentModel.IContainer components = null;
 
@@ -49,7 +49,6 @@ namespace aldenor.DGM_VD
             this.LBL_Auswahl.Location = new System.Drawing.Point(12, 49);
             this.LBL_Auswahl.Name = "LBL_Auswahl";
             this.LBL_Auswahl.TabIndex = 3;
-            this.LBL_Auswahl.Text = "Fläche:";
             // CB_Auswahl
             this.CB_Auswahl.Location = new System.Drawing.Point(90, 46);
             this.CB_Auswahl.Name = "CB_Auswahl";
@@ -71,7 +70,7 @@ namespace aldenor.DGM_VD
             this.BUT_Cancel.TabIndex = 6;
             this.BUT_Cancel.Text = "Abbrechen";
             this.BUT_Cancel.Click += new System.EventHandler(this.BUT_Cancel_Click);
-            // FRM_aldenorDGM_Import_LandXML
+            // FRM_aldenorDGM_Import_Flaeche
             this.AcceptButton = this.BUT_Ok;
             this.CancelButton = this.BUT_Cancel;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
@@ -87,9 +86,8 @@ namespace aldenor.DGM_VD
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "FRM_aldenorDGM_Import_LandXML";
+            this.Name = "FRM_aldenorDGM_Import_Flaeche";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.Text = "Import LandXML";
             this.ResumeLayout(false);
             this.PerformLayout();
         }
