@@ -38,7 +38,6 @@ namespace VectorDraw.Geometry
     /// <summary>A polyline vertex.</summary>
     public partial class Vertex : gPoint
     {
-        public Vertex() { }
         public Vertex(double dX, double dY, double dZ) : base(dX, dY, dZ) { }
     }
 

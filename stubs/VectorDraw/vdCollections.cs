@@ -154,16 +154,6 @@ namespace VectorDraw.Professional.vdCollections
             m_clDocument = clDocument;
         }
 
-        public int Count
-        {
-            get { return m_lItems.Count; }
-        }
-
-        public vdFigure this[int nIndex]
-        {
-            get { return m_lItems[nIndex]; }
-        }
-
         /// <summary>Adds the entity; it gets the document and a new handle if it has none.</summary>
         public void AddItem(vdFigure clFigure)
         {
@@ -206,16 +196,6 @@ namespace VectorDraw.Professional.vdCollections
         internal vdLayers(vdDocument clDocument)
         {
             m_clDocument = clDocument;
-        }
-
-        public int Count
-        {
-            get { return m_lItems.Count; }
-        }
-
-        public vdLayer this[int nIndex]
-        {
-            get { return m_lItems[nIndex]; }
         }
 
         /// <summary>The layer of that name (any case), or null.</summary>

@@ -38,7 +38,7 @@ namespace VectorDraw.Professional.vdObjects
             Layers = new vdLayers(this);
             ActiveLayer = Layers.Add("0");
             Blocks = new vdBlocks(this);
-            Model = new vdLayout(this, "Model") { Handle = NeuesHandle() };
+            Model = new vdLayout(this) { Handle = NeuesHandle() };
             ActiveLayOut = Model;
             Selections = new vdSelections(this);
             Palette = new vdPalette();

@@ -102,8 +102,6 @@ namespace VectorDraw.Professional.vdFigures
     {
         private readonly gPoints m_clVertexList = new gPoints();
 
-        public vd3DFace() { }
-
         public vd3DFace(vdDocument clDocument, gPoint clP1, gPoint clP2, gPoint clP3, gPoint clP4)
         {
             SetUnRegisterDocument(clDocument);
@@ -130,8 +128,6 @@ namespace VectorDraw.Professional.vdFigures
     /// <summary>A line between two points.</summary>
     public partial class vdLine : vdFigure
     {
-        public vdLine() { }
-
         public gPoint StartPoint { get; set; } = new gPoint();
 
         public gPoint EndPoint { get; set; } = new gPoint();
@@ -145,8 +141,6 @@ namespace VectorDraw.Professional.vdFigures
     /// <summary>A point entity.</summary>
     public partial class vdPoint : vdFigure
     {
-        public vdPoint() { }
-
         public gPoint InsertionPoint { get; set; } = new gPoint();
 
         internal override List<gPoint[]> PickPfade()
@@ -202,14 +196,10 @@ namespace VectorDraw.Professional.vdFigures
     /// <summary>An attribute definition inside a block.</summary>
     public partial class vdAttribDef : vdFigure
     {
-        public vdAttribDef() { }
-
         public string TagString { get; set; }
 
         /// <summary>Default value.</summary>
         public string ValueString { get; set; }
-
-        public gPoint InsertionPoint { get; set; } = new gPoint();
     }
 
     /// <summary>An attribute value of a block reference.</summary>

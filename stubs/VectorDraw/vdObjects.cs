@@ -277,19 +277,13 @@ namespace VectorDraw.Professional.vdObjects
             m_clDocument = clDocument;
         }
 
-        /// <summary>Last valid percentage (NaN and infinities are ignored).</summary>
-        public double Percent { get; private set; }
-
         public void start(string csTitle, int nMax)
         {
-            Percent = 0;
             m_clDocument.Protokoll.Add("MeterProgress start " + csTitle);
         }
 
         public void SetProgressBarPercent(double dPercent)
         {
-            if (double.IsNaN(dPercent) || double.IsInfinity(dPercent)) return;
-            Percent = Math.Max(0.0, Math.Min(100.0, dPercent));
         }
 
         public void stop()

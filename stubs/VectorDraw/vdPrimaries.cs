@@ -92,14 +92,11 @@ namespace VectorDraw.Professional.vdPrimaries
     /// <summary>A layout holding entities (the model space is one).</summary>
     public partial class vdLayout : vdPrimary
     {
-        internal vdLayout(vdDocument clDocument, string csName)
+        internal vdLayout(vdDocument clDocument)
         {
             Document = clDocument;
-            Name = csName;
             Entities = new vdEntities(clDocument);
         }
-
-        public string Name { get; set; }
 
         public vdEntities Entities { get; private set; }
     }
@@ -107,7 +104,7 @@ namespace VectorDraw.Professional.vdPrimaries
     /// <summary>A layout split in viewports (never created by the stand-in).</summary>
     public partial class vdLayoutSplit : vdLayout
     {
-        internal vdLayoutSplit(vdDocument clDocument, string csName) : base(clDocument, csName) { }
+        internal vdLayoutSplit(vdDocument clDocument) : base(clDocument) { }
     }
 
     /// <summary>A block definition.</summary>

@@ -166,12 +166,12 @@ namespace aldenorDGMVD.Tests
             Assert.Equal(DGM_Result.DGM_RES_OK, m_clA.Action_MassenberechnungEX(m_clB, clParam, out a, out b, out c, out d));
             Assert.Equal(new[] { 125.0, 125.0, 50.0, 50.0 }, Runde(a, b, c, d));
 
-            int nVorher = m_clDoc.Model.Entities.Count;
+            int nVorher = m_clDoc.Model.Entities.Count();
             CL_dorvoVioRAW clWeg = Dgm("W", x => 3.0, 20, 0, 30, 0, 30, 10);
             clParam.DefineDefaultGrid(m_clA, clWeg);
             Assert.Equal(0, clParam.m_clGridNet.Count_RX);
             Assert.Equal(DGM_Result.DGM_RES_ERR_MASSENBERECHNUNG, m_clA.Action_MassenberechnungEX(clWeg, clParam, out a, out b, out c, out d));
-            Assert.Equal(nVorher, m_clDoc.Model.Entities.Count);
+            Assert.Equal(nVorher, m_clDoc.Model.Entities.Count());
         }
 
         [Fact]

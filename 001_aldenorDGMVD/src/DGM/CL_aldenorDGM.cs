@@ -142,14 +142,12 @@ namespace aldenor.DGM
         public bool MitInnenrand
         {
             get { return m_bMitInnenrand; }
-            set { m_bMitInnenrand = value; }
         }
 
         /// <summary>Datencheck beim Laden (doppelte Punkte melden)</summary>
         public bool MitDatencheck
         {
             get { return m_bMitDatencheck; }
-            set { m_bMitDatencheck = value; }
         }
 
         /// <summary>Im Benutzerkoordinatensystem trianguliert</summary>

@@ -35,7 +35,6 @@ namespace aldenor.DGM
         public double Value
         {
             get { return m_dValue; }
-            set { m_dValue = value; }
         }
 
         /// <summary>
@@ -44,7 +43,6 @@ namespace aldenor.DGM
         public CL_aldenorDGM_Color Color
         {
             get { return m_clColor; }
-            set { m_clColor = value; }
         }
 
         /// <summary>
@@ -53,7 +51,6 @@ namespace aldenor.DGM
         public bool IsGreaterEqualItem
         {
             get { return m_bIsGreaterEqualItem; }
-            set { m_bIsGreaterEqualItem = value; }
         }
         #endregion Eigenschaften
     }

@@ -1,7 +1,6 @@
 /*
- * Basisklasse der geostatistischen Berechnung (CL_dorvoVioRAW_GeoStat leitet davon ab). Sie hält
- * das Anwendungsobjekt. Was die Berechnung BvMuS_Calculate liest und schreibt, zeigt keine Datei
- * dieses Quellstands (der Adapter ruft sie nur mit false auf und wertet nichts aus); sie ist
+ * Basisklasse der geostatistischen Berechnung (CL_dorvoVioRAW_GeoStat leitet davon ab). Was
+ * die Berechnung BvMuS_Calculate liest und schreibt, zeigt keine Datei dieses Quellstands (der Adapter ruft sie nur mit false auf und wertet nichts aus); sie ist
  * deshalb nicht Teil dieses Quellstands und meldet das.
  */
 using System;
@@ -13,19 +12,13 @@ namespace aldenor.DGM
     /// </summary>
     public class CL_aldenorDGM_GeoStat
     {
-        #region Variablen
-        /// <summary>das Anwendungsobjekt (Einstellungen)</summary>
-        protected CL_aldenorDGM_App m_clDgmApp;
-        #endregion Variablen
-
         #region Konstruktor
         /// <summary>
-        /// hält das Anwendungsobjekt
+        /// Basis mit dem Anwendungsobjekt (die Berechnung liest es nicht)
         /// </summary>
         /// <param name="clDgmApp">Anwendungsobjekt</param>
         public CL_aldenorDGM_GeoStat(CL_aldenorDGM_App clDgmApp)
         {
-            m_clDgmApp = clDgmApp;
         }
         #endregion Konstruktor
 

@@ -37,7 +37,6 @@ namespace aldenor.DGM
         public string PunktNr
         {
             get { return m_csPunktNr; }
-            set { m_csPunktNr = value; }
         }
 
         /// <summary>Attribut des Punktes (z. B. Höhe einer zweiten Fläche)</summary>

@@ -17,7 +17,6 @@ namespace aldenor.DGM_VD
     {
         #region Membervariablen
 
-        private CL_dorvoVioRAW m_clDgm = null;
         private CL_aldenorDGM_Parameter_Massen m_clParameter = null;
 
         #endregion Membervariablen
@@ -27,7 +26,6 @@ namespace aldenor.DGM_VD
         public Frm_aldenorDGM_Massenberechnung(CL_dorvoVioRAW clDgm, CL_aldenorDGM_Parameter_Massen clParameter)
         {
             InitializeComponent();
-            m_clDgm = clDgm;
             m_clParameter = clParameter.Clone();
             if (clParameter.m_clGridNet != null) m_clParameter.m_clGridNet = RasterKopie(clParameter.m_clGridNet);
 

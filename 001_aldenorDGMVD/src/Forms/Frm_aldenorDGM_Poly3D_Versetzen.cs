@@ -16,7 +16,6 @@ namespace aldenor.DGM_VD
     {
         #region Membervariablen
 
-        private CL_dorvoVioRAW m_clDgm = null;
         private CL_aldenorPolyOffsetParameter m_clParameter = null;
         private bool m_bPlotHilfslinien = true;
         private bool m_bPlotPolygon = false;
@@ -28,7 +27,6 @@ namespace aldenor.DGM_VD
         public Frm_aldenorDGM_Poly3D_Versetzen(CL_dorvoVioRAW clDgm, CL_aldenorPolyOffsetParameter clParameter)
         {
             InitializeComponent();
-            m_clDgm = clDgm;
             m_clParameter = Kopie(clParameter);
 
             EDT_Layer.Text = m_clParameter.m_csLayer;

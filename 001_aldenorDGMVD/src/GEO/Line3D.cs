@@ -21,11 +21,6 @@ namespace aldenor.GEO
 
         #region Konstruktoren
 
-        /// <summary>Strecke (0,0,0)-(0,0,0).</summary>
-        public Line3D()
-        {
-        }
-
         /// <summary>Strecke aus Kopien der beiden Punkte.</summary>
         public Line3D(Point3D clPkt0, Point3D clPkt1)
         {
