@@ -187,36 +187,51 @@ namespace VectorDraw.Professional.vdCollections
         }
     }
 
-    /// <summary>The layers of a document.</summary>
-    public partial class vdLayers : IEnumerable<vdLayer>
+    /// <summary>Named items of a document (layers, blocks): found by name in any case, added once.</summary>
+    public abstract partial class vdNamedItems<T> : IEnumerable<T> where T : vdPrimary
     {
-        private readonly List<vdLayer> m_lItems = new List<vdLayer>();
-        private readonly vdDocument m_clDocument;
+        private readonly List<T> m_lItems = new List<T>();
+        protected readonly vdDocument m_clDocument;
 
-        internal vdLayers(vdDocument clDocument)
+        internal vdNamedItems(vdDocument clDocument)
         {
             m_clDocument = clDocument;
         }
 
-        /// <summary>The layer of that name (any case), or null.</summary>
-        public vdLayer FindName(string csName)
+        protected abstract string NameVon(T clItem);
+
+        protected abstract T Neu(string csName);
+
+        /// <summary>The item of that name (any case), or null.</summary>
+        public T FindName(string csName)
         {
-            foreach (vdLayer clLayer in m_lItems)
-                if (string.Equals(clLayer.Name, csName, StringComparison.OrdinalIgnoreCase)) return clLayer;
+            foreach (T clItem in m_lItems)
+                if (string.Equals(NameVon(clItem), csName, StringComparison.OrdinalIgnoreCase)) return clItem;
             return null;
         }
 
-        /// <summary>Adds a layer (returns the existing one of that name).</summary>
-        public vdLayer Add(string csName)
+        /// <summary>Adds an item (returns the existing one of that name).</summary>
+        public T Add(string csName)
         {
-            vdLayer clLayer = FindName(csName);
-            if (clLayer != null) return clLayer;
-            clLayer = new vdLayer { Name = csName, Document = m_clDocument, Handle = m_clDocument.NeuesHandle() };
-            m_lItems.Add(clLayer);
-            return clLayer;
+            T clItem = FindName(csName);
+            if (clItem != null) return clItem;
+            clItem = Neu(csName);
+            clItem.Handle = m_clDocument.NeuesHandle();
+            m_lItems.Add(clItem);
+            return clItem;
         }
 
-        public IEnumerator<vdLayer> GetEnumerator()
+        public int Count
+        {
+            get { return m_lItems.Count; }
+        }
+
+        public T this[int nIndex]
+        {
+            get { return m_lItems[nIndex]; }
+        }
+
+        public IEnumerator<T> GetEnumerator()
         {
             return m_lItems.GetEnumerator();
         }
@@ -227,44 +242,24 @@ namespace VectorDraw.Professional.vdCollections
         }
     }
 
-    /// <summary>The block definitions of a document.</summary>
-    public partial class vdBlocks : IEnumerable<vdBlock>
+    /// <summary>The layers of a document.</summary>
+    public partial class vdLayers : vdNamedItems<vdLayer>
     {
-        private readonly List<vdBlock> m_lItems = new List<vdBlock>();
-        private readonly vdDocument m_clDocument;
+        internal vdLayers(vdDocument clDocument) : base(clDocument) { }
 
-        internal vdBlocks(vdDocument clDocument)
-        {
-            m_clDocument = clDocument;
-        }
+        protected override string NameVon(vdLayer clLayer) { return clLayer.Name; }
 
-        public int Count
-        {
-            get { return m_lItems.Count; }
-        }
+        protected override vdLayer Neu(string csName) { return new vdLayer { Name = csName, Document = m_clDocument }; }
+    }
 
-        public vdBlock this[int nIndex]
-        {
-            get { return m_lItems[nIndex]; }
-        }
+    /// <summary>The block definitions of a document.</summary>
+    public partial class vdBlocks : vdNamedItems<vdBlock>
+    {
+        internal vdBlocks(vdDocument clDocument) : base(clDocument) { }
 
-        /// <summary>The block of that name (any case), or null.</summary>
-        public vdBlock FindName(string csName)
-        {
-            foreach (vdBlock clBlock in m_lItems)
-                if (string.Equals(clBlock.Name, csName, StringComparison.OrdinalIgnoreCase)) return clBlock;
-            return null;
-        }
+        protected override string NameVon(vdBlock clBlock) { return clBlock.Name; }
 
-        /// <summary>Adds an empty block (returns the existing one of that name).</summary>
-        public vdBlock Add(string csName)
-        {
-            vdBlock clBlock = FindName(csName);
-            if (clBlock != null) return clBlock;
-            clBlock = new vdBlock(m_clDocument, csName) { Handle = m_clDocument.NeuesHandle() };
-            m_lItems.Add(clBlock);
-            return clBlock;
-        }
+        protected override vdBlock Neu(string csName) { return new vdBlock(m_clDocument, csName); }
 
         /// <summary>A block from a drawing file: the stand-in reads no drawing files, so the
         /// block is defined empty under the file's name (without folder and extension).</summary>
@@ -272,16 +267,6 @@ namespace VectorDraw.Professional.vdCollections
         {
             if (string.IsNullOrEmpty(csFileName)) return null;
             return Add(Path.GetFileNameWithoutExtension(csFileName));
-        }
-
-        public IEnumerator<vdBlock> GetEnumerator()
-        {
-            return m_lItems.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return m_lItems.GetEnumerator();
         }
     }
 }

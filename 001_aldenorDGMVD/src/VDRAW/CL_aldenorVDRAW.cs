@@ -889,6 +889,16 @@ namespace aldenor.VDRAW
     /// </summary>
     public static vdHandle GetPolygon(vdDocument clVdDocument, string csPrompt)
     {
+      vdFigure clFigure = WaehleObjekt(clVdDocument, csPrompt, f => f is vdPolyline, "\r\nKeine Polylinie gewählt.");
+      return clFigure == null ? null : clFigure.Handle;
+    }
+
+    /// <summary>
+    /// Wiederholt die Objektwahl, bis ein passendes Objekt gewählt ist (sonst Meldung);
+    /// null bei Abbruch oder Enter.
+    /// </summary>
+    private static vdFigure WaehleObjekt(vdDocument clVdDocument, string csPrompt, Predicate<vdFigure> fnPasst, string csMeldung)
+    {
       while (true)
       {
         vdFigure clFigure;
@@ -896,11 +906,11 @@ namespace aldenor.VDRAW
         clVdDocument.Prompt(csPrompt);
         StatusCode eStatus = clVdDocument.ActionUtility.getUserEntity(out clFigure, out clPickPkt);
         clVdDocument.Prompt(null);
-        if (eStatus == StatusCode.Success && clFigure is vdPolyline)
-          return clFigure.Handle;
+        if (eStatus == StatusCode.Success && fnPasst(clFigure))
+          return clFigure;
         if (eStatus != StatusCode.Success && eStatus != StatusCode.Error)
           return null;
-        clVdDocument.Prompt("\r\nKeine Polylinie gewählt.");
+        clVdDocument.Prompt(csMeldung);
         clVdDocument.Prompt(null);
       }
     }
@@ -1033,23 +1043,11 @@ namespace aldenor.VDRAW
     /// </summary>
     public static vdHandle GetPolygon_LineArc(vdDocument clVdDocument, string csPrompt)
     {
-      while (true)
-      {
-        vdFigure clFigure;
-        gPoint clPickPkt;
-        clVdDocument.Prompt(csPrompt);
-        StatusCode eStatus = clVdDocument.ActionUtility.getUserEntity(out clFigure, out clPickPkt);
-        clVdDocument.Prompt(null);
-        if (eStatus == StatusCode.Success && Is3DLineObject(clFigure))
-        {
-          clFigure.HighLight = true;
-          return clFigure.Handle;
-        }
-        if (eStatus != StatusCode.Success && eStatus != StatusCode.Error)
-          return null;
-        clVdDocument.Prompt("\r\nKeine Polylinie, Linie oder Bogen gewählt.");
-        clVdDocument.Prompt(null);
-      }
+      vdFigure clFigure = WaehleObjekt(clVdDocument, csPrompt, Is3DLineObject, "\r\nKeine Polylinie, Linie oder Bogen gewählt.");
+      if (clFigure == null)
+        return null;
+      clFigure.HighLight = true;
+      return clFigure.Handle;
     }
 
     /// <summary>
