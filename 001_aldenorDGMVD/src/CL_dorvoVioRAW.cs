@@ -651,7 +651,7 @@ namespace aldenor.DGM_VD
         public static bool IstDGM(vdFigure clVdFigure, int nMatchKennung, string csBaseName)
         {
             vdXProperties xData = clVdFigure.XProperties;
-            if (xData == null)
+            if (xData == null || xData.Count <= 1)
                 return false;
 
             if (xData[0].Name != m_csApplicationName)

@@ -220,8 +220,7 @@ namespace VectorDraw.Professional.vdObjects
         public object PropValue { get; set; }
     }
 
-    /// <summary>The named values of an object, in the order added; an index beyond the end
-    /// gives an empty item (no name, no value).</summary>
+    /// <summary>The named values of an object, in the order added.</summary>
     public partial class vdXProperties
     {
         private readonly List<vdXProperty> m_lItems = new List<vdXProperty>();
@@ -233,7 +232,7 @@ namespace VectorDraw.Professional.vdObjects
 
         public vdXProperty this[int nIndex]
         {
-            get { return (nIndex >= 0 && nIndex < m_lItems.Count) ? m_lItems[nIndex] : new vdXProperty(); }
+            get { return m_lItems[nIndex]; }
         }
 
         /// <summary>Appends a new item with that name.</summary>
