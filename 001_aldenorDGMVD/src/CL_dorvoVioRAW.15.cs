@@ -126,16 +126,30 @@ namespace aldenor.DGM_VD
         int nIndLastCreated = -1;
         int nPktLastCreated = -1;
         int nIndex = -1;
+        double dZ;
+        Point3D clDgmPkt = new Point3D();
 
         for(int nInd = m_nDynDGM_Start; nInd <= m_nDynDGM_End; ++nInd)
           {
             if(nIndLastCreated >= 0)
               {
-                // zu nahe am letzten Querschnitt, schon im Streifen oder gegen die Richtung: auslassen
+                // zu nahe am letzten Querschnitt, schon im Streifen oder gegen die Richtung: auslassen; endet der Streifen
+                // dann noch unter dem Netz, wird der letzte Querschnitt 0.05 weiter auf das Netz gelegt (wie Einhängeknicke im Raster)
                 if((m_vclDynDGM_Pkt_Li[nIndLastCreated].Distance2D(m_vclDynDGM_Pkt_Li[nInd]) <= dDistMaxToSkip)
                   || (m_vclDynDGM_Pkt_Mi[nIndLastCreated].Distance2D(m_vclDynDGM_Pkt_Mi[nInd]) <= dDistMaxToSkip)
                   || (m_vclDynDGM_Pkt_Re[nIndLastCreated].Distance2D(m_vclDynDGM_Pkt_Re[nInd]) <= dDistMaxToSkip))
-                  continue;
+                  {
+                    if(nInd < m_nDynDGM_End || !(PunktUnterhalbVomDGM(m_vclDynDGM_Pkt_Li[nIndLastCreated], out dZ, ref clDgmPkt)
+                      || PunktUnterhalbVomDGM(m_vclDynDGM_Pkt_Mi[nIndLastCreated], out dZ, ref clDgmPkt)
+                      || PunktUnterhalbVomDGM(m_vclDynDGM_Pkt_Re[nIndLastCreated], out dZ, ref clDgmPkt)))
+                      continue;
+                    foreach(System.Collections.Generic.List<Point3D> vclPkt in new[] { m_vclDynDGM_Pkt_Li, m_vclDynDGM_Pkt_Mi, m_vclDynDGM_Pkt_Re })
+                      {
+                        vclPkt[nInd].Set(vclPkt[nIndLastCreated]);
+                        vclPkt[nInd].AddOffset2D_RiWklGon(m_dDynDGM_GlobalDirection, 0.05);
+                        InterpolPktHoehe(vclPkt[nInd], out nIndex);
+                      }
+                  }
                 if(clCreatedPNetz.SucheDreieckFuerPkt(m_vclDynDGM_Pkt_Li[nInd], 0) >= 0
                   || clCreatedPNetz.SucheDreieckFuerPkt(m_vclDynDGM_Pkt_Mi[nInd], 0) >= 0
                   || clCreatedPNetz.SucheDreieckFuerPkt(m_vclDynDGM_Pkt_Re[nInd], 0) >= 0)

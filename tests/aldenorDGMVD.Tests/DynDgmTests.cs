@@ -15,13 +15,13 @@ namespace aldenorDGMVD.Tests
     public class DynDgmTests
     {
         #region Gelände und Werkzeug
-        /// <summary>Ebenes Modell in Höhe 100, Punkte im 5-m-Raster über 0..60 x 0..40, gespeichert als .dg1</summary>
-        private static CL_dorvoVioRAW Eben(out vdDocument clDoc)
+        /// <summary>Ebenes Modell in Höhe 100, Punkte im 5-m-Raster über 0..60 x 0..40 (oder die Zeilen vcsKoo), gespeichert als .dg1</summary>
+        private static CL_dorvoVioRAW Eben(out vdDocument clDoc, string[] vcsKoo = null)
         {
             string csOrdner = Path.Combine(Path.GetTempPath(), "dyn_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(csOrdner);
             string csKoo = Path.Combine(csOrdner, "eben.koo");
-            File.WriteAllLines(csKoo, Enumerable.Range(0, 13 * 9).Select(i => string.Format(CultureInfo.InvariantCulture, "{0} {1} 100", i % 13 * 5, i / 13 * 5)));
+            File.WriteAllLines(csKoo, vcsKoo ?? Enumerable.Range(0, 13 * 9).Select(i => string.Format(CultureInfo.InvariantCulture, "{0} {1} 100", i % 13 * 5, i / 13 * 5)));
             clDoc = new vdDocument { CommandLineInput = new StringReader(""), CommandLineOutput = new StringWriter() };
             CL_dorvoVioRAW clDgm = new CL_dorvoVioRAW(new CL_aldenorDGM_App(), clDoc);
             clDgm.FileName_Pkt = csKoo;
@@ -67,6 +67,23 @@ namespace aldenorDGMVD.Tests
             foreach (double[] p in new[] { new[] { 5.0, 5 }, new[] { 30.0, 30 }, new[] { 30.0, 24.3 }, new[] { 30.0, 20.3 }, new[] { 55.0, 22.3 }, new[] { 8.0, 22.3 } })
                 Assert.Equal(100.0, Hoehe(clGeladen, p[0], p[1]), 6);
             Assert.True(clGeladen.Punkte.Count > 117 && Enumerable.Range(0, clGeladen.Punkte.Count).All(i => Math.Abs(clGeladen.Punkte[i].Attribut - 100) < 1e-9));
+        }
+
+        /// <summary>Issue 18: der Streifen im Netz endet am Austritt auf dem Gelände, dahinter bleibt das Gelände</summary>
+        [Fact]
+        public void NetzStreifenEndetAmAustrittAufDemGelaende()
+        {
+            vdDocument clDoc;
+            Func<double, double, double> s = (x, y) => 100 + 0.1 * x + 0.05 * y;
+            CL_dorvoVioRAW clDgm = Eben(out clDoc, new[] { "0 0 100", "10 0 101", "20 0 102", "30 0 103", "0 20 101", "10 20 102", "20 20 103", "30 20 104" });
+            clDgm.DynDGM_Init(false, false, true, eDynDGM_Algorithmus.Using_DGM);
+            double[] vdMi = { 1, -2, -2, -2, 5 }; // Anfahrt bei x = 4, Schnitt bei 5..7, Austritt bei 8
+            for (int k = 0; k < 5; k++)
+                clDgm.DynDGM_Add_Points(new Point3D(4 + k, 7, s(4 + k, 7) + Math.Max(1, vdMi[k])), new Point3D(4 + k, 5, s(4 + k, 5) + vdMi[k]),
+                    new Point3D(4 + k, 3, s(4 + k, 3) + Math.Max(1, vdMi[k])), false, false);
+            for (double x = 0; x <= 30; x += 0.5)
+                for (double y = 0; y <= 20 && x != 4.5; y += 0.5)
+                    Assert.Equal(s(x, y) - (x >= 5 && x <= 7 ? Math.Max(0, 2 - Math.Abs(y - 5)) : 0), Hoehe(clDgm, x, y), 6);
         }
 
         [Fact]
