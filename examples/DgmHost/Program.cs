@@ -177,7 +177,7 @@ namespace DgmHost
             t["DrawGridNet_3DWerteFarbe"] = () => { var g = Grid3D(); M.DrawGridNet(g, M.GetMidPointDataArray(g), System.Drawing.Color.FromName(S("Farbname")), B("mit Farbe"), App.ColorScales.ColorScaleToUse, S("Layer")); return null; };
             t["DrawGridNet_3DHorizont"] = () => { var g = Grid3D(); M.DrawGridNet(g, Horizont(M.GetMidPointDataArray(g)), 0, B("mit Farbe"), App.ColorScales.ColorScaleToUse, S("Layer")); return null; };
             t["DrawGridNet_3DHorizontFarbe"] = () => { var g = Grid3D(); M.DrawGridNet(g, Horizont(M.GetMidPointDataArray(g)), 0, System.Drawing.Color.FromName(S("Farbname")), B("mit Farbe"), App.ColorScales.ColorScaleToUse, S("Layer")); return null; };
-            t["DrawGridNet_Extended"] = () => M.DrawGridNet(new aldenorGridNetExtended(), M.CurrentColor, B("mit Farbe"), (byte)I("Alpha"), App.ColorScales.ColorScaleToUse, S("Layer"), false);
+            t["DrawGridNet_Extended"] = () => M.DrawGridNet(aldenorGridNetExtended.Deserialize(S("Rasterdatei (.dg4x)")), M.CurrentColor, B("mit Farbe"), (byte)I("Alpha"), App.ColorScales.ColorScaleToUse, S("Layer"), false);
             t["GetPointDataArray"] = () => M.GetPointDataArray(Grid());
             t["GetMidPointDataArray"] = () => M.GetMidPointDataArray(Grid());
             t["FillGridNet"] = () => { var g = Grid(); M.FillGridNet(g, M.GetMidPointDataArray(g), double.NaN, App.ColorScales.ColorScaleToUse, I("Transparenz"), B("mit Rand"), S("Layer")); return null; };
