@@ -405,7 +405,7 @@ namespace aldenor.DGM_VD
         {
             for (int nI = 0; nI < this.Punkte.Count; nI++)
             {
-                if (this.Punkte[nI].Koordinaten.Distance3D(clOldPoint) < this.Application.m_dPktFangRadius)
+                if (this.Punkte[nI].Koordinaten.Distance2D(clOldPoint) < this.Application.m_dPktFangRadius)
                 {
                     clOldPoint.Z = this.Punkte[nI].Koordinaten.Z;
                     return nI;

@@ -58,11 +58,13 @@ namespace aldenorDGMVD.Tests
         [Fact]
         public void Edit_height_move_and_scale_are_saved_on_eXit()
         {
-            CL_dorvoVioRAW clDgm = Modell("Hoehe\n10.31,10,103\n120\nESC\nMoveZ\n2\nScaleZ\n2\neXit\n");
+            // the net is not redrawn: a later pick snaps at the old height 103
+            CL_dorvoVioRAW clDgm = Modell("Hoehe\n10.31,10,103\n120\n10.31,10,103\n130\nESC\nMoveZ\n2\nScaleZ\n2\nHoehe\n10.31,10,103\n150\nESC\neXit\n");
             Assert.True(clDgm.Edit());
             Assert.Contains("Neue Höhe <103>", m_clAusgabe.ToString());
+            Assert.Contains("Neue Höhe <264>", m_clAusgabe.ToString());
             CL_aldenorDGM clNeu = Gespeichert(clDgm);
-            Assert.Equal(244.0, clNeu.Punkte[Pkt(clNeu, "P6")].Koordinaten.Z, 9);
+            Assert.Equal(150.0, clNeu.Punkte[Pkt(clNeu, "P6")].Koordinaten.Z, 9);
             Assert.Equal(204.0, clNeu.Punkte[Pkt(clNeu, "P1")].Koordinaten.Z, 9);
         }
 
