@@ -287,7 +287,7 @@ namespace aldenor.DGM_VD
 
           // KZ
           if (clAktFileFormat.ColumnSymbol > 0)
-            csKzSymbol = (string)clSheet[iRows, clAktFileFormat.ColumnSymbol - 1].Value;
+            csKzSymbol = Convert.ToString(clSheet[iRows, clAktFileFormat.ColumnSymbol - 1].Value);
           else
             csKzSymbol = clAktFileFormat.StdKzSymbol;
 

@@ -25,13 +25,13 @@ namespace aldenorDGMVD.Tests
         private readonly vdDocument m_clDoc = new vdDocument { CommandLineInput = new StringReader(""), CommandLineOutput = new StringWriter() };
         private readonly CL_dorvoVioRAW m_clDgm;
 
-        /// <summary>Symbol files Baum and Schacht (empty: the stand-in reads none) and a two-entry table, all in UserIniPath</summary>
+        /// <summary>Symbol files Baum and Schacht (empty: the stand-in reads none) and a table of three codes (one numeric), all in UserIniPath</summary>
         public PunktsymbolTests()
         {
             Directory.CreateDirectory(m_csOrdner);
             File.WriteAllText(Path.Combine(m_csOrdner, "Baum.vdf"), "");
             File.WriteAllText(Path.Combine(m_csOrdner, "Schacht.vdf"), "");
-            File.WriteAllText(Path.Combine(m_csOrdner, "sym.syt"), "B;Baum;Baum;-1;-2\nS;Schacht;Schacht;2;3;1;1;1;1\n");
+            File.WriteAllText(Path.Combine(m_csOrdner, "sym.syt"), "B;Baum;Baum;-1;-2\nS;Schacht;Schacht;2;3;1;1;1;1\n1;Schacht;Schacht;2;3;1;1;1;1\n");
             m_clDgm = new CL_dorvoVioRAW(new CL_aldenorDGM_App { UserIniPath = m_csOrdner }, m_clDoc);
         }
 
@@ -80,7 +80,7 @@ namespace aldenorDGMVD.Tests
         [InlineData(eDGM_KooFileType.EXCEL)]
         public void LoadPktSymbole_inserts_symbols_with_number_and_height_and_joins_polylines_up_to_the_end_mark(eDGM_KooFileType eTyp)
         {
-            Laden(eTyp, "PNr;X;Y;Z;KZ;Ende\n1;100;200;50.5;B\n2;110;200;51;B\n3;120;205;52;S\n;;;;;E\n4;130;210;53;S\n5;140;215;54;X",
+            Laden(eTyp, "PNr;X;Y;Z;KZ;Ende\n1;100;200;50.5;B\n2;110;200;51;B\n3;120;205;52;S\n;;;;;E\n4;130;210;53;1\n5;140;215;54;X",
                 f => { f.UseDefaultFormat = false; f.UseKzPolyEnd = true; f.PatternPolyEnd = "E"; f.CreatePolyline = true; });
 
             List<vdInsert> vclIns = Alle<vdInsert>();
