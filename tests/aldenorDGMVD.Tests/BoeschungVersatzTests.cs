@@ -83,6 +83,19 @@ namespace aldenorDGMVD.Tests
         }
 
         [Fact]
+        public void Slope_toes_at_a_corner_lie_on_the_mitre_4m_from_both_sides()
+        {
+            CL_dorvoVioRAW clDgm = Dgm();
+            // left turn of 90 degrees, falling to the inner side
+            PolyLine3D clPoly = Poly(2, 2, 10, 18, 2, 10, 18, 18, 10), clHorizont = null, clKante = null;
+            List<Line3D> vclHilfslinien = null;
+            Assert.True(CL_aldenorDGM_Boeschung.Create_BoeschungToHorizont(clPoly, Param(8), ref clHorizont, ref clKante));
+            Assert.Equal("(2,6,8) (6,6,8) (10,6,8) (14,6,8) (14,6,8) (14,6,8) (14,10,8) (14,14,8) (14,18,8)", Text(clHorizont));
+            Assert.True(CL_aldenorDGM_Boeschung.Create_BoeschungFromPoly(clDgm, clPoly, Param(), ref clKante, ref vclHilfslinien));
+            Assert.Equal(Text(clHorizont), Text(clKante));
+        }
+
+        [Fact]
         public void Slope_rises_to_the_other_side_under_higher_terrain_and_stations_off_the_model_stay_undefined()
         {
             CL_dorvoVioRAW clDgm = Dgm();

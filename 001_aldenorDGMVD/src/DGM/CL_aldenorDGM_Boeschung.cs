@@ -74,7 +74,7 @@ namespace aldenor.DGM
             for (int i = 0; i < vclStation.Count; i++)
             {
                 Point3D clSta = vclStation[i], clQuer = vclQuer[i];
-                double dS = dSeite * (clSta.Z - clParameter.m_dHorizont) * clParameter.m_dNeigung / Laenge(clQuer);
+                double dS = dSeite * (clSta.Z - clParameter.m_dHorizont) * clParameter.m_dNeigung;
                 clPolyBasis.Add(new Point3D(clSta));
                 clPolyHorizont.Add(new Point3D(clSta.X + dS * clQuer.X, clSta.Y + dS * clQuer.Y, clParameter.m_dHorizont));
             }
@@ -97,7 +97,7 @@ namespace aldenor.DGM
 
             // 1 = fällt zur gewählten Seite, -1 = steigt zur anderen Seite
             double dFall = (clSta.Z >= clGelaende.Z) ? 1.0 : -1.0;
-            double dFaktor = (clParameter.m_bDoLinksVomPolygon ? dFall : -dFall) / Laenge(clQuer);
+            double dFaktor = clParameter.m_bDoLinksVomPolygon ? dFall : -dFall;
             Func<double, Point3D> fnPunkt = s => new Point3D(clSta.X + s * dFaktor * clQuer.X, clSta.Y + s * dFaktor * clQuer.Y,
                 clSta.Z - dFall * s / clParameter.m_dNeigung);
             // > 0, solange die Böschung das Gelände nicht erreicht hat; NaN außerhalb des DGMs
@@ -188,12 +188,6 @@ namespace aldenor.DGM
                 vclStation.Add(new Point3D(vclPkt[nPkt - 1]));
                 vclQuer.Add(aclGehrung[nPkt - 1]);
             }
-        }
-
-        /// <summary>Länge eines Richtungsvektors im Grundriss</summary>
-        private static double Laenge(Point3D clVektor)
-        {
-            return Math.Sqrt(clVektor.X * clVektor.X + clVektor.Y * clVektor.Y);
         }
         #endregion Hilfsmethoden
     }
