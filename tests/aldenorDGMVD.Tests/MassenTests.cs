@@ -186,6 +186,27 @@ namespace aldenorDGMVD.Tests
         }
 
         [Fact]
+        public void Massenbilanz_writes_both_models_as_REB_data_sets_only_with_the_flag()
+        {
+            var clParam = new CL_aldenorDGM_Parameter_Massen();
+            CL_aldenorDGM_AufAbtragRaster clR = null;
+            double a, b, c, d;
+            string csReb = Path.Combine(m_csDir, "A_B.reb");
+            Assert.True(m_clA.Massenbilanz(m_clB, clParam, ref clR, out a, out b, out c, out d) && !File.Exists(csReb));
+            clParam.m_bCreateREB22 = true;
+            Assert.True(m_clA.Massenbilanz(m_clB, clParam, ref clR, out a, out b, out c, out d));
+            Assert.Equal(new[] { "A", "B" }, CL_aldenorDGM_Import.REB_Datensaetze(csReb));
+            foreach (CL_dorvoVioRAW clModell in new[] { m_clA, m_clB })
+            {
+                var clNeu = new CL_dorvoVioRAW(new CL_aldenorDGM_App(), m_clDoc);
+                Assert.True(CL_aldenorDGM_Import.Importieren(clNeu, m_csDir, csReb, clModell.BaseName, false, CL_aldenorDGM_Import.LeseREB));
+                Func<CL_dorvoVioRAW, IEnumerable<double[]>> fnPunkte = m => Enumerable.Range(0, m.Punkte.Count).Select(i => new[] { m.Punkte[i].Koordinaten.X, m.Punkte[i].Koordinaten.Y, m.Punkte[i].Koordinaten.Z });
+                Assert.Equal(fnPunkte(clModell), fnPunkte(clNeu));
+                Assert.Equal(clModell.Dreiecke.Count, clNeu.Dreiecke.Count);
+            }
+        }
+
+        [Fact]
         public void Volume_rules_cells_sum_to_totals_sign_follows_the_order_and_the_dg3_keeps_them()
         {
             var clParam = new CL_aldenorDGM_Parameter_Massen { m_bCreateDG3 = true };

@@ -10,9 +10,14 @@
  *   bool ImBksTrianguliert, UCS (vier Doubles)
  *   int n, dann n mal X Y Z Attribut (Z = Höhe dieses DGMs, Attribut = Höhe des zweiten DGMs)
  *   int m, dann m mal drei Punktindizes (int)
+ *
+ * REB-Datei (22) mit m_bCreateREB22: <Name dieses DGMs>_<Name von DGM 2>.reb im Ordner des
+ * Differenzmodells (.dg3); beide Modelle der Bilanz als je ein Datensatz in den Spalten, die
+ * Import_REB_Dialog liest: 00 mit dem Namen des DGMs, 45 je Punkt (Punktnummer = Index + 1), 58 je Dreieck.
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using aldenor.GEO;
 
@@ -282,7 +287,8 @@ namespace aldenor.DGM
         /// Massenbilanz zwischen diesem Modell (Bestand) und clDgm2: Auftrag, wo clDgm2 höher liegt,
         /// Abtrag, wo es tiefer liegt, beide positiv, mit ihren Grundflächen über der gemeinsamen
         /// Fläche. Mit clParameter.m_bMitRaster auch je Zelle des Rasters nach clRaster. Schreibt das
-        /// Differenzmodell nach clDgm2.FileName_Dg3, wenn Flächen gezeichnet oder behalten werden.
+        /// Differenzmodell nach clDgm2.FileName_Dg3, wenn Flächen gezeichnet oder behalten werden,
+        /// und mit clParameter.m_bCreateREB22 beide Modelle in die REB-Datei (22).
         /// FALSE, wenn sich die Modelle nicht überdecken.
         /// </summary>
         public bool Massenbilanz(CL_aldenorDGM clDgm2, CL_aldenorDGM_Parameter_Massen clParameter, ref CL_aldenorDGM_AufAbtragRaster clRaster,
@@ -331,6 +337,8 @@ namespace aldenor.DGM
                 clDiff.m_clUCS.Set(m_clUCS);
                 clDiff.SchreibeDg3(clDgm2.FileName_Dg3);
             }
+            if (clParameter.m_bCreateREB22 && !string.IsNullOrEmpty(clDgm2.FileName_Dg3))
+                SchreibeReb22(Path.Combine(Path.GetDirectoryName(clDgm2.FileName_Dg3), BaseName + "_" + clDgm2.BaseName + ".reb"), clDgm2);
             return true;
         }
 
@@ -485,6 +493,23 @@ namespace aldenor.DGM
                     clWriter.Write(clDr.m_lIndPkt1); clWriter.Write(clDr.m_lIndPkt2); clWriter.Write(clDr.m_lIndPkt3);
                 }
             }
+        }
+
+        /// <summary>Schreibt dieses Modell und clDgm2 als zwei REB-Datensätze (00, 45, 58) nach csDatei</summary>
+        private void SchreibeReb22(string csDatei, CL_aldenorDGM clDgm2)
+        {
+            using (StreamWriter clWriter = new StreamWriter(csDatei))
+                foreach (CL_aldenorDGM clModell in new CL_aldenorDGM[] { this, clDgm2 })
+                {
+                    clWriter.WriteLine("00" + clModell.BaseName);
+                    for (int i = 0; i < clModell.m_clPunkte.Count; i++)
+                    {
+                        Point3D p = clModell.m_clPunkte[i].Koordinaten;
+                        clWriter.WriteLine(string.Format(CultureInfo.InvariantCulture, "45{0,7}{1,11:F3}{2,11:F3}{3,9:F3}", i + 1, p.X, p.Y, p.Z));
+                    }
+                    foreach (CL_aldenorDGM_TRIANG clDr in clModell.m_vclDreiecke.FindAll(d => d.m_lIndPkt1 >= 0))
+                        clWriter.WriteLine(string.Format("58{0,7}{1,7}{2,7}", clDr.m_lIndPkt1 + 1, clDr.m_lIndPkt2 + 1, clDr.m_lIndPkt3 + 1));
+                }
         }
 
         /// <summary>
