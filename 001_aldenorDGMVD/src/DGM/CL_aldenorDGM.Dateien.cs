@@ -407,12 +407,7 @@ namespace aldenor.DGM
         /// <summary>Liest die Modelldatei csDatei</summary>
         private bool LeseDg1(string csDatei)
         {
-            m_clPunkte.Clear();
-            m_vclDreiecke.Clear();
-            m_vclBruchkanten.Clear();
-            m_clRand = null;
-            m_vclContourLines.Clear();
-            m_clUCS.Reset();
+            DatenLeeren();
             if (string.IsNullOrEmpty(csDatei) || !File.Exists(csDatei))
             {
                 PrintMessage(string.Format("Modelldatei {0} nicht gefunden.", csDatei));

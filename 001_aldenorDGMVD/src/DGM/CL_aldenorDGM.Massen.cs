@@ -520,12 +520,7 @@ namespace aldenor.DGM
         {
             if (bMitFehlerdatei) OpenErrorDatei("LoadKomplett_DG3");
             string csDatei = FileName_Dg3;
-            m_clPunkte.Clear();
-            m_vclDreiecke.Clear();
-            m_vclBruchkanten.Clear();
-            m_clRand = null;
-            m_vclContourLines.Clear();
-            m_clUCS.Reset();
+            DatenLeeren();
             try
             {
                 using (BinaryReader clReader = new BinaryReader(new FileStream(csDatei, FileMode.Open, FileAccess.Read)))

@@ -204,16 +204,22 @@ namespace aldenor.DGM
         /// </summary>
         public virtual void Clear()
         {
+            DatenLeeren();
+            m_bIsDynDGM = false;
+            m_bMitAttributen = false;
+            m_bImBksTrianguliert = false;
+            m_bCoordinatesModified = false;
+        }
+
+        /// <summary>Leert die Daten des Modells: Punkte, Dreiecke, Bruchkanten, Rand, Höhenlinien, UCS</summary>
+        private void DatenLeeren()
+        {
             m_clPunkte.Clear();
             m_vclDreiecke.Clear();
             m_vclBruchkanten.Clear();
             m_clRand = null;
             m_vclContourLines.Clear();
             m_clUCS.Reset();
-            m_bIsDynDGM = false;
-            m_bMitAttributen = false;
-            m_bImBksTrianguliert = false;
-            m_bCoordinatesModified = false;
         }
         #endregion Clear
 
