@@ -72,18 +72,9 @@ namespace aldenor.DGM
         /// </summary>
         public bool Get_IntersectionPoint(Point3D clPkt1, Point3D clPkt2, ref Point3D clSchnitt)
         {
-            double dT1 = 0.0, dT2 = 1.0;
-            double dF1 = DynAbstandZ(clPkt1, clPkt2, dT1), dF2 = DynAbstandZ(clPkt1, clPkt2, dT2);
-            if (double.IsNaN(dF1) || double.IsNaN(dF2) || (dF1 <= 0.0) == (dF2 <= 0.0)) return false;
-            for (int n = 0; n < 60; n++)
-            {
-                double dT = 0.5 * (dT1 + dT2);
-                double dF = DynAbstandZ(clPkt1, clPkt2, dT);
-                if (double.IsNaN(dF)) return false;
-                if ((dF <= 0.0) == (dF1 <= 0.0)) dT1 = dT;
-                else dT2 = dT;
-            }
-            DynPunktAufStrecke(clPkt1, clPkt2, 0.5 * (dT1 + dT2), clSchnitt);
+            double dT;
+            if (!aldenorGeo.Nullstelle(t => DynAbstandZ(clPkt1, clPkt2, t), out dT)) return false;
+            aldenorGeo.PunktAufStrecke(clPkt1, clPkt2, dT, clSchnitt);
             return true;
         }
 
@@ -91,16 +82,10 @@ namespace aldenor.DGM
         private double DynAbstandZ(Point3D clPkt1, Point3D clPkt2, double dT)
         {
             Point3D clPkt = new Point3D();
-            DynPunktAufStrecke(clPkt1, clPkt2, dT, clPkt);
+            aldenorGeo.PunktAufStrecke(clPkt1, clPkt2, dT, clPkt);
             double dZ = clPkt.Z;
             int nTriang;
             return InterpolPktHoehe(clPkt, out nTriang) ? dZ - clPkt.Z : double.NaN;
-        }
-
-        /// <summary>Punkt der Strecke clPkt1–clPkt2 beim Parameter dT (0 bis 1, auch Z linear)</summary>
-        private static void DynPunktAufStrecke(Point3D clPkt1, Point3D clPkt2, double dT, Point3D clZiel)
-        {
-            clZiel.Set(clPkt1.X + dT * (clPkt2.X - clPkt1.X), clPkt1.Y + dT * (clPkt2.Y - clPkt1.Y), clPkt1.Z + dT * (clPkt2.Z - clPkt1.Z));
         }
 
         /// <summary>
@@ -130,7 +115,7 @@ namespace aldenor.DGM
                 }
             }
             if (dTmin == double.MaxValue) return false;
-            DynPunktAufStrecke(clPkt1, clPkt2, dTmin, clSchnitt);
+            aldenorGeo.PunktAufStrecke(clPkt1, clPkt2, dTmin, clSchnitt);
             return true;
         }
         #endregion Schnitte

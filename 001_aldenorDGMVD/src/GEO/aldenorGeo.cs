@@ -62,6 +62,43 @@ namespace aldenor.GEO
 
         #endregion Transformation
 
+        #region Strecken
+
+        /// <summary>Setzt clZiel auf den Punkt der Strecke clA-clB beim Parameter dT (0 bis 1, auch Z linear).</summary>
+        public static void PunktAufStrecke(Point3D clA, Point3D clB, double dT, Point3D clZiel)
+        {
+            clZiel.Set(clA.X + dT * (clB.X - clA.X), clA.Y + dT * (clB.Y - clA.Y), clA.Z + dT * (clB.Z - clA.Z));
+        }
+
+        /// <summary>
+        /// Parameter dT (0 bis 1), bei dem fnAbstand das Vorzeichen wechselt (Intervallhalbierung,
+        /// 60 Schritte; ≤ 0 zählt als unten). FALSE, wenn beide Enden auf derselben Seite liegen
+        /// oder ein Wert NaN ist.
+        /// </summary>
+        public static bool Nullstelle(Func<double, double> fnAbstand, out double dT)
+        {
+            double dT1 = 0.0, dT2 = 1.0;
+            double dF1 = fnAbstand(dT1), dF2 = fnAbstand(dT2);
+            dT = double.NaN;
+            if (double.IsNaN(dF1) || double.IsNaN(dF2) || (dF1 <= 0.0) == (dF2 <= 0.0))
+                return false;
+            for (int n = 0; n < 60; n++)
+            {
+                dT = 0.5 * (dT1 + dT2);
+                double dF = fnAbstand(dT);
+                if (double.IsNaN(dF))
+                    return false;
+                if ((dF <= 0.0) == (dF1 <= 0.0))
+                    dT1 = dT;
+                else
+                    dT2 = dT;
+            }
+            dT = 0.5 * (dT1 + dT2);
+            return true;
+        }
+
+        #endregion Strecken
+
         #region Ebene
 
         /// <summary>

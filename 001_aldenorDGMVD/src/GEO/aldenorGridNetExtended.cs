@@ -267,23 +267,11 @@ namespace aldenor.GEO
         /// </summary>
         public bool Get_IntersectionPoint_Data(Point3D clA, Point3D clB, out Point3D clSchnitt)
         {
-            clSchnitt = new Point3D();
-            double dT1 = 0.0, dT2 = 1.0;
-            double dF1 = AbstandZ(clA, clB, dT1, clSchnitt), dF2 = AbstandZ(clA, clB, dT2, clSchnitt);
-            if (double.IsNaN(dF1) || double.IsNaN(dF2) || (dF1 <= 0.0) == (dF2 <= 0.0))
+            Point3D clPkt = clSchnitt = new Point3D();
+            double dT;
+            if (!aldenorGeo.Nullstelle(t => AbstandZ(clA, clB, t, clPkt), out dT))
                 return false;
-            for (int n = 0; n < 60; n++)
-            {
-                double dT = 0.5 * (dT1 + dT2);
-                double dF = AbstandZ(clA, clB, dT, clSchnitt);
-                if (double.IsNaN(dF))
-                    return false;
-                if ((dF <= 0.0) == (dF1 <= 0.0))
-                    dT1 = dT;
-                else
-                    dT2 = dT;
-            }
-            AbstandZ(clA, clB, 0.5 * (dT1 + dT2), clSchnitt);
+            aldenorGeo.PunktAufStrecke(clA, clB, dT, clSchnitt);
             return true;
         }
 
@@ -305,7 +293,7 @@ namespace aldenor.GEO
                     if (k > 0 && vdT[k] - vdT[k - 1] < 1.0e-12)
                         continue;
                     Point3D clPkt = new Point3D();
-                    AbstandZ(clA, clB, vdT[k], clPkt);
+                    aldenorGeo.PunktAufStrecke(clA, clB, vdT[k], clPkt);
                     clSpur.Insert(n, clPkt);
                 }
             }
@@ -437,7 +425,7 @@ namespace aldenor.GEO
         /// </summary>
         private double AbstandZ(Point3D clA, Point3D clB, double dT, Point3D clPkt)
         {
-            clPkt.Set(clA.X + dT * (clB.X - clA.X), clA.Y + dT * (clB.Y - clA.Y), clA.Z + dT * (clB.Z - clA.Z));
+            aldenorGeo.PunktAufStrecke(clA, clB, dT, clPkt);
             return clPkt.Z - Interpoliere_Data(clPkt);
         }
 
