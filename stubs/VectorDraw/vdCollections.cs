@@ -1,6 +1,5 @@
 // Stand-in for the VectorDraw CAD component, written from its callers only.
-// Selections choose from the model entities of their document that are not Deleted. A
-// selection made with "new vdSelection()" belongs to the document created last.
+// Selections choose from the model entities of their document that are not Deleted.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,11 +35,6 @@ namespace VectorDraw.Professional.vdCollections
             get { return m_lItems[nIndex]; }
         }
 
-        private vdDocument Dokument
-        {
-            get { return m_clDocument; }
-        }
-
         public void AddItem(vdFigure clFigure)
         {
             if (clFigure != null && !m_lItems.Contains(clFigure)) m_lItems.Add(clFigure);
@@ -60,8 +54,8 @@ namespace VectorDraw.Professional.vdCollections
         /// <summary>Adds the document's entities matching every non-empty list of the filter.</summary>
         public void FilterSelect(vdFilterObject clFilter)
         {
-            if (Dokument == null || clFilter == null) return;
-            foreach (vdFigure clFigure in Dokument.Zeichnungsobjekte())
+            if (m_clDocument == null || clFilter == null) return;
+            foreach (vdFigure clFigure in m_clDocument.Zeichnungsobjekte())
             {
                 if (clFilter.Layers.Count > 0
                     && (clFigure.Layer == null || !Enthaelt(clFilter.Layers, clFigure.Layer.Name))) continue;
@@ -81,11 +75,11 @@ namespace VectorDraw.Professional.vdCollections
         /// window of the pick distance around it).</summary>
         public void Select(RenderSelect.SelectingMode eMode, gPoints clPoints)
         {
-            if (Dokument == null || clPoints == null || clPoints.Count == 0) return;
+            if (m_clDocument == null || clPoints == null || clPoints.Count == 0) return;
             gPoint clP1 = clPoints[0];
             gPoint clP2 = clPoints[clPoints.Count - 1];
             double dRand = (clPoints.Count == 1) ? vdDocument.PickAbstand : 0.0;
-            foreach (vdFigure clFigure in Dokument.Fenster(clP1, clP2, dRand, false))
+            foreach (vdFigure clFigure in m_clDocument.Fenster(clP1, clP2, dRand, false))
                 AddItem(clFigure);
         }
 
