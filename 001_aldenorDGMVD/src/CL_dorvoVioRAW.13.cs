@@ -305,8 +305,10 @@ namespace aldenor.DGM_VD
                         if (bExistLayer1)
                             DropOnLayer(csNewLayer1, DGM_XDKZ_MAS_FL, eDelLayerItems);
                         if (bExistLayer2)
+                        {
                             DropOnLayer(csNewLayer2, DGM_XDKZ_MAS_TXT, eDelLayerItems);
-                        if (bExistLayer2) DropOnLayer(csNewLayer2, DGM_XDKZ_MAS_GRID, eDelLayerItems);
+                            DropOnLayer(csNewLayer2, DGM_XDKZ_MAS_GRID, eDelLayerItems);
+                        }
                     }
                 }
             }
