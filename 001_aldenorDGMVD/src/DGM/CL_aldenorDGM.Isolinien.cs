@@ -185,20 +185,9 @@ namespace aldenor.DGM
         /// </summary>
         private List<List<int>> RandSchleifen()
         {
-            HashSet<Tuple<int, int>> hsKanten = new HashSet<Tuple<int, int>>();
-            foreach (CL_aldenorDGM_TRIANG clDr in m_vclDreiecke)
-            {
-                if (clDr.m_lIndPkt1 < 0) continue;
-                int a = clDr.m_lIndPkt1, b = clDr.m_lIndPkt2, c = clDr.m_lIndPkt3;
-                if (Orient(m_clPunkte[a].Koordinaten, m_clPunkte[b].Koordinaten, m_clPunkte[c].Koordinaten) < 0.0) { int h = b; b = c; c = h; }
-                hsKanten.Add(Tuple.Create(a, b));
-                hsKanten.Add(Tuple.Create(b, c));
-                hsKanten.Add(Tuple.Create(c, a));
-            }
             Dictionary<int, int> dicNachfolger = new Dictionary<int, int>();
-            foreach (Tuple<int, int> clKante in hsKanten)
-                if (!hsKanten.Contains(Tuple.Create(clKante.Item2, clKante.Item1)))
-                    dicNachfolger[clKante.Item1] = clKante.Item2;
+            foreach (int[] vnKante in Randkanten())
+                dicNachfolger[vnKante[0]] = vnKante[1];
 
             List<List<int>> vvnSchleifen = new List<List<int>>();
             while (dicNachfolger.Count > 0)
