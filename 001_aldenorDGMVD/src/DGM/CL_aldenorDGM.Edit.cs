@@ -15,16 +15,12 @@ namespace aldenor.DGM
         /// <summary>Interpoliert das Attribut an der Lage des Punktes (Ebene des Dreiecks nTriang)</summary>
         public bool InterpolPktAttribut(Point3D clPkt, out int nTriang, out double dAttribut)
         {
+            double wa, wb;
             dAttribut = 0.0;
-            nTriang = SucheDreieckFuerPkt(clPkt, m_nLetztesDreieck);
+            nTriang = Gewichte(clPkt, out wa, out wb);
             if (nTriang < 0) return false;
-            m_nLetztesDreieck = nTriang;
             CL_aldenorDGM_TRIANG clDr = m_vclDreiecke[nTriang];
-            CL_aldenorDGM_Punkt a = m_clPunkte[clDr.m_lIndPkt1], b = m_clPunkte[clDr.m_lIndPkt2], c = m_clPunkte[clDr.m_lIndPkt3];
-            double dFlaeche = Orient(a.Koordinaten, b.Koordinaten, c.Koordinaten);
-            double wa = Orient(b.Koordinaten, c.Koordinaten, clPkt) / dFlaeche;
-            double wb = Orient(c.Koordinaten, a.Koordinaten, clPkt) / dFlaeche;
-            dAttribut = wa * a.Attribut + wb * b.Attribut + (1.0 - wa - wb) * c.Attribut;
+            dAttribut = wa * m_clPunkte[clDr.m_lIndPkt1].Attribut + wb * m_clPunkte[clDr.m_lIndPkt2].Attribut + (1.0 - wa - wb) * m_clPunkte[clDr.m_lIndPkt3].Attribut;
             return true;
         }
         #endregion Attribut

@@ -129,19 +129,33 @@ namespace aldenor.DGM
         /// </summary>
         public bool InterpolPktHoehe(Point3D clPkt, out int nTriang)
         {
-            nTriang = SucheDreieckFuerPkt(clPkt, m_nLetztesDreieck);
+            double wa, wb;
+            nTriang = Gewichte(clPkt, out wa, out wb);
             if (nTriang < 0) return false;
+            CL_aldenorDGM_TRIANG clDr = m_vclDreiecke[nTriang];
+            clPkt.Z = wa * m_clPunkte[clDr.m_lIndPkt1].Koordinaten.Z + wb * m_clPunkte[clDr.m_lIndPkt2].Koordinaten.Z
+                + (1.0 - wa - wb) * m_clPunkte[clDr.m_lIndPkt3].Koordinaten.Z;
+            return true;
+        }
+
+        /// <summary>
+        /// Dreieck an der Lage des Punktes (Rückgabe, negativ außerhalb des Netzes) und die Gewichte
+        /// seiner ersten beiden Ecken; die dritte wiegt 1 - wa - wb
+        /// </summary>
+        private int Gewichte(Point3D clPkt, out double wa, out double wb)
+        {
+            wa = wb = 0.0;
+            int nTriang = SucheDreieckFuerPkt(clPkt, m_nLetztesDreieck);
+            if (nTriang < 0) return nTriang;
             m_nLetztesDreieck = nTriang;
             CL_aldenorDGM_TRIANG clDr = m_vclDreiecke[nTriang];
             Point3D a = m_clPunkte[clDr.m_lIndPkt1].Koordinaten;
             Point3D b = m_clPunkte[clDr.m_lIndPkt2].Koordinaten;
             Point3D c = m_clPunkte[clDr.m_lIndPkt3].Koordinaten;
             double dFlaeche = Orient(a, b, c);
-            double wa = Orient(b, c, clPkt) / dFlaeche;
-            double wb = Orient(c, a, clPkt) / dFlaeche;
-            double wc = 1.0 - wa - wb;
-            clPkt.Z = wa * a.Z + wb * b.Z + wc * c.Z;
-            return true;
+            wa = Orient(b, c, clPkt) / dFlaeche;
+            wb = Orient(c, a, clPkt) / dFlaeche;
+            return nTriang;
         }
         #endregion Punktsuche und Höheninterpolation
 
