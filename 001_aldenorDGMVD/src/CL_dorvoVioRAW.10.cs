@@ -73,6 +73,7 @@ namespace aldenor.DGM_VD
                 }
                 catch
                 {
+                    nResult = DGM_Result.ERR_DGM_WriteFile;
                 }
                 
                 this.m_vclDynDGM_Pkt_Li.RemoveRange(0, this.m_nDynDGM_End + 1);

@@ -497,13 +497,15 @@ namespace aldenor.DGM_VD
 
       eDgmDelLayerItems enDelOption = eDgmDelLayerItems.DeleteItemsOnLayer;
 
-      Frm_aldenorDGM_DelLayer clDlg = new Frm_aldenorDGM_DelLayer(this.LayerRas);
+      System.Windows.Forms.DialogResult dlgrc;
+      using (Frm_aldenorDGM_DelLayer clDlg = new Frm_aldenorDGM_DelLayer(this.LayerRas))
+      {
+        dlgrc = clDlg.ShowDialog();
 
-      System.Windows.Forms.DialogResult dlgrc = clDlg.ShowDialog();
-
-      if (dlgrc != System.Windows.Forms.DialogResult.OK)
-        return System.Windows.Forms.DialogResult.Cancel;
-      enDelOption = clDlg.DelLayerItems;
+        if (dlgrc != System.Windows.Forms.DialogResult.OK)
+          return System.Windows.Forms.DialogResult.Cancel;
+        enDelOption = clDlg.DelLayerItems;
+      }
 
       if (enDelOption != eDgmDelLayerItems.None)
         this.DropOnLayer(this.LayerRas, DGM_XDKZ_RAS, enDelOption);
@@ -659,6 +661,9 @@ namespace aldenor.DGM_VD
       vdPoly.setDocumentDefaults();
       vdPoly.Layer = m_clVdDocument.Layers.FindName(this.LayerRas);
 
+      nProgressCtrl = -1;
+      nCnt_Vertexes = (clGridNet.Count_HY + 1) * (clGridNet.Count_RX + 1);
+
       for (int zIndex = 0; zIndex <= clGridNet.Count_HY; zIndex++)
       {
         for (int sIndex = 0; sIndex <= clGridNet.Count_RX; sIndex++)
@@ -676,6 +681,8 @@ namespace aldenor.DGM_VD
           }
 
           clPoint.Z += clGridNet.OffsetZ;
+
+          nProgressCtrl++;
 
           vdPoly.VertexList.Add(
               new VectorDraw.Geometry.gPoint(clPoint.X, clPoint.Y, clPoint.Z)); //?z
@@ -817,7 +824,7 @@ namespace aldenor.DGM_VD
           vdPoly.VertexList.Add(new VectorDraw.Geometry.gPoint(clPoint.X, clPoint.Y, clPoint.Z)); //?z
         }
 
-        dProgress = ((nProgressCtrl) * 100.0) / ((double)(nCnt_Vertexes) / 2);
+        dProgress = ((nProgressCtrl) * 100.0) / (double)(nCnt_Vertexes) / 2;
 
         m_clVdDocument.MeterProgress.SetProgressBarPercent(dProgress);
       }
@@ -927,7 +934,7 @@ namespace aldenor.DGM_VD
               new VectorDraw.Geometry.gPoint(clPoint.X, clPoint.Y, clPoint.Z)); //?z
         }
 
-        dProgress = ((nProgressCtrl) * 100.0) / ((double)(nCnt_Vertexes) / 2);
+        dProgress = ((nProgressCtrl) * 100.0) / (double)(nCnt_Vertexes) / 2;
 
         m_clVdDocument.MeterProgress.SetProgressBarPercent(dProgress);
       }

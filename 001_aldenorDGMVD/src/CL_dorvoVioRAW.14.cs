@@ -364,17 +364,16 @@ namespace aldenor.DGM_VD
 
             try
             {
-                // Any exception from Triangulation or DrawDialog is caught without action, so
-                // CloseErrorDatei and RemoveFiles below always run.
+                // Any exception from Triangulation or DrawDialog reaches the caller; CloseErrorDatei
+                // and RemoveFiles in finally always run.
                 if (Triangulation("Convert_SelectionSet")) DrawDialog();
             }
-            catch (System.Exception)
+            finally
             {
+                base.CloseErrorDatei("TriangulationOfSelectionSet");
+
+                RemoveFiles(csDgmSaveAsName, 1044);
             }
-
-            base.CloseErrorDatei("TriangulationOfSelectionSet");
-
-            RemoveFiles(csDgmSaveAsName, 1044);
         }
 
         /// <summary>
@@ -448,17 +447,16 @@ namespace aldenor.DGM_VD
 
             try
             {
-                // As above, exceptions are dropped, so the error file is closed and the .koo file
-                // removed in every case.
+                // As above, exceptions reach the caller, and the error file is closed and the .koo
+                // file removed in every case.
                 if (Triangulation("Convert_SelectionSet")) DrawDialog();
             }
-            catch (System.Exception)
+            finally
             {
+                base.CloseErrorDatei("TriangulationOfSelectionSet");
+
+                RemoveFiles(strDgmSaveAsName, 1044);
             }
-
-            base.CloseErrorDatei("TriangulationOfSelectionSet");
-
-            RemoveFiles(strDgmSaveAsName, 1044);
         }
     }
 }

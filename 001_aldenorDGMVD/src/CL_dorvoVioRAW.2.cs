@@ -604,61 +604,69 @@ namespace aldenor.DGM_VD
          if (reader == null)		// Schutz
             return;
 
-         int nDGM_DGXversion = 0;
-         string strVerion = "";
-
-         // If the first of 18 characters is 'G', those 18 characters are the version text.
-         // Otherwise the stream is rewound and a length-prefixed string is read with ReadString.
-         char[] szID = reader.ReadChars(18);
-
-         if (szID[0] == 'G') // aldenorDGM_DGXversion
-            strVerion = new string(szID);
-         else
+         // The reader is closed on every way out, also for a version above 6 or a read that throws.
+         try
          {
-            reader.BaseStream.Position = 0;
-            strVerion = reader.ReadString();
-         }
+            int nDGM_DGXversion = 0;
+            string strVerion = "";
 
+            // If the first of 18 characters is 'G', those 18 characters are the version text.
+            // Otherwise the stream is rewound and a length-prefixed string is read with ReadString.
+            char[] szID = reader.ReadChars(18);
 
-         // When the text contains DgmDGXversion, the three characters from index 11 are parsed as
-         // the version number; int.Parse throws if they are not digits, and any other header
-         // leaves the version at 0.
-         if (strVerion.Contains(CL_aldenorDGM.DgmDGXversion))  // Version 3 und größer
-            nDGM_DGXversion = int.Parse(strVerion.Substring(11, 3));
-
-
-         // Versions below 3, including headers that were not recognised, close the reader and draw
-         // nothing.
-         if (nDGM_DGXversion < 3)   // altes dgm format, Version 1 und 2 -> nicht mehr berücksichtigt
-            reader.Close();
-         else
-         {
-            switch (nDGM_DGXversion)
+            if (szID[0] == 'G') // aldenorDGM_DGXversion
+               strVerion = new string(szID);
+            else
             {
-               case 3:        // Version 3 und 4
-               case 4:        // Version 3 und 4
-                  // The V3/V4 records are read from the current stream position, directly after
-                  // the header.
-                  DrawDg3_V3_V4(reader, szLayer);
-                  reader.Close();
-                  break;
-
-               case 5:        // Version 5 und 6
-               case 6:
-                  // For versions 5 and 6 this file is closed, and a fresh model sharing this
-                  // Application and document loads from FileName_Pkt and draws the faces itself,
-                  // so this instance's points and triangles stay unchanged.
-                  reader.Close();
-                  CL_dorvoVioRAW clDgmFl = new CL_dorvoVioRAW(Application, m_clVdDocument);
-                  clDgmFl.FileName_Pkt = FileName_Pkt;
-
-                  // In diesem Fall darf DGM_FLAECHE kompl. gelesen werden, falls nicht, hätten die Punkte
-                  // keine (Z-)Koordinaten (dies wäre auch nicht nachteilig, da die Koordinaten gleich
-                  // berechnet werden würden
-                  clDgmFl.LoadKomplett_DG3(false);
-                  clDgmFl.DrawDg3_V5(szLayer);
-                  break;
+               reader.BaseStream.Position = 0;
+               strVerion = reader.ReadString();
             }
+
+
+            // When the text contains DgmDGXversion, the three characters from index 11 are parsed as
+            // the version number; int.Parse throws if they are not digits, and any other header
+            // leaves the version at 0.
+            if (strVerion.Contains(CL_aldenorDGM.DgmDGXversion))  // Version 3 und größer
+               nDGM_DGXversion = int.Parse(strVerion.Substring(11, 3));
+
+
+            // Versions below 3, including headers that were not recognised, close the reader and draw
+            // nothing.
+            if (nDGM_DGXversion < 3)   // altes dgm format, Version 1 und 2 -> nicht mehr berücksichtigt
+               reader.Close();
+            else
+            {
+               switch (nDGM_DGXversion)
+               {
+                  case 3:        // Version 3 und 4
+                  case 4:        // Version 3 und 4
+                     // The V3/V4 records are read from the current stream position, directly after
+                     // the header.
+                     DrawDg3_V3_V4(reader, szLayer);
+                     reader.Close();
+                     break;
+
+                  case 5:        // Version 5 und 6
+                  case 6:
+                     // For versions 5 and 6 this file is closed, and a fresh model sharing this
+                     // Application and document loads from FileName_Pkt and draws the faces itself,
+                     // so this instance's points and triangles stay unchanged.
+                     reader.Close();
+                     CL_dorvoVioRAW clDgmFl = new CL_dorvoVioRAW(Application, m_clVdDocument);
+                     clDgmFl.FileName_Pkt = FileName_Pkt;
+
+                     // In diesem Fall darf DGM_FLAECHE kompl. gelesen werden, falls nicht, hätten die Punkte
+                     // keine (Z-)Koordinaten (dies wäre auch nicht nachteilig, da die Koordinaten gleich
+                     // berechnet werden würden
+                     clDgmFl.LoadKomplett_DG3(false);
+                     clDgmFl.DrawDg3_V5(szLayer);
+                     break;
+               }
+            }
+         }
+         finally
+         {
+            reader.Close();
          }
          return;
       }

@@ -575,7 +575,14 @@ public bool Load_aldenorDgmByNameFromDrawing(string csDgmName)
                 if (IstDGM(clFigure, CL_dorvoVioRAW.DGM_XDKZ_PNETZ))
                 {
                     vdPolyface clPolyface = (vdPolyface)SelSet[i];
-                    Convert_Polyface(clPolyface);
+                    DGM_Result eRslt = Convert_Polyface(clPolyface);
+                    if (eRslt != DGM_Result.I)
+                    {
+                        //Fehler aufgetreten beim Konvertieren
+                        SelSet.RemoveAll();
+                        this.m_clVdDocument.Selections.RemoveItem(SelSet);
+                        return eRslt;
+                    }
 
                     SelSet.RemoveAt(i);
                 }

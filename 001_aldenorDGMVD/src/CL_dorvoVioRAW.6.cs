@@ -293,7 +293,10 @@ namespace aldenor.DGM_VD
             CL_aldenorVDRAW.HighLightEntity(m_clVdDocument, vdHandleAknt, true);
             // Neues Polygon
             if ((vdHandleNeu = CL_aldenorVDRAW.GetPolygon(m_clVdDocument, dorvoVioRes.IDS_DGM_32160)) == null)
+            {
+                CL_aldenorVDRAW.HighLightEntity(m_clVdDocument, vdHandleAknt, false);
                 return;
+            }
             PolyLine3D clVekNeu = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, vdHandleNeu, false);
             if (clVekNeu == null || clVekNeu.Count < 2 || clVekNeu.Closed)
             {

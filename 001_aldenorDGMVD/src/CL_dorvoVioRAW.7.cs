@@ -227,6 +227,7 @@ namespace aldenor.DGM_VD
                         m_clVdDocument.Redraw(true);
                     }
                 }
+                frmAbfrage.Dispose();
                 if (vdPolyAndArcHand != null)
                     CL_aldenorVDRAW.HighLightEntity(m_clVdDocument, vdPolyAndArcHand, false);
             }
@@ -303,6 +304,7 @@ namespace aldenor.DGM_VD
                         m_clVdDocument.Redraw(true);
                     }
                 }
+                frmAbfrage.Dispose();
                 if (vdPolyAndArcHand != null)
                     CL_aldenorVDRAW.HighLightEntity(m_clVdDocument, vdPolyAndArcHand, false);
             }

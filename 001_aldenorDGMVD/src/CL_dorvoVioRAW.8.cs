@@ -57,7 +57,7 @@ namespace aldenor.DGM_VD
 
             for (int nHy = 0; nHy < m_dDynDGM_Grid.Count_HY - 1; nHy++)
             {
-                for (int nRx = 0; nRx < m_dDynDGM_Grid.Count_RX - 1; nRx++)
+                for (int nRx = 0; nRx < m_dDynDGM_Grid.Count_RX; nRx++)
                 {
                     if (nPntFromGrd[nHy, nRx] == -1) continue;
 
@@ -69,6 +69,8 @@ namespace aldenor.DGM_VD
                                 AddDreieck(nPntFromGrd[nHy, nRx], nPntFromGrd[nHy + 1, nRx], nPntFromGrd[nHy + 1, nRx - 1]);
                         }
                     }
+                    // die letzte Knotenspalte schließt nur die Zelle links von ihr
+                    if (nRx == m_dDynDGM_Grid.Count_RX - 1) continue;
 
                     if (nPntFromGrd[nHy, nRx + 1] == -1)
                     {

@@ -146,217 +146,223 @@ namespace aldenor.DGM_VD
         double dSaveRoundOff = CLgtcTG.georoundoff;
         CLgtcTG.georoundoff = 1.0E-13;
 
-        if(!clCreatedPNetz.Punkte.AddNewPunkt(new Point3D(m_vclDynDGM_Pkt_Li[m_nDynDGM_Start]), null, ref nPnt_Li_1)) return false;
-        if(!clCreatedPNetz.Punkte.AddNewPunkt(new Point3D(m_vclDynDGM_Pkt_Mi[m_nDynDGM_Start]), null, ref nPnt_Mi_1)) return false;
-        if(!clCreatedPNetz.Punkte.AddNewPunkt(new Point3D(m_vclDynDGM_Pkt_Re[m_nDynDGM_Start]), null, ref nPnt_Re_1)) return false;
-        nCountTriangles = 1;
-
-        int nIndLastCreated = m_nDynDGM_Start;
-
-        for(int nInd = m_nDynDGM_Start + 1; nInd <= m_nDynDGM_End; ++nInd)
+        try
           {
-            bSkipSameCoordPkt = false;
-            try
+            if(!clCreatedPNetz.Punkte.AddNewPunkt(new Point3D(m_vclDynDGM_Pkt_Li[m_nDynDGM_Start]), null, ref nPnt_Li_1)) return false;
+            if(!clCreatedPNetz.Punkte.AddNewPunkt(new Point3D(m_vclDynDGM_Pkt_Mi[m_nDynDGM_Start]), null, ref nPnt_Mi_1)) return false;
+            if(!clCreatedPNetz.Punkte.AddNewPunkt(new Point3D(m_vclDynDGM_Pkt_Re[m_nDynDGM_Start]), null, ref nPnt_Re_1)) return false;
+            nCountTriangles = 1;
+
+            int nIndLastCreated = m_nDynDGM_Start;
+
+            for(int nInd = m_nDynDGM_Start + 1; nInd <= m_nDynDGM_End; ++nInd)
               {
-                double dDist_Li = (m_vclDynDGM_Pkt_Li[nIndLastCreated]).Distance2D(m_vclDynDGM_Pkt_Li[nInd]);
-                double dDist_Mi = (m_vclDynDGM_Pkt_Mi[nIndLastCreated]).Distance2D(m_vclDynDGM_Pkt_Mi[nInd]);
-                double dDist_Re = (m_vclDynDGM_Pkt_Re[nIndLastCreated]).Distance2D(m_vclDynDGM_Pkt_Re[nInd]);
-
-                if((m_vclDynDGM_Pkt_Li[nIndLastCreated].Distance2D(m_vclDynDGM_Pkt_Li[nInd]) <= dDistMaxToSkip)
-                  || (m_vclDynDGM_Pkt_Mi[nIndLastCreated].Distance2D(m_vclDynDGM_Pkt_Mi[nInd]) <= dDistMaxToSkip)
-                  || (m_vclDynDGM_Pkt_Re[nIndLastCreated].Distance2D(m_vclDynDGM_Pkt_Re[nInd]) <= dDistMaxToSkip))
-                  {
-                    m_vclDynDGM_Pkt_Li.RemoveAt(nInd);
-                    m_vclDynDGM_Pkt_Mi.RemoveAt(nInd);
-                    m_vclDynDGM_Pkt_Re.RemoveAt(nInd);
-                    --m_nDynDGM_End;
-                    --nInd;
-                    if(nInd < m_nDynDGM_End) // else für if(m_nDynDGM_End == 0) Abfrage, ob letzte Pkte. aufgrund Einhaengeung gelöscht
-                      continue;
-                    else
-                      {
-                        if(m_nDynDGM_End == 0)
-                          {
-                            // if m_nDynDGM_End == 0 all Points would be removed, and insert back is not possible -> so do not remove
-                            //  she problem ist, if erreich the end, and the distance is to small, and remove the last points the insert back a point with the same coordinate will happened
-                            break;
-                          }
-                        bEinhaengen_Schnitt = false;
-                        bSkipSameCoordPkt = true;
-                      }
-                  }
-
-                if(!bSkipSameCoordPkt) //  this case happens, if last-2 Point is near to last Point, the last point will be removed and new inserted. In this case the previouis if-case will set bSkipSameCoordPkt = true, and the foolowing if will be true, because the point was removed and strting here the remove case should be skipped
-                  {
-                    if(clCreatedPNetz.Dreiecke.Count > 0)
-                      {
-                        nPnt_Li_3 = clCreatedPNetz.SucheDreieckFuerPkt(m_vclDynDGM_Pkt_Li[nInd], 0);
-                        nPnt_Mi_3 = clCreatedPNetz.SucheDreieckFuerPkt(m_vclDynDGM_Pkt_Mi[nInd], 0);
-                        nPnt_Re_3 = clCreatedPNetz.SucheDreieckFuerPkt(m_vclDynDGM_Pkt_Re[nInd], 0);
-                        bEinhaengen_Schnitt = (nPnt_Li_3 >= 0 || nPnt_Mi_3 >= 0 || nPnt_Re_3 >= 0);
-                      }
-                    if(!bEinhaengen_Schnitt)
-                      {
-                        dRiWkl = m_vclDynDGM_Pkt_Mi[nIndLastCreated].Richtungswinkel(m_vclDynDGM_Pkt_Mi[nInd]);
-                        bEinhaengen_Schnitt = ((aldenorGeo.MinAbsDiffWinkel(m_dDynDGM_GlobalDirection, dRiWkl) > 100.0) && m_nDynDGM_Start < m_nDynDGM_End - 1);
-                      }
-                    if(bEinhaengen_Schnitt)
-                      {
-                        // do not move last point, but remove last point and create a new point on next point with distance 0.05 in the direction of the line to last point
-                        if(nInd < m_nDynDGM_End)
-                          {
-                            m_vclDynDGM_Pkt_Li.RemoveAt(nInd);
-                            m_vclDynDGM_Pkt_Mi.RemoveAt(nInd);
-                            m_vclDynDGM_Pkt_Re.RemoveAt(nInd);
-                            --m_nDynDGM_End;
-                            --nInd;
-                            continue;
-                          }
-
-                        nLastTriangIndex = -1;
-                        if(nIndLastCreated > m_nDynDGM_Start)
-                          dRiWkl = m_vclDynDGM_Pkt_Li[nIndLastCreated - 1].Richtungswinkel(m_vclDynDGM_Pkt_Li[nIndLastCreated]);
-                        else
-                          {
-                            dRiWkl = m_vclDynDGM_Pkt_Li[nIndLastCreated].Richtungswinkel(m_vclDynDGM_Pkt_Re[nIndLastCreated]);
-                            dRiWkl += 100.0; // to left side
-                          }
-
-                        m_vclDynDGM_Pkt_Li[nInd].Set(m_vclDynDGM_Pkt_Li[nIndLastCreated]);
-                        m_vclDynDGM_Pkt_Mi[nInd].Set(m_vclDynDGM_Pkt_Mi[nIndLastCreated]);
-                        m_vclDynDGM_Pkt_Re[nInd].Set(m_vclDynDGM_Pkt_Re[nIndLastCreated]);
-                        m_vclDynDGM_Pkt_Li[nInd].AddOffset2D_RiWklGon(dRiWkl, 0.05);
-                        m_vclDynDGM_Pkt_Mi[nInd].AddOffset2D_RiWklGon(dRiWkl, 0.05);
-                        m_vclDynDGM_Pkt_Re[nInd].AddOffset2D_RiWklGon(dRiWkl, 0.05);
-                        m_vclDynDGM_Pkt_Li[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd], m_dDynDGM_Grid.NullValue);
-                        m_vclDynDGM_Pkt_Mi[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[nInd], m_dDynDGM_Grid.NullValue);
-                        m_vclDynDGM_Pkt_Re[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd], m_dDynDGM_Grid.NullValue);
-                      }
-
-                    dRiWkl = m_vclDynDGM_Pkt_Li[nInd].Richtungswinkel(m_vclDynDGM_Pkt_Mi[nInd]);
-                    clPktRandomMove = new Point3D(m_vclDynDGM_Pkt_Li[nInd]);
-                    clPktRandomMove.AddOffset2D_RiWklGon(dRiWkl, 0.05);
-                    clPktRandomMove.Interpoliere_Z(m_vclDynDGM_Pkt_Li[nInd], m_vclDynDGM_Pkt_Mi[nInd]);
-                    m_vclDynDGM_Pkt_Li[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd], m_dDynDGM_Grid.NullValue);
-
-                    if(!clCreatedPNetz.Punkte.AddNewPunkt(m_vclDynDGM_Pkt_Li[nInd], null, ref nPnt_Li_3)) return false;
-                    if(!clCreatedPNetz.Punkte.AddNewPunkt(clPktRandomMove, null, ref nPnt_Li_4)) return false;
-                    if(!clCreatedPNetz.Punkte.AddNewPunkt(m_vclDynDGM_Pkt_Mi[nInd], null, ref nPnt_Mi_3)) return false;
-
-                    dRiWkl = m_vclDynDGM_Pkt_Re[nInd].Richtungswinkel(m_vclDynDGM_Pkt_Mi[nInd]);
-                    clPktRandomMove = new Point3D(m_vclDynDGM_Pkt_Re[nInd]);
-                    clPktRandomMove.AddOffset2D_RiWklGon(dRiWkl, 0.05);
-                    clPktRandomMove.Interpoliere_Z(m_vclDynDGM_Pkt_Re[nInd], m_vclDynDGM_Pkt_Mi[nInd]);
-                    m_vclDynDGM_Pkt_Re[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd], m_dDynDGM_Grid.NullValue);
-
-                    if(!clCreatedPNetz.Punkte.AddNewPunkt(clPktRandomMove, null, ref nPnt_Mi_4)) return false;
-                    if(!clCreatedPNetz.Punkte.AddNewPunkt(m_vclDynDGM_Pkt_Re[nInd], null, ref nPnt_Re_3)) return false;
-                    ++nCountTriangles;
-
-                    if(nPnt_Li_2 < 0)
-                      {
-                        clCreatedPNetz.AddDreieck(nPnt_Li_1, nPnt_Li_3, nPnt_Li_4);
-                        clCreatedPNetz.AddDreieck(nPnt_Li_1, nPnt_Li_4, nPnt_Mi_3);
-                        clCreatedPNetz.AddDreieck(nPnt_Li_1, nPnt_Mi_1, nPnt_Mi_3);
-                        clCreatedPNetz.AddDreieck(nPnt_Mi_1, nPnt_Mi_3, nPnt_Mi_4);
-                        clCreatedPNetz.AddDreieck(nPnt_Mi_1, nPnt_Re_1, nPnt_Mi_4);
-                        clCreatedPNetz.AddDreieck(nPnt_Re_1, nPnt_Mi_4, nPnt_Re_3);
-                      }
-                    else
-                      {
-                        clCreatedPNetz.AddDreieck(nPnt_Li_1, nPnt_Li_3, nPnt_Li_4);
-                        clCreatedPNetz.AddDreieck(nPnt_Li_1, nPnt_Li_2, nPnt_Li_4);
-                        clCreatedPNetz.AddDreieck(nPnt_Li_2, nPnt_Li_4, nPnt_Mi_3);
-                        clCreatedPNetz.AddDreieck(nPnt_Li_2, nPnt_Mi_1, nPnt_Mi_3);
-                        clCreatedPNetz.AddDreieck(nPnt_Mi_1, nPnt_Mi_3, nPnt_Mi_4);
-                        clCreatedPNetz.AddDreieck(nPnt_Mi_1, nPnt_Mi_2, nPnt_Mi_4);
-                        clCreatedPNetz.AddDreieck(nPnt_Mi_2, nPnt_Mi_4, nPnt_Re_3);
-                        clCreatedPNetz.AddDreieck(nPnt_Mi_2, nPnt_Re_1, nPnt_Re_3);
-                      }
-
-                    nPnt_Li_1 = nPnt_Li_3;
-                    nPnt_Li_2 = nPnt_Li_4;
-                    nPnt_Mi_1 = nPnt_Mi_3;
-                    nPnt_Mi_2 = nPnt_Mi_4;
-                    nPnt_Re_1 = nPnt_Re_3;
-
-                    nIndLastCreated = nInd;
-                  }
-
-                if(nInd == m_nDynDGM_End && !bEinhaengen_Schnitt)
-                  {
-                    // Check Einhängeknicke
-                    if((m_dDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Li[m_nDynDGM_End], out dRiWkl))
-                      || (m_dDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End], out dRiWkl))
-                      || (m_dDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Re[m_nDynDGM_End], out dRiWkl)))
-                      {
-                        m_vclDynDGM_Pkt_Li.Insert(m_nDynDGM_End + 1, new Point3D(m_vclDynDGM_Pkt_Li[m_nDynDGM_End]));
-                        m_vclDynDGM_Pkt_Mi.Insert(m_nDynDGM_End + 1, new Point3D(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End]));
-                        m_vclDynDGM_Pkt_Re.Insert(m_nDynDGM_End + 1, new Point3D(m_vclDynDGM_Pkt_Re[m_nDynDGM_End]));
-                        dRiWkl = m_vclDynDGM_Pkt_Li[m_nDynDGM_End - 1].Richtungswinkel(m_vclDynDGM_Pkt_Li[m_nDynDGM_End]);
-                        m_vclDynDGM_Pkt_Li[m_nDynDGM_End + 1].AddOffset2D_RiWklGon(dRiWkl, 0.05);
-                        m_vclDynDGM_Pkt_Li[m_nDynDGM_End + 1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[m_nDynDGM_End + 1], m_dDynDGM_Grid.NullValue);
-
-                        dRiWkl = m_vclDynDGM_Pkt_Mi[m_nDynDGM_End - 1].Richtungswinkel(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End]);
-                        m_vclDynDGM_Pkt_Mi[m_nDynDGM_End + 1].AddOffset2D_RiWklGon(dRiWkl, 0.05);
-                        m_vclDynDGM_Pkt_Mi[m_nDynDGM_End + 1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End + 1], m_dDynDGM_Grid.NullValue);
-
-                        dRiWkl = m_vclDynDGM_Pkt_Re[m_nDynDGM_End - 1].Richtungswinkel(m_vclDynDGM_Pkt_Re[m_nDynDGM_End]);
-                        m_vclDynDGM_Pkt_Re[m_nDynDGM_End + 1].AddOffset2D_RiWklGon(dRiWkl, 0.05);
-                        m_vclDynDGM_Pkt_Re[m_nDynDGM_End + 1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[m_nDynDGM_End + 1], m_dDynDGM_Grid.NullValue);
-                        ++m_nDynDGM_End;
-                      }
-                  }
-              }
-            catch
-              {
-              }
-          }
-
-        if(clCreatedPNetz.Dreiecke.Count > 0)
-          {
-            // Write DGM to test flight
-            if(bDrawDGM)
-              {
+                bSkipSameCoordPkt = false;
                 try
                   {
-                    Application.m_bShowDeltaAttribut = false;
-                    String sLayerName = string.Format("aldenorDGM_DynTest_DGM_{0}", nCountLayer++);
-                    clCreatedPNetz.DrawAsPNetz(0, sLayerName);
-                    clCreatedPNetz.Application.m_dPktMasstab = 0.001;
-                    clCreatedPNetz.DrawPunkte();
+                    double dDist_Li = (m_vclDynDGM_Pkt_Li[nIndLastCreated]).Distance2D(m_vclDynDGM_Pkt_Li[nInd]);
+                    double dDist_Mi = (m_vclDynDGM_Pkt_Mi[nIndLastCreated]).Distance2D(m_vclDynDGM_Pkt_Mi[nInd]);
+                    double dDist_Re = (m_vclDynDGM_Pkt_Re[nIndLastCreated]).Distance2D(m_vclDynDGM_Pkt_Re[nInd]);
+
+                    if((m_vclDynDGM_Pkt_Li[nIndLastCreated].Distance2D(m_vclDynDGM_Pkt_Li[nInd]) <= dDistMaxToSkip)
+                      || (m_vclDynDGM_Pkt_Mi[nIndLastCreated].Distance2D(m_vclDynDGM_Pkt_Mi[nInd]) <= dDistMaxToSkip)
+                      || (m_vclDynDGM_Pkt_Re[nIndLastCreated].Distance2D(m_vclDynDGM_Pkt_Re[nInd]) <= dDistMaxToSkip))
+                      {
+                        m_vclDynDGM_Pkt_Li.RemoveAt(nInd);
+                        m_vclDynDGM_Pkt_Mi.RemoveAt(nInd);
+                        m_vclDynDGM_Pkt_Re.RemoveAt(nInd);
+                        --m_nDynDGM_End;
+                        --nInd;
+                        if(nInd < m_nDynDGM_End) // else für if(m_nDynDGM_End == 0) Abfrage, ob letzte Pkte. aufgrund Einhaengeung gelöscht
+                          continue;
+                        else
+                          {
+                            if(m_nDynDGM_End == 0)
+                              {
+                                // if m_nDynDGM_End == 0 all Points would be removed, and insert back is not possible -> so do not remove
+                                //  she problem ist, if erreich the end, and the distance is to small, and remove the last points the insert back a point with the same coordinate will happened
+                                break;
+                              }
+                            bEinhaengen_Schnitt = false;
+                            bSkipSameCoordPkt = true;
+                          }
+                      }
+
+                    if(!bSkipSameCoordPkt) //  this case happens, if last-2 Point is near to last Point, the last point will be removed and new inserted. In this case the previouis if-case will set bSkipSameCoordPkt = true, and the foolowing if will be true, because the point was removed and strting here the remove case should be skipped
+                      {
+                        if(clCreatedPNetz.Dreiecke.Count > 0)
+                          {
+                            nPnt_Li_3 = clCreatedPNetz.SucheDreieckFuerPkt(m_vclDynDGM_Pkt_Li[nInd], 0);
+                            nPnt_Mi_3 = clCreatedPNetz.SucheDreieckFuerPkt(m_vclDynDGM_Pkt_Mi[nInd], 0);
+                            nPnt_Re_3 = clCreatedPNetz.SucheDreieckFuerPkt(m_vclDynDGM_Pkt_Re[nInd], 0);
+                            bEinhaengen_Schnitt = (nPnt_Li_3 >= 0 || nPnt_Mi_3 >= 0 || nPnt_Re_3 >= 0);
+                          }
+                        if(!bEinhaengen_Schnitt)
+                          {
+                            dRiWkl = m_vclDynDGM_Pkt_Mi[nIndLastCreated].Richtungswinkel(m_vclDynDGM_Pkt_Mi[nInd]);
+                            bEinhaengen_Schnitt = ((aldenorGeo.MinAbsDiffWinkel(m_dDynDGM_GlobalDirection, dRiWkl) > 100.0) && m_nDynDGM_Start < m_nDynDGM_End - 1);
+                          }
+                        if(bEinhaengen_Schnitt)
+                          {
+                            // do not move last point, but remove last point and create a new point on next point with distance 0.05 in the direction of the line to last point
+                            if(nInd < m_nDynDGM_End)
+                              {
+                                m_vclDynDGM_Pkt_Li.RemoveAt(nInd);
+                                m_vclDynDGM_Pkt_Mi.RemoveAt(nInd);
+                                m_vclDynDGM_Pkt_Re.RemoveAt(nInd);
+                                --m_nDynDGM_End;
+                                --nInd;
+                                continue;
+                              }
+
+                            nLastTriangIndex = -1;
+                            if(nIndLastCreated > m_nDynDGM_Start)
+                              dRiWkl = m_vclDynDGM_Pkt_Li[nIndLastCreated - 1].Richtungswinkel(m_vclDynDGM_Pkt_Li[nIndLastCreated]);
+                            else
+                              {
+                                dRiWkl = m_vclDynDGM_Pkt_Li[nIndLastCreated].Richtungswinkel(m_vclDynDGM_Pkt_Re[nIndLastCreated]);
+                                dRiWkl += 100.0; // to left side
+                              }
+
+                            m_vclDynDGM_Pkt_Li[nInd].Set(m_vclDynDGM_Pkt_Li[nIndLastCreated]);
+                            m_vclDynDGM_Pkt_Mi[nInd].Set(m_vclDynDGM_Pkt_Mi[nIndLastCreated]);
+                            m_vclDynDGM_Pkt_Re[nInd].Set(m_vclDynDGM_Pkt_Re[nIndLastCreated]);
+                            m_vclDynDGM_Pkt_Li[nInd].AddOffset2D_RiWklGon(dRiWkl, 0.05);
+                            m_vclDynDGM_Pkt_Mi[nInd].AddOffset2D_RiWklGon(dRiWkl, 0.05);
+                            m_vclDynDGM_Pkt_Re[nInd].AddOffset2D_RiWklGon(dRiWkl, 0.05);
+                            m_vclDynDGM_Pkt_Li[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd], m_dDynDGM_Grid.NullValue);
+                            m_vclDynDGM_Pkt_Mi[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[nInd], m_dDynDGM_Grid.NullValue);
+                            m_vclDynDGM_Pkt_Re[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd], m_dDynDGM_Grid.NullValue);
+                          }
+
+                        dRiWkl = m_vclDynDGM_Pkt_Li[nInd].Richtungswinkel(m_vclDynDGM_Pkt_Mi[nInd]);
+                        clPktRandomMove = new Point3D(m_vclDynDGM_Pkt_Li[nInd]);
+                        clPktRandomMove.AddOffset2D_RiWklGon(dRiWkl, 0.05);
+                        clPktRandomMove.Interpoliere_Z(m_vclDynDGM_Pkt_Li[nInd], m_vclDynDGM_Pkt_Mi[nInd]);
+                        m_vclDynDGM_Pkt_Li[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd], m_dDynDGM_Grid.NullValue);
+
+                        if(!clCreatedPNetz.Punkte.AddNewPunkt(m_vclDynDGM_Pkt_Li[nInd], null, ref nPnt_Li_3)) return false;
+                        if(!clCreatedPNetz.Punkte.AddNewPunkt(clPktRandomMove, null, ref nPnt_Li_4)) return false;
+                        if(!clCreatedPNetz.Punkte.AddNewPunkt(m_vclDynDGM_Pkt_Mi[nInd], null, ref nPnt_Mi_3)) return false;
+
+                        dRiWkl = m_vclDynDGM_Pkt_Re[nInd].Richtungswinkel(m_vclDynDGM_Pkt_Mi[nInd]);
+                        clPktRandomMove = new Point3D(m_vclDynDGM_Pkt_Re[nInd]);
+                        clPktRandomMove.AddOffset2D_RiWklGon(dRiWkl, 0.05);
+                        clPktRandomMove.Interpoliere_Z(m_vclDynDGM_Pkt_Re[nInd], m_vclDynDGM_Pkt_Mi[nInd]);
+                        m_vclDynDGM_Pkt_Re[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd], m_dDynDGM_Grid.NullValue);
+
+                        if(!clCreatedPNetz.Punkte.AddNewPunkt(clPktRandomMove, null, ref nPnt_Mi_4)) return false;
+                        if(!clCreatedPNetz.Punkte.AddNewPunkt(m_vclDynDGM_Pkt_Re[nInd], null, ref nPnt_Re_3)) return false;
+                        ++nCountTriangles;
+
+                        if(nPnt_Li_2 < 0)
+                          {
+                            clCreatedPNetz.AddDreieck(nPnt_Li_1, nPnt_Li_3, nPnt_Li_4);
+                            clCreatedPNetz.AddDreieck(nPnt_Li_1, nPnt_Li_4, nPnt_Mi_3);
+                            clCreatedPNetz.AddDreieck(nPnt_Li_1, nPnt_Mi_1, nPnt_Mi_3);
+                            clCreatedPNetz.AddDreieck(nPnt_Mi_1, nPnt_Mi_3, nPnt_Mi_4);
+                            clCreatedPNetz.AddDreieck(nPnt_Mi_1, nPnt_Re_1, nPnt_Mi_4);
+                            clCreatedPNetz.AddDreieck(nPnt_Re_1, nPnt_Mi_4, nPnt_Re_3);
+                          }
+                        else
+                          {
+                            clCreatedPNetz.AddDreieck(nPnt_Li_1, nPnt_Li_3, nPnt_Li_4);
+                            clCreatedPNetz.AddDreieck(nPnt_Li_1, nPnt_Li_2, nPnt_Li_4);
+                            clCreatedPNetz.AddDreieck(nPnt_Li_2, nPnt_Li_4, nPnt_Mi_3);
+                            clCreatedPNetz.AddDreieck(nPnt_Li_2, nPnt_Mi_1, nPnt_Mi_3);
+                            clCreatedPNetz.AddDreieck(nPnt_Mi_1, nPnt_Mi_3, nPnt_Mi_4);
+                            clCreatedPNetz.AddDreieck(nPnt_Mi_1, nPnt_Mi_2, nPnt_Mi_4);
+                            clCreatedPNetz.AddDreieck(nPnt_Mi_2, nPnt_Mi_4, nPnt_Re_3);
+                            clCreatedPNetz.AddDreieck(nPnt_Mi_2, nPnt_Re_1, nPnt_Re_3);
+                          }
+
+                        nPnt_Li_1 = nPnt_Li_3;
+                        nPnt_Li_2 = nPnt_Li_4;
+                        nPnt_Mi_1 = nPnt_Mi_3;
+                        nPnt_Mi_2 = nPnt_Mi_4;
+                        nPnt_Re_1 = nPnt_Re_3;
+
+                        nIndLastCreated = nInd;
+                      }
+
+                    if(nInd == m_nDynDGM_End && !bEinhaengen_Schnitt)
+                      {
+                        // Check Einhängeknicke
+                        if((m_dDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Li[m_nDynDGM_End], out dRiWkl))
+                          || (m_dDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End], out dRiWkl))
+                          || (m_dDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Re[m_nDynDGM_End], out dRiWkl)))
+                          {
+                            m_vclDynDGM_Pkt_Li.Insert(m_nDynDGM_End + 1, new Point3D(m_vclDynDGM_Pkt_Li[m_nDynDGM_End]));
+                            m_vclDynDGM_Pkt_Mi.Insert(m_nDynDGM_End + 1, new Point3D(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End]));
+                            m_vclDynDGM_Pkt_Re.Insert(m_nDynDGM_End + 1, new Point3D(m_vclDynDGM_Pkt_Re[m_nDynDGM_End]));
+                            dRiWkl = m_vclDynDGM_Pkt_Li[m_nDynDGM_End - 1].Richtungswinkel(m_vclDynDGM_Pkt_Li[m_nDynDGM_End]);
+                            m_vclDynDGM_Pkt_Li[m_nDynDGM_End + 1].AddOffset2D_RiWklGon(dRiWkl, 0.05);
+                            m_vclDynDGM_Pkt_Li[m_nDynDGM_End + 1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[m_nDynDGM_End + 1], m_dDynDGM_Grid.NullValue);
+
+                            dRiWkl = m_vclDynDGM_Pkt_Mi[m_nDynDGM_End - 1].Richtungswinkel(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End]);
+                            m_vclDynDGM_Pkt_Mi[m_nDynDGM_End + 1].AddOffset2D_RiWklGon(dRiWkl, 0.05);
+                            m_vclDynDGM_Pkt_Mi[m_nDynDGM_End + 1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End + 1], m_dDynDGM_Grid.NullValue);
+
+                            dRiWkl = m_vclDynDGM_Pkt_Re[m_nDynDGM_End - 1].Richtungswinkel(m_vclDynDGM_Pkt_Re[m_nDynDGM_End]);
+                            m_vclDynDGM_Pkt_Re[m_nDynDGM_End + 1].AddOffset2D_RiWklGon(dRiWkl, 0.05);
+                            m_vclDynDGM_Pkt_Re[m_nDynDGM_End + 1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[m_nDynDGM_End + 1], m_dDynDGM_Grid.NullValue);
+                            ++m_nDynDGM_End;
+                          }
+                      }
                   }
                 catch
                   {
+                    return false; // kein halbes Netz ins Raster schreiben
                   }
-                m_clVdDocument.Redraw(true);
               }
 
-            DynDGM_CheckRangeOfGrid(clCreatedPNetz.Punkte.m_dR_min, clCreatedPNetz.Punkte.m_dR_max, clCreatedPNetz.Punkte.m_dH_min, clCreatedPNetz.Punkte.m_dH_max, 0);
-            Point3D clPkt = new Point3D();
-            nLastTriangIndex = -1;
-            int nRastIndR1, nRastIndR2, nRastIndH1, nRastIndH2;
-            nRastIndR1 = nRastIndH1 = nRastIndR2 = nRastIndH2 = 0;
-            m_dDynDGM_Grid.GkToRasterIndex(ref nRastIndR1, ref nRastIndH1, new Point3D(clCreatedPNetz.Punkte.m_dR_min, clCreatedPNetz.Punkte.m_dH_min, 0.0));
-            m_dDynDGM_Grid.GkToRasterIndex(ref nRastIndR2, ref nRastIndH2, new Point3D(clCreatedPNetz.Punkte.m_dR_max, clCreatedPNetz.Punkte.m_dH_max, 0.0));
-            nRastIndR2 = Math.Min(++nRastIndR2, m_dDynDGM_Grid.Count_RX);
-            nRastIndH2 = Math.Min(++nRastIndH2, m_dDynDGM_Grid.Count_HY);
-            for(int nInd = nRastIndR1; nInd < nRastIndR2; ++nInd)
+            if(clCreatedPNetz.Dreiecke.Count > 0)
               {
-                for(int nInd2 = nRastIndH1; nInd2 < nRastIndH2; ++nInd2)
+                // Write DGM to test flight
+                if(bDrawDGM)
                   {
-                    m_dDynDGM_Grid.PunktKoordinaten(clPkt, nInd, nInd2);
-                    if(clPkt.X < clCreatedPNetz.Punkte.m_dR_min || clPkt.X > clCreatedPNetz.Punkte.m_dR_max || clPkt.Y < clCreatedPNetz.Punkte.m_dH_min || clPkt.Y > clCreatedPNetz.Punkte.m_dH_max)
-                      continue;
-                    if(clCreatedPNetz.InterpolPktHoehe(clPkt, out nLastTriangIndex))
-                      m_dDynDGM_Grid.Data[nInd][nInd2].Value = clPkt.Z;
+                    try
+                      {
+                        Application.m_bShowDeltaAttribut = false;
+                        String sLayerName = string.Format("aldenorDGM_DynTest_DGM_{0}", nCountLayer++);
+                        clCreatedPNetz.DrawAsPNetz(0, sLayerName);
+                        clCreatedPNetz.Application.m_dPktMasstab = 0.001;
+                        clCreatedPNetz.DrawPunkte();
+                      }
+                    catch
+                      {
+                      }
+                    m_clVdDocument.Redraw(true);
+                  }
+
+                DynDGM_CheckRangeOfGrid(clCreatedPNetz.Punkte.m_dR_min, clCreatedPNetz.Punkte.m_dR_max, clCreatedPNetz.Punkte.m_dH_min, clCreatedPNetz.Punkte.m_dH_max, 0);
+                Point3D clPkt = new Point3D();
+                nLastTriangIndex = -1;
+                int nRastIndR1, nRastIndR2, nRastIndH1, nRastIndH2;
+                nRastIndR1 = nRastIndH1 = nRastIndR2 = nRastIndH2 = 0;
+                m_dDynDGM_Grid.GkToRasterIndex(ref nRastIndR1, ref nRastIndH1, new Point3D(clCreatedPNetz.Punkte.m_dR_min, clCreatedPNetz.Punkte.m_dH_min, 0.0));
+                m_dDynDGM_Grid.GkToRasterIndex(ref nRastIndR2, ref nRastIndH2, new Point3D(clCreatedPNetz.Punkte.m_dR_max, clCreatedPNetz.Punkte.m_dH_max, 0.0));
+                nRastIndR2 = Math.Min(++nRastIndR2, m_dDynDGM_Grid.Count_RX);
+                nRastIndH2 = Math.Min(++nRastIndH2, m_dDynDGM_Grid.Count_HY);
+                for(int nInd = nRastIndR1; nInd < nRastIndR2; ++nInd)
+                  {
+                    for(int nInd2 = nRastIndH1; nInd2 < nRastIndH2; ++nInd2)
+                      {
+                        m_dDynDGM_Grid.PunktKoordinaten(clPkt, nInd, nInd2);
+                        if(clPkt.X < clCreatedPNetz.Punkte.m_dR_min || clPkt.X > clCreatedPNetz.Punkte.m_dR_max || clPkt.Y < clCreatedPNetz.Punkte.m_dH_min || clPkt.Y > clCreatedPNetz.Punkte.m_dH_max)
+                          continue;
+                        if(clCreatedPNetz.InterpolPktHoehe(clPkt, out nLastTriangIndex))
+                          m_dDynDGM_Grid.Data[nInd][nInd2].Value = clPkt.Z;
+                      }
                   }
               }
+
+            return true;
           }
-
-        CLgtcTG.georoundoff = dSaveRoundOff;
-
-        return true;
+        finally
+          {
+            CLgtcTG.georoundoff = dSaveRoundOff;
+          }
       }
 
       public bool DynDGM_InterpolPktHoehe(Point3D clPkt)

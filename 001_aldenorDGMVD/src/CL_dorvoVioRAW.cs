@@ -149,7 +149,7 @@ namespace aldenor.DGM_VD
             clCloned.m_csCurrentLayerRAS = this.m_csCurrentLayerRAS;
             clCloned.m_nCurrentColorIndex = this.m_nCurrentColorIndex;
             clCloned.m_sCurrentAlphaBlending = this.m_sCurrentAlphaBlending;
-            clCloned.m_clCurrentColor = CL_aldenorVDRAW.ColorIndexToSysColor(m_clVdDocument, m_nCurrentColorIndex);
+            clCloned.m_clCurrentColor = this.m_clCurrentColor;
             clCloned.m_bLoadedFromDrawing = this.m_bLoadedFromDrawing;
             clCloned.m_SS_Sonst = this.m_SS_Sonst;
             clCloned.m_SS_Bruch = this.m_SS_Bruch;

@@ -239,6 +239,8 @@ namespace aldenor.DGM_VD
             // The bounds are inclusive, so the mesh gets (Count_RX + 1) × (Count_HY + 1) vertices
             // in row order. With Count_RX = 2 and Count_HY = 1 that gives 6 vertices: 3 in row 0,
             // then 3 in row 1.
+            nProgressCount = -1;
+            nProgressTotalCount = (clGridNet.Count_HY + 1) * (clGridNet.Count_RX + 1);
             for (int nj = 0; nj <= clGridNet.Count_HY; nj++)
             {
                 for (int ni = 0; ni <= clGridNet.Count_RX; ni++)
@@ -258,6 +260,7 @@ namespace aldenor.DGM_VD
                     // ScaleZ.
                     p.Z += clGridNet.OffsetZ;
 
+                    nProgressCount++;
                     oMesh.VertexList.Add(new VectorDraw.Geometry.gPoint(p.X, p.Y, p.Z));
                 }
                 dPercent = (nProgressCount * 100) /(double) nProgressTotalCount /2;

@@ -127,6 +127,9 @@ namespace aldenorDGMVD.Tests
             Werkzeugweg(clDgm);
             aldenorGridNetExtended g = clDgm.m_dDynDGM_Grid;
             Assert.NotEqual(g.Count_RX, g.Count_HY);
+            // die Zelle unten in der letzten Spalte mit drei Ecken (die linke untere fehlt)
+            for (int i = g.Count_RX - 2; i < g.Count_RX; i++)
+                for (int j = 0; j < 2; j++) g.Data[i][j] = new aldenorGridNet_DataItem { Value = 100, Defined = i + j > g.Count_RX - 2 };
             Assert.Equal(DGM_Result.OK, clDgm.DynDGM_ConvertDg4xToDg1());
             int nKnoten = 0, nDreiecke = 0;
             for (int i = 0; i < g.Count_RX; i++)

@@ -190,6 +190,9 @@ namespace aldenorDGMVD.Tests
             Assert.Equal(Polygone(clDgm), Polygone(clGeladen));
             Assert.True(clGeladen.MitBruchkanten && clGeladen.MitInnenrand && clGeladen.MitAussenrand);
             Assert.Equal(new[] { "BRK_Hang", "RND_Hang" }, new[] { clGeladen.LayerBrk, clGeladen.LayerRnd });
+
+            clDgm.DrawAsPNetz(); // das Netz ein zweites Mal: doppelte Punkte
+            Assert.Equal(DGM_Result.DGM_X1250, Neu(clDgm).eLoad_TotalgtcDgmByNameFromDrawing("Hang"));
         }
 
         [Fact]
