@@ -112,146 +112,154 @@ namespace ObreRix
         public DialogResult ShowDialog()
         {
             DialogResult dr = DialogResult.Cancel;//negative return value
-            // This instance is replaced before use when the Windows file dialog is shown.
-            FileDialog ofd = new SaveFileDialog();
+            // Set to a Save or Open dialog when the Windows file dialog is shown; both dialogs are
+            // disposed on every way out.
+            FileDialog ofd = null;
             FolderBrowserDialog fdb = new FolderBrowserDialog();
-            
-            // The default is written back to the property, so it stays set for later calls.
-            if (string.IsNullOrEmpty(InitialDirectory))
+            try
             {
-                InitialDirectory = "C:\\";
-            }
-            if (WindowsExplorer)
-            {
-                if (Browse)
+                // The default is written back to the property, so it stays set for later calls.
+                if (string.IsNullOrEmpty(InitialDirectory))
                 {
-                    fdb.Description = Title;
-                    fdb.SelectedPath = InitialDirectory;
-                    fdb.ShowNewFolderButton = true;
-                    if (fdb.ShowDialog() == DialogResult.OK)
+                    InitialDirectory = "C:\\";
+                }
+                if (WindowsExplorer)
+                {
+                    if (Browse)
                     {
-                        dr = DialogResult.OK;
-                        FilePath = fdb.SelectedPath;
+                        fdb.Description = Title;
+                        fdb.SelectedPath = InitialDirectory;
+                        fdb.ShowNewFolderButton = true;
+                        if (fdb.ShowDialog() == DialogResult.OK)
+                        {
+                            dr = DialogResult.OK;
+                            FilePath = fdb.SelectedPath;
+                        }
+                        else
+                        { return DialogResult.Cancel; }
                     }
                     else
-                    { return DialogResult.Cancel; }
+                    {
+                        if (Save)
+                        {
+                            ofd = new SaveFileDialog();
+                        }
+                        else
+                        {
+                            ofd = new OpenFileDialog();
+                        }
+
+                        ofd.Title = Title;
+                        ofd.Filter = VDVersionListe;
+                        ofd.InitialDirectory = InitialDirectory;
+                        ofd.FileName = FileName;
+                        // This replaces the list assigned above, so the dialog shows the Filter
+                        // entries.
+                        ofd.Filter = Filter;
+                        // -1 means no index was set, so the dialog keeps its own default selection.
+                        if (m_FilterIndex != -1)
+                        {
+                            ofd.FilterIndex = m_FilterIndex;
+                        }
+                        ofd.AddExtension = this.AddExtension;
+                        ofd.InitialDirectory = InitialDirectory;
+
+                    
+
+                        if (ofd.ShowDialog() == DialogResult.OK)
+                        {//positive return value
+                            dr = DialogResult.OK;
+                            FileName = ofd.FileName;
+
+                            // For a root such as "C:\" GetDirectoryName returns null.
+                            FilePath = System.IO.Path.GetDirectoryName(FileName);
+
+                            m_FilterIndex = ofd.FilterIndex;
+                            if (VDVersionListe != null)
+                            {
+                                string[] parts = VDVersionListe.Split('|');
+
+                                // FilterIndex is 1-based and each filter entry takes two '|' parts, a
+                                // description and a pattern, so entry n's description is part (n-1)*2;
+                                // index 3 reads parts[4]. The index chosen against Filter is applied
+                                // to VDVersionListe, so the two lists are read as having matching
+                                // entries.
+                                if (parts[(ofd.FilterIndex - 1) * 2].StartsWith("DXF"))
+                                {
+                                    // VDVersion changes only when that description starts with "DXF";
+                                    // otherwise it keeps its earlier value.
+                                    VDVersion = parts[(ofd.FilterIndex - 1) * 2];
+                                }
+                            }
+
+
+                        }
+                        else
+                        { return DialogResult.Cancel; }
+                    }
+
                 }
                 else
                 {
-                    if (Save)
+                    Transfer transferDialog = new Transfer();
+                    WindowInteropHelper helper = new WindowInteropHelper(transferDialog);
+                    // The host window handle becomes the owner, so the WPF dialog stays over that
+                    // window.
+                    helper.Owner = (IntPtr)ThisHandle;
+                    // This branch runs only when WindowsExplorer is false, so PC is always false here.
+                    transferDialog.PC = WindowsExplorer;
+                    transferDialog.FileName = FileName;
+                    transferDialog.Topmost = true;
+                    if (string.IsNullOrEmpty(transferDialog.FileName))
                     {
-                        ofd = new SaveFileDialog();
-                    }
-                    else
-                    {
-                        ofd = new OpenFileDialog();
+                        // With no name given, the custom dialog starts with this default file name.
+                        transferDialog.FileName = "VectorDraw.dxf";
                     }
 
-                    ofd.Title = Title;
-                    ofd.Filter = VDVersionListe;
-                    ofd.InitialDirectory = InitialDirectory;
-                    ofd.FileName = FileName;
-                    // This replaces the list assigned above, so the dialog shows the Filter
-                    // entries.
-                    ofd.Filter = Filter;
-                    // -1 means no index was set, so the dialog keeps its own default selection.
-                    if (m_FilterIndex != -1)
+                    transferDialog.LoadSave = Save ? DialogType.Save : DialogType.Load;
+                    if (Browse)
                     {
-                        ofd.FilterIndex = m_FilterIndex;
-                    }
-                    ofd.AddExtension = this.AddExtension;
-                    ofd.InitialDirectory = InitialDirectory;
-
+                        // Browse overrides Save and Load.
+                        transferDialog.LoadSave = DialogType.Browse;
                     
-
-                    if (ofd.ShowDialog() == DialogResult.OK)
-                    {//positive return value
-                        dr = DialogResult.OK;
-                        FileName = ofd.FileName;
-
-                        // For a root such as "C:\" GetDirectoryName returns null.
-                        FilePath = System.IO.Path.GetDirectoryName(FileName);
-
-                        m_FilterIndex = ofd.FilterIndex;
-                        if (VDVersionListe != null)
-                        {
-                            string[] parts = VDVersionListe.Split('|');
-
-                            // FilterIndex is 1-based and each filter entry takes two '|' parts, a
-                            // description and a pattern, so entry n's description is part (n-1)*2;
-                            // index 3 reads parts[4]. The index chosen against Filter is applied
-                            // to VDVersionListe, so the two lists are read as having matching
-                            // entries.
-                            if (parts[(ofd.FilterIndex - 1) * 2].StartsWith("DXF"))
-                            {
-                                // VDVersion changes only when that description starts with "DXF";
-                                // otherwise it keeps its earlier value.
-                                VDVersion = parts[(ofd.FilterIndex - 1) * 2];
-                            }
-                        }
-
-
                     }
-                    else
-                    { return DialogResult.Cancel; }
+                    transferDialog.ShowFiles = !Browse;
+                    transferDialog.InitialDirectory = InitialDirectory;
+                    // The custom dialog always adds an extension, whatever AddExtension is set to.
+                    transferDialog.AddExtension = true;
+                    // The custom dialog gets the version list through its VDVersion property, and its
+                    // VDVersion is read back as the chosen version.
+                    transferDialog.VDVersion = VDVersionListe;
+                    transferDialog.Title = Title;
+                    transferDialog.Filter = Filter;
+                    transferDialog.DefaultExt = DefaultExt;
+                
+                
+                    bool? returnvalue = transferDialog.ShowDialog();
+                    // ShowDialog returns null or false when the dialog is closed without confirming.
+                    // Both lead to Cancel, and no property is updated.
+                    if (returnvalue == true)
+                    { dr = DialogResult.OK; }
+                    else { return dr; }
+                    FileName = transferDialog.FileComplete;
+                    VDVersion = transferDialog.VDVersion;
+                    m_FilterIndex = transferDialog.FilterIndex;
+                    FilePath = System.IO.Path.GetDirectoryName(FileName);
+                    if (Browse)
+                    {
+                        // When browsing for a folder, the whole result is the folder, so it replaces
+                        // the parent directory set above.
+                        FilePath = transferDialog.FileComplete;
+                    }
                 }
 
+                return dr;
             }
-            else
+            finally
             {
-                Transfer transferDialog = new Transfer();
-                WindowInteropHelper helper = new WindowInteropHelper(transferDialog);
-                // The host window handle becomes the owner, so the WPF dialog stays over that
-                // window.
-                helper.Owner = (IntPtr)ThisHandle;
-                // This branch runs only when WindowsExplorer is false, so PC is always false here.
-                transferDialog.PC = WindowsExplorer;
-                transferDialog.FileName = FileName;
-                transferDialog.Topmost = true;
-                if (string.IsNullOrEmpty(transferDialog.FileName))
-                {
-                    // With no name given, the custom dialog starts with this default file name.
-                    transferDialog.FileName = "VectorDraw.dxf";
-                }
-
-                transferDialog.LoadSave = Save ? DialogType.Save : DialogType.Load;
-                if (Browse)
-                {
-                    // Browse overrides Save and Load.
-                    transferDialog.LoadSave = DialogType.Browse;
-                    
-                }
-                transferDialog.ShowFiles = !Browse;
-                transferDialog.InitialDirectory = InitialDirectory;
-                // The custom dialog always adds an extension, whatever AddExtension is set to.
-                transferDialog.AddExtension = true;
-                // The custom dialog gets the version list through its VDVersion property, and its
-                // VDVersion is read back as the chosen version.
-                transferDialog.VDVersion = VDVersionListe;
-                transferDialog.Title = Title;
-                transferDialog.Filter = Filter;
-                transferDialog.DefaultExt = DefaultExt;
-                
-                
-                bool? returnvalue = transferDialog.ShowDialog();
-                // ShowDialog returns null or false when the dialog is closed without confirming.
-                // Both lead to Cancel, and no property is updated.
-                if (returnvalue == true)
-                { dr = DialogResult.OK; }
-                else { return dr; }
-                FileName = transferDialog.FileComplete;
-                VDVersion = transferDialog.VDVersion;
-                m_FilterIndex = transferDialog.FilterIndex;
-                FilePath = System.IO.Path.GetDirectoryName(FileName);
-                if (Browse)
-                {
-                    // When browsing for a folder, the whole result is the folder, so it replaces
-                    // the parent directory set above.
-                    FilePath = transferDialog.FileComplete;
-                }
+                if (ofd != null) ofd.Dispose();
+                fdb.Dispose();
             }
-
-            return dr;
         }
     }
 }
