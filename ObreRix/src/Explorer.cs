@@ -205,7 +205,7 @@ namespace ObreRix
                     WindowInteropHelper helper = new WindowInteropHelper(transferDialog);
                     // The host window handle becomes the owner, so the WPF dialog stays over that
                     // window.
-                    helper.Owner = (IntPtr)ThisHandle;
+                    helper.Owner = ThisHandle;
                     // This branch runs only when WindowsExplorer is false, so PC is always false here.
                     transferDialog.PC = WindowsExplorer;
                     transferDialog.FileName = FileName;
@@ -235,10 +235,9 @@ namespace ObreRix
                     transferDialog.DefaultExt = DefaultExt;
                 
                 
-                    bool? returnvalue = transferDialog.ShowDialog();
                     // ShowDialog returns null or false when the dialog is closed without confirming.
                     // Both lead to Cancel, and no property is updated.
-                    if (returnvalue == true)
+                    if (transferDialog.ShowDialog() == true)
                     { dr = DialogResult.OK; }
                     else { return dr; }
                     FileName = transferDialog.FileComplete;
