@@ -581,7 +581,7 @@ namespace aldenor.DGM_VD
               CL_aldenorXData clData = new CL_aldenorXData(m_csApplicationName, BaseName, DGM_XDKZ_ISO);
               // Unlike DrawContourLinesAs, Z is always the height itself. The polyline is closed
               // and filled in the style's colour.
-              CL_aldenorVDRAW.CreatePolyline2D(m_clVdDocument, (List<Point3D>)arrIsoLinien[i], dErzeichnen, VdConstSplineFlag.VdSfitWEIGHT, true, VdConstFill.VdFillOn, clStyle.LineWidth, clStyle.FullLayer, clStyle.Color.SysColor, clData);
+              CL_aldenorVDRAW.CreatePolyline2D(m_clVdDocument, (List<Point3D>)arrIsoLinien[i], dErzeichnen, VdConstSplineFlag.VdSfitWEIGHT, true, VdConstFill.VdFillModeSolid, clStyle.LineWidth, clStyle.FullLayer, clStyle.Color.SysColor, clData);
             }
           }
         }
@@ -850,7 +850,7 @@ namespace aldenor.DGM_VD
         aldenorGeo.Rotate(PkTxtRight, PktA, dRotationMathRad);
 
         // polyline
-        CL_aldenorVDRAW.CreatePolyline2D(clVdDocument, arrRotatePoints, 0, 4, clPointBottomLeft.Z, VdConstSplineFlag.VdSfitNone, true, VdConstFill.VdFillOn,
+        CL_aldenorVDRAW.CreatePolyline2D(clVdDocument, arrRotatePoints, 0, 4, clPointBottomLeft.Z, VdConstSplineFlag.VdSfitNone, true, VdConstFill.VdFillModeSolid,
                          0.0, csLayer, clColorScale[li].Color.SysColor, null);
 
         // Text
@@ -905,7 +905,7 @@ namespace aldenor.DGM_VD
       // The legend is drawn only when a point was actually picked. Any other status returns with
       // nothing drawn.
       StatusCode stc = CL_aldenorVDRAW.GetPoint(clVdDocument, ref clPkt, p_csPrompt);
-      if (stc == StatusCode.RTNORM)
+      if (stc == StatusCode.Success)
       {
         // The picked Z is kept and becomes the elevation of all legend items.
         Point3D PkEinf = new Point3D(clPkt.x, clPkt.y, clPkt.z);
@@ -978,8 +978,8 @@ namespace aldenor.DGM_VD
     /// </summary>
     internal StatusCode CmdLineDlg_DigiGetHoehe(String csCmdText, ref Double dAktHoehe)
     {
-      // RTCAN is returned when the typed text is neither the keyword nor a number.
-      StatusCode eResult = StatusCode.RTCAN;
+      // Cancel is returned when the typed text is neither the keyword nor a number.
+      StatusCode eResult = StatusCode.Cancel;
       Double dWert = 0.0;
       // The current height is formatted with the invariant culture, so the prompt always shows a
       // dot as the decimal separator.
@@ -997,10 +997,10 @@ namespace aldenor.DGM_VD
       m_clVdDocument.Prompt(null);
 
       // Abbruch
-      if (csString == null) return StatusCode.RTCAN;
-      // A null string means the input was cancelled and maps to RTCAN. An empty string (Enter)
-      // returns RTNORM and keeps dAktHoehe unchanged.
-      if (String.IsNullOrEmpty(csString)) return StatusCode.RTNORM; // ENTER
+      if (csString == null) return StatusCode.Cancel;
+      // A null string means the input was cancelled and maps to Cancel. An empty string (Enter)
+      // returns Success and keeps dAktHoehe unchanged.
+      if (String.IsNullOrEmpty(csString)) return StatusCode.Success; // ENTER
 
       // Dialog?
       if (csString.Equals(KeyWord(aldenor.DGM_VD.Properties.dorvoVioRes.KeyWord_Text)))
@@ -1012,11 +1012,11 @@ namespace aldenor.DGM_VD
         csPrompt = String.Format(aldenor.DGM_VD.Properties.dorvoVioRes.IDS_DGM_32167, csCmdText);
         m_clVdDocument.Prompt(csPrompt);
         // In keyword mode the method returns this pick status. A pick that is not text, or text
-        // that does not parse, still returns RTNORM with the height unchanged.
+        // that does not parse, still returns Success with the height unchanged.
         eResult = m_clVdDocument.ActionUtility.getUserEntity(out pFigure, out pPoint);
         m_clVdDocument.Prompt(null);
         // abfragen der Inhalte
-        if (eResult == StatusCode.RTNORM)
+        if (eResult == StatusCode.Success)
         {
           // prüfen, ob der Text angekreuzt wurde
           if (CL_aldenorVDRAW.IsTextObject(pFigure))
@@ -1043,11 +1043,11 @@ namespace aldenor.DGM_VD
         {
           // in Zielparameter übergeben
           dAktHoehe = dWert;
-          return StatusCode.RTNORM;
+          return StatusCode.Success;
         }
       }
 
-      // This is reached with the pick status from keyword mode, or with RTCAN when typed text
+      // This is reached with the pick status from keyword mode, or with Cancel when typed text
       // failed to parse.
       return eResult;
     }

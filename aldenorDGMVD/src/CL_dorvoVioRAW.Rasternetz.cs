@@ -141,7 +141,7 @@ namespace aldenor.DGM_VD
                     poly.AppendVertex(new VectorDraw.Geometry.Vertex(p4.X, p4.Y, p1.Z));
                     // The closed flag joins the fourth vertex back to the first, so the solid
                     // hatch covers the whole quad.
-                    poly.Flag = VectorDraw.Professional.Constants.VdConstPlineFlag.vdPLINE_CLOSED;
+                    poly.Flag = VectorDraw.Professional.Constants.VdConstPlineFlag.PlFlagCLOSE;
                     poly.Layer = m_clVdDocument.Layers.FindName(strLayerRas);
                     poly.PenColor.FromSystemColor(p4System);
                     poly.HatchProperties = new vdHatchProperties();
@@ -201,7 +201,7 @@ namespace aldenor.DGM_VD
             poly.Layer = m_clVdDocument.Layers.FindName(LayerRas);
             // The border is always blue, and the closed flag draws the fourth side back to p0.
             poly.PenColor.SystemColor = System.Drawing.Color.Blue;
-            poly.Flag = VectorDraw.Professional.Constants.VdConstPlineFlag.vdPLINE_CLOSED;
+            poly.Flag = VectorDraw.Professional.Constants.VdConstPlineFlag.PlFlagCLOSE;
             CL_aldenorVDRAW.AddToActiveLayoutEntities(m_clVdDocument, poly);
             m_clVdDocument.Redraw(true);
         }
@@ -721,7 +721,7 @@ namespace aldenor.DGM_VD
                     poly.AppendVertex(new VectorDraw.Geometry.Vertex(p2.X, p2.Y, p1.Z));
                     poly.AppendVertex(new VectorDraw.Geometry.Vertex(p3.X, p3.Y, p1.Z));
                     poly.AppendVertex(new VectorDraw.Geometry.Vertex(p4.X, p4.Y, p1.Z));
-                    poly.Flag = VectorDraw.Professional.Constants.VdConstPlineFlag.vdPLINE_CLOSED;
+                    poly.Flag = VectorDraw.Professional.Constants.VdConstPlineFlag.PlFlagCLOSE;
                     poly.Layer = m_clVdDocument.Layers.FindName(strLayerRas);
                     poly.PenColor.FromSystemColor(p4System);
                     // The pen, the fill colour and the background fill colour all get the same

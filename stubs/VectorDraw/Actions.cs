@@ -1,15 +1,13 @@
 // Stand-in for the VectorDraw CAD component, written from its callers only.
 namespace VectorDraw.Actions
 {
-    /// <summary>Result of a command-line request. One value may carry several names.</summary>
+    /// <summary>Result of a command-line request.</summary>
     public enum StatusCode
     {
         /// <summary>a point, number or entity was given</summary>
         Success = 0,
-        RTNORM = Success,
         /// <summary>ESC or end of input</summary>
         Cancel = 1,
-        RTCAN = Cancel,
         /// <summary>empty input (Enter)</summary>
         RTNONE = 2,
         /// <summary>nothing found at the pick point</summary>

@@ -6,8 +6,7 @@ namespace VectorDraw.Professional.Constants
     public enum VdConstPlineFlag
     {
         PlFlagOPEN = 0,
-        PlFlagCLOSE = 1,
-        vdPLINE_CLOSED = PlFlagCLOSE
+        PlFlagCLOSE = 1
     }
 
     public enum VdConstSplineFlag
@@ -21,8 +20,7 @@ namespace VectorDraw.Professional.Constants
     public enum VdConstFill
     {
         VdFillModeNone = 0,
-        VdFillModeSolid = 1,
-        VdFillOn = VdFillModeSolid
+        VdFillModeSolid = 1
     }
 
     public enum VdConstVerJust

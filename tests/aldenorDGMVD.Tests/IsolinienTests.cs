@@ -107,7 +107,7 @@ namespace aldenorDGMVD.Tests
             foreach (vdPolyline clF in vFlaechen)
             {
                 Assert.Equal(VdConstPlineFlag.PlFlagCLOSE, clF.Flag);
-                Assert.Equal(VdConstFill.VdFillOn, clF.HatchProperties.FillMode);
+                Assert.Equal(VdConstFill.VdFillModeSolid, clF.HatchProperties.FillMode);
                 // Fläche über der Höhe: alle Eckpunkte liegen im Gelände mindestens auf der Höhe
                 foreach (var v in clF.VertexList)
                 {
