@@ -34,10 +34,10 @@ namespace aldenor.DGM_VD
             this.m_vclDynDGM_Pkt_Re.Add(new aldenor.GEO.Point3D(clPointRe));
             if (this.m_eDynDGM_Algorithmus == eDynDGM_Algorithmus.Using_Grid2D)
             {
-                double dX1 = Math.Min(clPointLi.X, clPointRe.X) - 10 * this.m_dDynDGM_Grid.Step_RX;
-                double dX2 = Math.Max(clPointLi.X, clPointRe.X) + 10 * this.m_dDynDGM_Grid.Step_RX;
-                double dY1 = Math.Min(clPointLi.Y, clPointRe.Y) - 10 * this.m_dDynDGM_Grid.Step_RX;
-                double dY2 = Math.Max(clPointLi.Y, clPointRe.Y) + 10 * this.m_dDynDGM_Grid.Step_RX;
+                double dX1 = Math.Min(clPointLi.X, clPointRe.X) - 10 * this.m_clDynDGM_Grid.Step_RX;
+                double dX2 = Math.Max(clPointLi.X, clPointRe.X) + 10 * this.m_clDynDGM_Grid.Step_RX;
+                double dY1 = Math.Min(clPointLi.Y, clPointRe.Y) - 10 * this.m_clDynDGM_Grid.Step_RX;
+                double dY2 = Math.Max(clPointLi.Y, clPointRe.Y) + 10 * this.m_clDynDGM_Grid.Step_RX;
                 this.DynDGM_CheckRangeOfGrid(dX1, dX2, dY1, dY2, 0);
             }
             this.m_nDynDGM_CountPoints++;
@@ -446,9 +446,9 @@ namespace aldenor.DGM_VD
             int nIndexOfSelect_2 = -1;
             int nISelect1_Pkt1, nISelect1_Pkt2, nISelect1_Pkt3;
             int nISelect2_Pkt1, nISelect2_Pkt2, nISelect2_Pkt3;
-            int nIPkt1_Pkt3_Select1, nIPkt2_Select1, nIPkt1_Pkt2_Select2, nIPkt3_Select2;
+            int nIKantePkt1, nIKantePkt2, nIGegenPkt1, nIGegenPkt2;
             string[] asKeyWords_Startdreieck = new string[] { dorvoVioRes.KeyWord_eXit };
-            string[] asKeyWords_Dritterpkt = new string[] { dorvoVioRes.KeyWord_First, dorvoVioRes.KeyWord_eXit };
+            string[] asKeyWords_Zweitdreieck = new string[] { dorvoVioRes.KeyWord_First, dorvoVioRes.KeyWord_eXit };
 
 
             StatusCode nStatus = StatusCode.Error;
@@ -492,8 +492,8 @@ namespace aldenor.DGM_VD
 
                     if (comm is string)
                     {
-                        string Isprog = comm as string;
-                        if (Isprog.Equals(KeyWord(dorvoVioRes.KeyWord_eXit)))
+                        string csAbwahl = comm as string;
+                        if (csAbwahl.Equals(KeyWord(dorvoVioRes.KeyWord_eXit)))
                         {
                             bAbbruch = true;
                             break;
@@ -547,7 +547,7 @@ namespace aldenor.DGM_VD
                         // -------------------------------
                         m_clVdDocument.Prompt(dorvoVioRes.IDS_DGM_32398);
 
-                        m_clVdDocument.ActionUtility.SetAcceptedStringValues(asKeyWords_Dritterpkt, string.Empty);
+                        m_clVdDocument.ActionUtility.SetAcceptedStringValues(asKeyWords_Zweitdreieck, string.Empty);
                         object comm_2 = m_clVdDocument.ActionUtility.getUserPoint();
                         m_clVdDocument.Prompt(null);
 
@@ -574,17 +574,17 @@ namespace aldenor.DGM_VD
                                 GrDraw(CL_aldenorDGM_App.Defaults.EditColor, false, bRegenDGM);
                                 GrDraw_SelectedTriangles(nIndexOfSelect_1, nIndexOfSelect_2, System.Drawing.Color.Red, false);
                             }
-                            string Isprog = comm_2 as string;
+                            string csAbwahl = comm_2 as string;
                             // -------------------------------
                             // exit
                             // -------------------------------
-                            if (Isprog.Equals(KeyWord(dorvoVioRes.KeyWord_eXit)))
+                            if (csAbwahl.Equals(KeyWord(dorvoVioRes.KeyWord_eXit)))
                             {
                                 bAbbruch = true;
                                 break;
                             }
                             
-                            if ((Isprog.Equals(KeyWord(dorvoVioRes.KeyWord_First))))
+                            if ((csAbwahl.Equals(KeyWord(dorvoVioRes.KeyWord_First))))
                             {
                                 // -------------------------------
                                 // neuer Startpunkt
@@ -622,76 +622,76 @@ namespace aldenor.DGM_VD
                     nISelect2_Pkt2 = clSelect_2.m_lIndPkt2;
                     nISelect2_Pkt3 = clSelect_2.m_lIndPkt3;
 
-                    nIPkt1_Pkt3_Select1 = -1;
-                    nIPkt2_Select1 = -1;
-                    nIPkt1_Pkt2_Select2 = -1;
-                    nIPkt3_Select2 = -1;
+                    nIKantePkt1 = -1;
+                    nIKantePkt2 = -1;
+                    nIGegenPkt1 = -1;
+                    nIGegenPkt2 = -1;
 
                     if ((nISelect1_Pkt1 != nISelect2_Pkt1)
                         && (nISelect1_Pkt1 != nISelect2_Pkt2)
                         && (nISelect1_Pkt1 != nISelect2_Pkt3))
                     {
-                        nIPkt1_Pkt2_Select2 = nISelect1_Pkt1;
-                        nIPkt2_Select1 = nISelect1_Pkt2;
-                        nIPkt1_Pkt3_Select1 = nISelect1_Pkt3;
+                        nIGegenPkt1 = nISelect1_Pkt1;
+                        nIKantePkt2 = nISelect1_Pkt2;
+                        nIKantePkt1 = nISelect1_Pkt3;
                     }
                     else if ((nISelect1_Pkt2 != nISelect2_Pkt1)
                         && (nISelect1_Pkt2 != nISelect2_Pkt2)
                         && (nISelect1_Pkt2 != nISelect2_Pkt3))
                     {
-                        nIPkt1_Pkt2_Select2 = nISelect1_Pkt2;
-                        nIPkt2_Select1 = nISelect1_Pkt1;
-                        nIPkt1_Pkt3_Select1 = nISelect1_Pkt3;
+                        nIGegenPkt1 = nISelect1_Pkt2;
+                        nIKantePkt2 = nISelect1_Pkt1;
+                        nIKantePkt1 = nISelect1_Pkt3;
                     }
                     else if ((nISelect1_Pkt3 != nISelect2_Pkt1)
                         && (nISelect1_Pkt3 != nISelect2_Pkt2)
                         && (nISelect1_Pkt3 != nISelect2_Pkt3))
                     {
-                        nIPkt1_Pkt2_Select2 = nISelect1_Pkt3;
-                        nIPkt2_Select1 = nISelect1_Pkt2;
-                        nIPkt1_Pkt3_Select1 = nISelect1_Pkt1;
+                        nIGegenPkt1 = nISelect1_Pkt3;
+                        nIKantePkt2 = nISelect1_Pkt2;
+                        nIKantePkt1 = nISelect1_Pkt1;
                     }
 
-                    if (nIPkt1_Pkt2_Select2 < 0)
+                    if (nIGegenPkt1 < 0)
                     {
                         m_clVdDocument.Prompt("\r\n" + dorvoVioRes.IDS_DGM_32399);
                         m_clVdDocument.Prompt(null);
                         continue;
                     }
 
-                    if ((nISelect2_Pkt1 != nIPkt1_Pkt3_Select1) && (nISelect2_Pkt1 != nIPkt2_Select1))
+                    if ((nISelect2_Pkt1 != nIKantePkt1) && (nISelect2_Pkt1 != nIKantePkt2))
                     {
-                        if ((nISelect2_Pkt2 == nIPkt1_Pkt3_Select1 && nISelect2_Pkt3 == nIPkt2_Select1)
-                            || (nISelect2_Pkt2 == nIPkt2_Select1 && nISelect2_Pkt3 == nIPkt1_Pkt3_Select1))
-                            nIPkt3_Select2 = nISelect2_Pkt1;
+                        if ((nISelect2_Pkt2 == nIKantePkt1 && nISelect2_Pkt3 == nIKantePkt2)
+                            || (nISelect2_Pkt2 == nIKantePkt2 && nISelect2_Pkt3 == nIKantePkt1))
+                            nIGegenPkt2 = nISelect2_Pkt1;
                     }
-                    else if ((nISelect2_Pkt2 != nIPkt1_Pkt3_Select1) && (nISelect2_Pkt2 != nIPkt2_Select1))
+                    else if ((nISelect2_Pkt2 != nIKantePkt1) && (nISelect2_Pkt2 != nIKantePkt2))
                     {
-                        if ((nISelect2_Pkt1 == nIPkt1_Pkt3_Select1 && nISelect2_Pkt3 == nIPkt2_Select1)
-                            || (nISelect2_Pkt1 == nIPkt2_Select1 && nISelect2_Pkt3 == nIPkt1_Pkt3_Select1))
-                            nIPkt3_Select2 = nISelect2_Pkt2;
+                        if ((nISelect2_Pkt1 == nIKantePkt1 && nISelect2_Pkt3 == nIKantePkt2)
+                            || (nISelect2_Pkt1 == nIKantePkt2 && nISelect2_Pkt3 == nIKantePkt1))
+                            nIGegenPkt2 = nISelect2_Pkt2;
                     }
-                    else if ((nISelect2_Pkt3 != nIPkt1_Pkt3_Select1) && (nISelect2_Pkt3 != nIPkt2_Select1))
+                    else if ((nISelect2_Pkt3 != nIKantePkt1) && (nISelect2_Pkt3 != nIKantePkt2))
                     {
-                        if ((nISelect2_Pkt1 == nIPkt1_Pkt3_Select1 && nISelect2_Pkt2 == nIPkt2_Select1)
-                            || (nISelect2_Pkt1 == nIPkt2_Select1 && nISelect2_Pkt2 == nIPkt1_Pkt3_Select1))
-                            nIPkt3_Select2 = nISelect2_Pkt3;
+                        if ((nISelect2_Pkt1 == nIKantePkt1 && nISelect2_Pkt2 == nIKantePkt2)
+                            || (nISelect2_Pkt1 == nIKantePkt2 && nISelect2_Pkt2 == nIKantePkt1))
+                            nIGegenPkt2 = nISelect2_Pkt3;
                     }
 
-                    if (nIPkt3_Select2 < 0)
+                    if (nIGegenPkt2 < 0)
                     {
                         m_clVdDocument.Prompt("\r\n" + dorvoVioRes.IDS_DGM_32400);
                         m_clVdDocument.Prompt(null);
                         continue;
                     }
 
-                    if (!this.Dreieckspaar_konvex(nIPkt1_Pkt3_Select1, nIPkt2_Select1, nIPkt1_Pkt2_Select2, nIPkt3_Select2))
+                    if (!this.Dreieckspaar_konvex(nIKantePkt1, nIKantePkt2, nIGegenPkt1, nIGegenPkt2))
                     {
                         m_clVdDocument.Prompt("\r\n" + dorvoVioRes.IDS_DGM_32401);
                         m_clVdDocument.Prompt(null);
                         continue;
                     }
-                    if (this.Punkte.IsBruchkante(nIPkt1_Pkt3_Select1, nIPkt2_Select1) != aldenorDGM_BrkCode.not_Break)
+                    if (this.Punkte.IsBruchkante(nIKantePkt1, nIKantePkt2) != aldenorDGM_BrkCode.not_Break)
                     {
                         m_clVdDocument.Prompt("\r\n" + dorvoVioRes.IDS_DGM_32402);
                         m_clVdDocument.Prompt(null);
@@ -709,7 +709,7 @@ namespace aldenor.DGM_VD
                     {
                         GrDraw(CL_aldenorDGM_App.Defaults.EditColor, false, bRegenDGM);
                         GrDraw_SelectedTriangles(nIndexOfSelect_1, nIndexOfSelect_2, System.Drawing.Color.Red, false);
-                        if (this.TauscheDreiecke(clSelect_1, clSelect_2, nIPkt1_Pkt3_Select1, nIPkt2_Select1, nIPkt1_Pkt2_Select2, nIPkt3_Select2))
+                        if (this.TauscheDreiecke(clSelect_1, clSelect_2, nIKantePkt1, nIKantePkt2, nIGegenPkt1, nIGegenPkt2))
                             bDreieckGetauscht = true;
                     }
 
@@ -838,8 +838,8 @@ namespace aldenor.DGM_VD
                     {
                         if (comm_1 is string)
                         {
-                            string Isprog = comm_1 as string;
-                            if (Isprog.Equals(KeyWord(dorvoVioRes.KeyWord_eXit)) || string.IsNullOrEmpty(Isprog))
+                            string csAbwahl = comm_1 as string;
+                            if (csAbwahl.Equals(KeyWord(dorvoVioRes.KeyWord_eXit)) || string.IsNullOrEmpty(csAbwahl))
                             {
                                 bAbbruch = true;
                                 break;

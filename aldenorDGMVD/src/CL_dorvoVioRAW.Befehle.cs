@@ -374,8 +374,8 @@ namespace aldenor.DGM_VD
             if (!File.Exists(FileName_Dg4x))
                 return false;
 
-            m_dDynDGM_Grid = aldenorGridNetExtended.Deserialize(FileName_Dg4x);
-            m_dDynDGM_Grid.Update_NaN(); // wegen Bug in Line #1368, #1382, #1618
+            m_clDynDGM_Grid = aldenorGridNetExtended.Deserialize(FileName_Dg4x);
+            m_clDynDGM_Grid.Update_NaN(); // wegen Bug in Line #1368, #1382, #1618
             m_eDynDGM_Algorithmus = eDynDGM_Algorithmus.Using_Grid2D;
             return true;
         }
@@ -398,10 +398,10 @@ namespace aldenor.DGM_VD
                 m_vclDynDGM_Pkt_Re.Clear();
             else
                 m_vclDynDGM_Pkt_Re = new List<Point3D>();
-            if (m_dDynDGM_Grid != null)
-                m_dDynDGM_Grid.InitData();
+            if (m_clDynDGM_Grid != null)
+                m_clDynDGM_Grid.InitData();
             else
-                m_dDynDGM_Grid = new aldenorGridNetExtended();
+                m_clDynDGM_Grid = new aldenorGridNetExtended();
 
             m_eDynDGM_Algorithmus = eVersion;
             switch (m_eDynDGM_Algorithmus)
@@ -430,44 +430,44 @@ namespace aldenor.DGM_VD
                         else
                         {
                             // Grid an der linken oberen Ecke des DGM
-                            m_dDynDGM_Grid.NullValue = this.Punkte.m_dZ_min;
-                            m_dDynDGM_Grid.Step_RX = dStep;
-                            m_dDynDGM_Grid.Step_HY = dStep;
+                            m_clDynDGM_Grid.NullValue = this.Punkte.m_dZ_min;
+                            m_clDynDGM_Grid.Step_RX = dStep;
+                            m_clDynDGM_Grid.Step_HY = dStep;
                             if (clMidPoint != null)
                             {
                                 double dRefOriginKoordX = (long)((clMidPoint.X - dStartWidth) / dStep) * dStep;
                                 double dRefOriginKoordY = (long)((clMidPoint.Y - dStartWidth) / dStep) * dStep;
-                                m_dDynDGM_Grid.Set_PointUL(dRefOriginKoordX, dRefOriginKoordY, 0);
-                                m_dDynDGM_Grid.Set_PointOR(dRefOriginKoordX + dStartWidth * 2, dRefOriginKoordY + dStartWidth * 2, 0);
+                                m_clDynDGM_Grid.Set_PointUL(dRefOriginKoordX, dRefOriginKoordY, 0);
+                                m_clDynDGM_Grid.Set_PointOR(dRefOriginKoordX + dStartWidth * 2, dRefOriginKoordY + dStartWidth * 2, 0);
                             }
                             else
                             {
-                                m_dDynDGM_Grid.Set_PointUL(this.Punkte.m_dR_min, this.Punkte.m_dH_min, 0);
-                                m_dDynDGM_Grid.Set_PointOR(this.Punkte.m_dR_max, this.Punkte.m_dH_max, 0);
+                                m_clDynDGM_Grid.Set_PointUL(this.Punkte.m_dR_min, this.Punkte.m_dH_min, 0);
+                                m_clDynDGM_Grid.Set_PointOR(this.Punkte.m_dR_max, this.Punkte.m_dH_max, 0);
                             }
-                            m_dDynDGM_Grid.ElementeErmitteln();
-                            m_dDynDGM_Grid.Init_ValueZ();
-                            m_dDynDGM_Grid.InitData(); // bei Skizze-2013-08-23
+                            m_clDynDGM_Grid.ElementeErmitteln();
+                            m_clDynDGM_Grid.Init_ValueZ();
+                            m_clDynDGM_Grid.InitData(); // bei Skizze-2013-08-23
                             int nIndex = -1;
                             Point3D clTmpPkt = new Point3D();
-                            for (int i = 0; i < m_dDynDGM_Grid.Count_RX; i++)
+                            for (int i = 0; i < m_clDynDGM_Grid.Count_RX; i++)
                             {
-                                for (int j = 0; j < m_dDynDGM_Grid.Count_HY; j++)
+                                for (int j = 0; j < m_clDynDGM_Grid.Count_HY; j++)
                                 {
-                                    m_dDynDGM_Grid.PunktKoordinaten(clTmpPkt, i, j);
+                                    m_clDynDGM_Grid.PunktKoordinaten(clTmpPkt, i, j);
                                     if (this.InterpolPktHoehe(clTmpPkt, out nIndex))
                                     {
-                                        m_dDynDGM_Grid.ValueZ[i][j].Value = clTmpPkt.Z;
-                                        m_dDynDGM_Grid.ValueZ[i][j].Defined = true;
-                                        m_dDynDGM_Grid.Data[i][j].Value = clTmpPkt.Z;
-                                        m_dDynDGM_Grid.Data[i][j].Defined = true;
+                                        m_clDynDGM_Grid.ValueZ[i][j].Value = clTmpPkt.Z;
+                                        m_clDynDGM_Grid.ValueZ[i][j].Defined = true;
+                                        m_clDynDGM_Grid.Data[i][j].Value = clTmpPkt.Z;
+                                        m_clDynDGM_Grid.Data[i][j].Defined = true;
                                     }
                                     else
                                     {
-                                        m_dDynDGM_Grid.ValueZ[i][j].Value = m_dDynDGM_Grid.NullValue;
-                                        m_dDynDGM_Grid.ValueZ[i][j].Defined = false;
-                                        m_dDynDGM_Grid.Data[i][j].Value = m_dDynDGM_Grid.NullValue;
-                                        m_dDynDGM_Grid.Data[i][j].Defined = false;
+                                        m_clDynDGM_Grid.ValueZ[i][j].Value = m_clDynDGM_Grid.NullValue;
+                                        m_clDynDGM_Grid.ValueZ[i][j].Defined = false;
+                                        m_clDynDGM_Grid.Data[i][j].Value = m_clDynDGM_Grid.NullValue;
+                                        m_clDynDGM_Grid.Data[i][j].Defined = false;
                                     }
                                 }
                             }

@@ -275,26 +275,26 @@ namespace aldenor.DGM_VD
         /// </summary>
         internal void CmdLineDlg_Poly3D_Combine()
         {
-            vdHandle vdHandleAknt = null;
+            vdHandle vdHandleAkt = null;
             vdHandle vdHandleNeu = null;
             // Akt. Polygon
-            if ((vdHandleAknt = CL_aldenorVDRAW.GetPolygon(m_clVdDocument, dorvoVioRes.IDS_DGM_32159)) == null)
+            if ((vdHandleAkt = CL_aldenorVDRAW.GetPolygon(m_clVdDocument, dorvoVioRes.IDS_DGM_32159)) == null)
                 return;
             // The vertex list is read from the picked entity; a null result counts as invalid
             // input, like a closed or too short polyline.
-            PolyLine3D clVekAknt = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, vdHandleAknt, false);
-            if (clVekAknt == null || clVekAknt.Count < 2 || clVekAknt.Closed)
+            PolyLine3D clVekAkt = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, vdHandleAkt, false);
+            if (clVekAkt == null || clVekAkt.Count < 2 || clVekAkt.Closed)
             {
                 m_clVdDocument.Prompt("\r\n" + dorvoVioRes.IDS_DGM_32363);
                 m_clVdDocument.Prompt(null);
                 return;
             }
             // The first polyline stays highlighted while the second is picked.
-            CL_aldenorVDRAW.HighLightEntity(m_clVdDocument, vdHandleAknt, true);
+            CL_aldenorVDRAW.HighLightEntity(m_clVdDocument, vdHandleAkt, true);
             // Neues Polygon
             if ((vdHandleNeu = CL_aldenorVDRAW.GetPolygon(m_clVdDocument, dorvoVioRes.IDS_DGM_32160)) == null)
             {
-                CL_aldenorVDRAW.HighLightEntity(m_clVdDocument, vdHandleAknt, false);
+                CL_aldenorVDRAW.HighLightEntity(m_clVdDocument, vdHandleAkt, false);
                 return;
             }
             PolyLine3D clVekNeu = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, vdHandleNeu, false);
@@ -302,7 +302,7 @@ namespace aldenor.DGM_VD
             {
                 // The highlight of the first pick is removed before leaving on invalid second
                 // input.
-                CL_aldenorVDRAW.HighLightEntity(m_clVdDocument, vdHandleAknt, false);
+                CL_aldenorVDRAW.HighLightEntity(m_clVdDocument, vdHandleAkt, false);
                 m_clVdDocument.Prompt("\r\n" + dorvoVioRes.IDS_DGM_32363);
                 m_clVdDocument.Prompt(null);
                 return;
@@ -311,13 +311,13 @@ namespace aldenor.DGM_VD
             // it is deleted below.
             CL_aldenorVDRAW.HighLightEntity(m_clVdDocument, vdHandleNeu, false);
             // Umsortieren
-            double dDistAnfAnf = clVekAknt[0].Distance3D(clVekNeu[0]);
+            double dDistAnfAnf = clVekAkt[0].Distance3D(clVekNeu[0]);
             double dDistMin = dDistAnfAnf;
-            double dDistAnfEnd = clVekAknt[0].Distance3D(clVekNeu[clVekNeu.Count-1]);
+            double dDistAnfEnd = clVekAkt[0].Distance3D(clVekNeu[clVekNeu.Count-1]);
             dDistMin = Math.Min(dDistAnfEnd, dDistMin);
-            double dDistEndAnf = clVekAknt[clVekAknt.Count-1].Distance3D(clVekNeu[0]);
+            double dDistEndAnf = clVekAkt[clVekAkt.Count-1].Distance3D(clVekNeu[0]);
             dDistMin = Math.Min(dDistEndAnf, dDistMin);
-            double dDistEndEnd = clVekAknt[clVekAknt.Count-1].Distance3D(clVekNeu[clVekNeu.Count-1]);
+            double dDistEndEnd = clVekAkt[clVekAkt.Count-1].Distance3D(clVekNeu[clVekNeu.Count-1]);
             dDistMin = Math.Min(dDistEndEnd, dDistMin);
             // Comparing with == works because dDistMin is always one of the four values itself.
             // Ties go to end-end first, then start-start, then start-end; end-start is the case
@@ -325,25 +325,25 @@ namespace aldenor.DGM_VD
             if (dDistMin == dDistEndEnd)
                 clVekNeu.Invers();
             else if (dDistMin == dDistAnfAnf)
-                clVekAknt.Invers();
+                clVekAkt.Invers();
             else if (dDistMin == dDistAnfEnd)
             {
                 // For start-end, reversing both lists puts the first list's start at its end and
                 // the second list's end at its start, so these two points meet.
-                clVekAknt.Invers();
+                clVekAkt.Invers();
                 clVekNeu.Invers();
             }
 
             // The combined list runs through the first polyline, then the second.
-            clVekAknt.Append(clVekNeu);
+            clVekAkt.Append(clVekNeu);
             // These defaults are passed by ref to GetLayerAndColor, so the new polyline takes the
             // first pick's layer and colour when that call provides them.
             string csLayer = "0";
             int iColor = 7;
-            CL_aldenorVDRAW.GetLayerAndColor(m_clVdDocument, vdHandleAknt, ref csLayer, ref iColor);
+            CL_aldenorVDRAW.GetLayerAndColor(m_clVdDocument, vdHandleAkt, ref csLayer, ref iColor);
             // The combined polyline is created before the originals are deleted.
-            CL_aldenorVDRAW.CreatePolyline3D(m_clVdDocument, clVekAknt, csLayer, iColor, null);
-            CL_aldenorVDRAW.DeleteEntity(m_clVdDocument, vdHandleAknt);
+            CL_aldenorVDRAW.CreatePolyline3D(m_clVdDocument, clVekAkt, csLayer, iColor, null);
+            CL_aldenorVDRAW.DeleteEntity(m_clVdDocument, vdHandleAkt);
             CL_aldenorVDRAW.DeleteEntity(m_clVdDocument, vdHandleNeu);
         }
 

@@ -24,7 +24,7 @@ namespace aldenor.DGM_VD
             Punkte.Clear();
             Dreiecke.Clear();
 
-            int[,] nPntFromGrd = new int[m_dDynDGM_Grid.Count_HY, m_dDynDGM_Grid.Count_RX];
+            int[,] nPntFromGrd = new int[m_clDynDGM_Grid.Count_HY, m_clDynDGM_Grid.Count_RX];
             if (nPntFromGrd == null)  // Detect memory error 
                 return nRet;
 
@@ -35,16 +35,16 @@ namespace aldenor.DGM_VD
             bool bV_Line;
             int nValid;
 
-            for (int nHy = 0; nHy < m_dDynDGM_Grid.Count_HY; nHy++)
+            for (int nHy = 0; nHy < m_clDynDGM_Grid.Count_HY; nHy++)
             {
-                for (int nRx = 0; nRx < m_dDynDGM_Grid.Count_RX; nRx++)
+                for (int nRx = 0; nRx < m_clDynDGM_Grid.Count_RX; nRx++)
                 {
 
                     nPntFromGrd[nHy, nRx] = -1;
-                    if (!m_dDynDGM_Grid.Data[nRx][nHy].Defined) continue;
+                    if (!m_clDynDGM_Grid.Data[nRx][nHy].Defined) continue;
 
-                    Point3D pktT = m_dDynDGM_Grid.PunktKoordinaten(nRx, nHy);
-                    pktT.Z = m_dDynDGM_Grid.Data[nRx][nHy].Value;
+                    Point3D pktT = m_clDynDGM_Grid.PunktKoordinaten(nRx, nHy);
+                    pktT.Z = m_clDynDGM_Grid.Data[nRx][nHy].Value;
                     Punkte.AddNewPunkt(pktT, null, ref nPntCount);
 
                     nPntFromGrd[nHy, nRx] = nPntCount;
@@ -55,9 +55,9 @@ namespace aldenor.DGM_VD
             // Creating Contents triangles Nr_1
             //
 
-            for (int nHy = 0; nHy < m_dDynDGM_Grid.Count_HY - 1; nHy++)
+            for (int nHy = 0; nHy < m_clDynDGM_Grid.Count_HY - 1; nHy++)
             {
-                for (int nRx = 0; nRx < m_dDynDGM_Grid.Count_RX; nRx++)
+                for (int nRx = 0; nRx < m_clDynDGM_Grid.Count_RX; nRx++)
                 {
                     if (nPntFromGrd[nHy, nRx] == -1) continue;
 
@@ -70,7 +70,7 @@ namespace aldenor.DGM_VD
                         }
                     }
                     // die letzte Knotenspalte schließt nur die Zelle links von ihr
-                    if (nRx == m_dDynDGM_Grid.Count_RX - 1) continue;
+                    if (nRx == m_clDynDGM_Grid.Count_RX - 1) continue;
 
                     if (nPntFromGrd[nHy, nRx + 1] == -1)
                     {
@@ -147,7 +147,7 @@ namespace aldenor.DGM_VD
                             else if ((dRe == dZ) && (dRe == dMi))
                             {
                                 nValid = 0;
-                                if (nHy < m_dDynDGM_Grid.Count_HY - 2)
+                                if (nHy < m_clDynDGM_Grid.Count_HY - 2)
                                 {
                                     if (nPntFromGrd[nHy + 2, nRx] != -1)
                                     {
@@ -160,7 +160,7 @@ namespace aldenor.DGM_VD
                                         dZRe = Punkte[nPntFromGrd[nHy + 2, nRx + 1]].Koordinaten.Z;
                                         if (dZRe == dRe) nValid++;
                                     }
-                                    if (nRx < m_dDynDGM_Grid.Count_RX - 2)
+                                    if (nRx < m_clDynDGM_Grid.Count_RX - 2)
                                     {
                                         if (nPntFromGrd[nHy + 2, nRx + 2] != -1)
                                         {
@@ -169,7 +169,7 @@ namespace aldenor.DGM_VD
                                         }
                                     }
                                 }
-                                if (nRx < m_dDynDGM_Grid.Count_RX - 2)
+                                if (nRx < m_clDynDGM_Grid.Count_RX - 2)
                                 {
                                     if (nPntFromGrd[nHy + 1, nRx + 2] != -1)
                                     {
@@ -200,7 +200,7 @@ namespace aldenor.DGM_VD
                                         dZLi = Punkte[nPntFromGrd[nHy - 1, nRx + 1]].Koordinaten.Z;
                                         if (dZLi == dLi) nValid++;
                                     }
-                                    if (nRx < m_dDynDGM_Grid.Count_RX - 2)
+                                    if (nRx < m_clDynDGM_Grid.Count_RX - 2)
                                     {
                                         if (nPntFromGrd[nHy - 1, nRx + 2] != -1)
                                         {
@@ -209,7 +209,7 @@ namespace aldenor.DGM_VD
                                         }
                                     }
                                 }
-                                if (nRx < m_dDynDGM_Grid.Count_RX - 2)
+                                if (nRx < m_clDynDGM_Grid.Count_RX - 2)
                                 {
                                     if (nPntFromGrd[nHy, nRx + 2] != -1)
                                     {
@@ -228,7 +228,7 @@ namespace aldenor.DGM_VD
                             else if ((dRe == dZ) && (dRe == dLi))
                             {
                                 nValid = 0;
-                                if (nHy < m_dDynDGM_Grid.Count_HY - 2)
+                                if (nHy < m_clDynDGM_Grid.Count_HY - 2)
                                 {
                                     if (nPntFromGrd[nHy + 2, nRx + 1] != -1)
                                     {

@@ -29,36 +29,36 @@ namespace aldenor.DGM_VD
         m_dDynDGM_GlobalDirection = 0.0;
         for(int nInd = m_nDynDGM_Start + 1; nInd < nCount; ++nInd)
           {
-            bOk_Li = m_dDynDGM_Grid.PunktUnterhalbVomOderAufRaster_Data(m_vclDynDGM_Pkt_Li[nInd], out dZ_Li);
-            bOk_Mi = m_dDynDGM_Grid.PunktUnterhalbVomOderAufRaster_Data(m_vclDynDGM_Pkt_Mi[nInd], out dZ_Mi);
-            bOk_Re = m_dDynDGM_Grid.PunktUnterhalbVomOderAufRaster_Data(m_vclDynDGM_Pkt_Re[nInd], out dZ_Re);
+            bOk_Li = m_clDynDGM_Grid.PunktUnterhalbVomOderAufRaster_Data(m_vclDynDGM_Pkt_Li[nInd], out dZ_Li);
+            bOk_Mi = m_clDynDGM_Grid.PunktUnterhalbVomOderAufRaster_Data(m_vclDynDGM_Pkt_Mi[nInd], out dZ_Mi);
+            bOk_Re = m_clDynDGM_Grid.PunktUnterhalbVomOderAufRaster_Data(m_vclDynDGM_Pkt_Re[nInd], out dZ_Re);
             if ((bOk_Li && bOk_Mi && bOk_Re)) continue;
             if(!(bOk_Li || bOk_Mi || bOk_Re))
               {
-                bOk_Li = m_dDynDGM_Grid.PunktUnterhalbVomOderAufRaster_Data(m_vclDynDGM_Pkt_Li[nInd - 1], out dZ_Li);
-                bOk_Mi = m_dDynDGM_Grid.PunktUnterhalbVomOderAufRaster_Data(m_vclDynDGM_Pkt_Mi[nInd - 1], out dZ_Mi);
-                bOk_Re = m_dDynDGM_Grid.PunktUnterhalbVomOderAufRaster_Data(m_vclDynDGM_Pkt_Re[nInd - 1], out dZ_Re);
+                bOk_Li = m_clDynDGM_Grid.PunktUnterhalbVomOderAufRaster_Data(m_vclDynDGM_Pkt_Li[nInd - 1], out dZ_Li);
+                bOk_Mi = m_clDynDGM_Grid.PunktUnterhalbVomOderAufRaster_Data(m_vclDynDGM_Pkt_Mi[nInd - 1], out dZ_Mi);
+                bOk_Re = m_clDynDGM_Grid.PunktUnterhalbVomOderAufRaster_Data(m_vclDynDGM_Pkt_Re[nInd - 1], out dZ_Re);
                 m_vclDynDGM_Pkt_Li.Insert(nInd, new Point3D(m_vclDynDGM_Pkt_Li[nInd]));
                 m_vclDynDGM_Pkt_Mi.Insert(nInd, new Point3D(m_vclDynDGM_Pkt_Mi[nInd]));
                 m_vclDynDGM_Pkt_Re.Insert(nInd, new Point3D(m_vclDynDGM_Pkt_Re[nInd]));
 
                 Point3D clPktSchnitt = new Point3D();
                 if(bOk_Li)
-                  { if(m_dDynDGM_Grid.Get_IntersectionPoint_Data(m_vclDynDGM_Pkt_Li[nInd - 1], m_vclDynDGM_Pkt_Li[nInd], out clPktSchnitt)) m_vclDynDGM_Pkt_Li[nInd].Set(clPktSchnitt); }
+                  { if(m_clDynDGM_Grid.Get_IntersectionPoint_Data(m_vclDynDGM_Pkt_Li[nInd - 1], m_vclDynDGM_Pkt_Li[nInd], out clPktSchnitt)) m_vclDynDGM_Pkt_Li[nInd].Set(clPktSchnitt); }
                 if(bOk_Mi)
-                  { if(m_dDynDGM_Grid.Get_IntersectionPoint_Data(m_vclDynDGM_Pkt_Mi[nInd - 1], m_vclDynDGM_Pkt_Mi[nInd], out clPktSchnitt)) m_vclDynDGM_Pkt_Mi[nInd].Set(clPktSchnitt); }
+                  { if(m_clDynDGM_Grid.Get_IntersectionPoint_Data(m_vclDynDGM_Pkt_Mi[nInd - 1], m_vclDynDGM_Pkt_Mi[nInd], out clPktSchnitt)) m_vclDynDGM_Pkt_Mi[nInd].Set(clPktSchnitt); }
                 if(bOk_Re)
-                  { if(m_dDynDGM_Grid.Get_IntersectionPoint_Data(m_vclDynDGM_Pkt_Re[nInd - 1], m_vclDynDGM_Pkt_Re[nInd], out clPktSchnitt)) m_vclDynDGM_Pkt_Re[nInd].Set(clPktSchnitt); }
+                  { if(m_clDynDGM_Grid.Get_IntersectionPoint_Data(m_vclDynDGM_Pkt_Re[nInd - 1], m_vclDynDGM_Pkt_Re[nInd], out clPktSchnitt)) m_vclDynDGM_Pkt_Re[nInd].Set(clPktSchnitt); }
 
                 m_nDynDGM_End = nInd;
                 break;
               }
             if(!bOk_Li)
-              { m_vclDynDGM_Pkt_Li[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd]); }
+              { m_vclDynDGM_Pkt_Li[nInd].Z = m_clDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd]); }
             if(!bOk_Mi)
-              { m_vclDynDGM_Pkt_Mi[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[nInd]); }
+              { m_vclDynDGM_Pkt_Mi[nInd].Z = m_clDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[nInd]); }
             if(!bOk_Re)
-              { m_vclDynDGM_Pkt_Re[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd]); }
+              { m_vclDynDGM_Pkt_Re[nInd].Z = m_clDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd]); }
           }
 
         if(m_nDynDGM_End < 0)
@@ -137,7 +137,7 @@ namespace aldenor.DGM_VD
         // add first point to created PNetz
         double dDistMaxToSkip = 0.01;
         double dRiWkl;
-        Point3D clPktRandomMove = new Point3D();
+        Point3D clPktInnen = new Point3D();
         int nCountTriangles = 0;
         int nLastTriangIndex = -1;
         bool bEinhaengen_Schnitt = false;
@@ -230,28 +230,28 @@ namespace aldenor.DGM_VD
                             m_vclDynDGM_Pkt_Li[nInd].AddOffset2D_RiWklGon(dRiWkl, 0.05);
                             m_vclDynDGM_Pkt_Mi[nInd].AddOffset2D_RiWklGon(dRiWkl, 0.05);
                             m_vclDynDGM_Pkt_Re[nInd].AddOffset2D_RiWklGon(dRiWkl, 0.05);
-                            m_vclDynDGM_Pkt_Li[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd], m_dDynDGM_Grid.NullValue);
-                            m_vclDynDGM_Pkt_Mi[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[nInd], m_dDynDGM_Grid.NullValue);
-                            m_vclDynDGM_Pkt_Re[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd], m_dDynDGM_Grid.NullValue);
+                            m_vclDynDGM_Pkt_Li[nInd].Z = m_clDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd], m_clDynDGM_Grid.NullValue);
+                            m_vclDynDGM_Pkt_Mi[nInd].Z = m_clDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[nInd], m_clDynDGM_Grid.NullValue);
+                            m_vclDynDGM_Pkt_Re[nInd].Z = m_clDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd], m_clDynDGM_Grid.NullValue);
                           }
 
                         dRiWkl = m_vclDynDGM_Pkt_Li[nInd].Richtungswinkel(m_vclDynDGM_Pkt_Mi[nInd]);
-                        clPktRandomMove = new Point3D(m_vclDynDGM_Pkt_Li[nInd]);
-                        clPktRandomMove.AddOffset2D_RiWklGon(dRiWkl, 0.05);
-                        clPktRandomMove.Interpoliere_Z(m_vclDynDGM_Pkt_Li[nInd], m_vclDynDGM_Pkt_Mi[nInd]);
-                        m_vclDynDGM_Pkt_Li[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd], m_dDynDGM_Grid.NullValue);
+                        clPktInnen = new Point3D(m_vclDynDGM_Pkt_Li[nInd]);
+                        clPktInnen.AddOffset2D_RiWklGon(dRiWkl, 0.05);
+                        clPktInnen.Interpoliere_Z(m_vclDynDGM_Pkt_Li[nInd], m_vclDynDGM_Pkt_Mi[nInd]);
+                        m_vclDynDGM_Pkt_Li[nInd].Z = m_clDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd], m_clDynDGM_Grid.NullValue);
 
                         if(!clCreatedPNetz.Punkte.AddNewPunkt(m_vclDynDGM_Pkt_Li[nInd], null, ref nPnt_Li_3)) return false;
-                        if(!clCreatedPNetz.Punkte.AddNewPunkt(clPktRandomMove, null, ref nPnt_Li_4)) return false;
+                        if(!clCreatedPNetz.Punkte.AddNewPunkt(clPktInnen, null, ref nPnt_Li_4)) return false;
                         if(!clCreatedPNetz.Punkte.AddNewPunkt(m_vclDynDGM_Pkt_Mi[nInd], null, ref nPnt_Mi_3)) return false;
 
                         dRiWkl = m_vclDynDGM_Pkt_Re[nInd].Richtungswinkel(m_vclDynDGM_Pkt_Mi[nInd]);
-                        clPktRandomMove = new Point3D(m_vclDynDGM_Pkt_Re[nInd]);
-                        clPktRandomMove.AddOffset2D_RiWklGon(dRiWkl, 0.05);
-                        clPktRandomMove.Interpoliere_Z(m_vclDynDGM_Pkt_Re[nInd], m_vclDynDGM_Pkt_Mi[nInd]);
-                        m_vclDynDGM_Pkt_Re[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd], m_dDynDGM_Grid.NullValue);
+                        clPktInnen = new Point3D(m_vclDynDGM_Pkt_Re[nInd]);
+                        clPktInnen.AddOffset2D_RiWklGon(dRiWkl, 0.05);
+                        clPktInnen.Interpoliere_Z(m_vclDynDGM_Pkt_Re[nInd], m_vclDynDGM_Pkt_Mi[nInd]);
+                        m_vclDynDGM_Pkt_Re[nInd].Z = m_clDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd], m_clDynDGM_Grid.NullValue);
 
-                        if(!clCreatedPNetz.Punkte.AddNewPunkt(clPktRandomMove, null, ref nPnt_Mi_4)) return false;
+                        if(!clCreatedPNetz.Punkte.AddNewPunkt(clPktInnen, null, ref nPnt_Mi_4)) return false;
                         if(!clCreatedPNetz.Punkte.AddNewPunkt(m_vclDynDGM_Pkt_Re[nInd], null, ref nPnt_Re_3)) return false;
                         ++nCountTriangles;
 
@@ -288,24 +288,24 @@ namespace aldenor.DGM_VD
                     if(nInd == m_nDynDGM_End && !bEinhaengen_Schnitt)
                       {
                         // Check Einhängeknicke
-                        if((m_dDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Li[m_nDynDGM_End], out dRiWkl))
-                          || (m_dDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End], out dRiWkl))
-                          || (m_dDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Re[m_nDynDGM_End], out dRiWkl)))
+                        if((m_clDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Li[m_nDynDGM_End], out dRiWkl))
+                          || (m_clDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End], out dRiWkl))
+                          || (m_clDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Re[m_nDynDGM_End], out dRiWkl)))
                           {
                             m_vclDynDGM_Pkt_Li.Insert(m_nDynDGM_End + 1, new Point3D(m_vclDynDGM_Pkt_Li[m_nDynDGM_End]));
                             m_vclDynDGM_Pkt_Mi.Insert(m_nDynDGM_End + 1, new Point3D(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End]));
                             m_vclDynDGM_Pkt_Re.Insert(m_nDynDGM_End + 1, new Point3D(m_vclDynDGM_Pkt_Re[m_nDynDGM_End]));
                             dRiWkl = m_vclDynDGM_Pkt_Li[m_nDynDGM_End - 1].Richtungswinkel(m_vclDynDGM_Pkt_Li[m_nDynDGM_End]);
                             m_vclDynDGM_Pkt_Li[m_nDynDGM_End + 1].AddOffset2D_RiWklGon(dRiWkl, 0.05);
-                            m_vclDynDGM_Pkt_Li[m_nDynDGM_End + 1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[m_nDynDGM_End + 1], m_dDynDGM_Grid.NullValue);
+                            m_vclDynDGM_Pkt_Li[m_nDynDGM_End + 1].Z = m_clDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[m_nDynDGM_End + 1], m_clDynDGM_Grid.NullValue);
 
                             dRiWkl = m_vclDynDGM_Pkt_Mi[m_nDynDGM_End - 1].Richtungswinkel(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End]);
                             m_vclDynDGM_Pkt_Mi[m_nDynDGM_End + 1].AddOffset2D_RiWklGon(dRiWkl, 0.05);
-                            m_vclDynDGM_Pkt_Mi[m_nDynDGM_End + 1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End + 1], m_dDynDGM_Grid.NullValue);
+                            m_vclDynDGM_Pkt_Mi[m_nDynDGM_End + 1].Z = m_clDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End + 1], m_clDynDGM_Grid.NullValue);
 
                             dRiWkl = m_vclDynDGM_Pkt_Re[m_nDynDGM_End - 1].Richtungswinkel(m_vclDynDGM_Pkt_Re[m_nDynDGM_End]);
                             m_vclDynDGM_Pkt_Re[m_nDynDGM_End + 1].AddOffset2D_RiWklGon(dRiWkl, 0.05);
-                            m_vclDynDGM_Pkt_Re[m_nDynDGM_End + 1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[m_nDynDGM_End + 1], m_dDynDGM_Grid.NullValue);
+                            m_vclDynDGM_Pkt_Re[m_nDynDGM_End + 1].Z = m_clDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[m_nDynDGM_End + 1], m_clDynDGM_Grid.NullValue);
                             ++m_nDynDGM_End;
                           }
                       }
@@ -340,19 +340,19 @@ namespace aldenor.DGM_VD
                 nLastTriangIndex = -1;
                 int nRastIndR1, nRastIndR2, nRastIndH1, nRastIndH2;
                 nRastIndR1 = nRastIndH1 = nRastIndR2 = nRastIndH2 = 0;
-                m_dDynDGM_Grid.GkToRasterIndex(ref nRastIndR1, ref nRastIndH1, new Point3D(clCreatedPNetz.Punkte.m_dR_min, clCreatedPNetz.Punkte.m_dH_min, 0.0));
-                m_dDynDGM_Grid.GkToRasterIndex(ref nRastIndR2, ref nRastIndH2, new Point3D(clCreatedPNetz.Punkte.m_dR_max, clCreatedPNetz.Punkte.m_dH_max, 0.0));
-                nRastIndR2 = Math.Min(++nRastIndR2, m_dDynDGM_Grid.Count_RX);
-                nRastIndH2 = Math.Min(++nRastIndH2, m_dDynDGM_Grid.Count_HY);
+                m_clDynDGM_Grid.GkToRasterIndex(ref nRastIndR1, ref nRastIndH1, new Point3D(clCreatedPNetz.Punkte.m_dR_min, clCreatedPNetz.Punkte.m_dH_min, 0.0));
+                m_clDynDGM_Grid.GkToRasterIndex(ref nRastIndR2, ref nRastIndH2, new Point3D(clCreatedPNetz.Punkte.m_dR_max, clCreatedPNetz.Punkte.m_dH_max, 0.0));
+                nRastIndR2 = Math.Min(++nRastIndR2, m_clDynDGM_Grid.Count_RX);
+                nRastIndH2 = Math.Min(++nRastIndH2, m_clDynDGM_Grid.Count_HY);
                 for(int nInd = nRastIndR1; nInd < nRastIndR2; ++nInd)
                   {
                     for(int nInd2 = nRastIndH1; nInd2 < nRastIndH2; ++nInd2)
                       {
-                        m_dDynDGM_Grid.PunktKoordinaten(clPkt, nInd, nInd2);
+                        m_clDynDGM_Grid.PunktKoordinaten(clPkt, nInd, nInd2);
                         if(clPkt.X < clCreatedPNetz.Punkte.m_dR_min || clPkt.X > clCreatedPNetz.Punkte.m_dR_max || clPkt.Y < clCreatedPNetz.Punkte.m_dH_min || clPkt.Y > clCreatedPNetz.Punkte.m_dH_max)
                           continue;
                         if(clCreatedPNetz.InterpolPktHoehe(clPkt, out nLastTriangIndex))
-                          m_dDynDGM_Grid.Data[nInd][nInd2].Value = clPkt.Z;
+                          m_clDynDGM_Grid.Data[nInd][nInd2].Value = clPkt.Z;
                       }
                   }
               }
@@ -367,9 +367,9 @@ namespace aldenor.DGM_VD
 
       public bool DynDGM_InterpolPktHoehe(Point3D clPkt)
       {
-        if(m_dDynDGM_Grid == null) return false;
+        if(m_clDynDGM_Grid == null) return false;
 
-        double dZ = m_dDynDGM_Grid.Interpoliere_Data(clPkt);
+        double dZ = m_clDynDGM_Grid.Interpoliere_Data(clPkt);
         if(double.IsNaN(dZ)) return false;
         clPkt.Z = dZ;
         return true;
@@ -377,14 +377,14 @@ namespace aldenor.DGM_VD
 
       public bool DynDGM_SchnittspurErweitern(CL_aldenorProfilePoly clSpur, double dNotInterpoliert)
       {
-        if(m_dDynDGM_Grid == null) return false;
-        return m_dDynDGM_Grid.SchnittspurErweitern_Data(clSpur, dNotInterpoliert);
+        if(m_clDynDGM_Grid == null) return false;
+        return m_clDynDGM_Grid.SchnittspurErweitern_Data(clSpur, dNotInterpoliert);
       }
 
       public bool DynDGM_SchnittspurInterpolieren(CL_aldenorProfilePoly clSpur, double dNotInterpoliert)
       {
-        if(m_dDynDGM_Grid == null) return false;
-        return m_dDynDGM_Grid.SchnittspurInterpolieren_Data(clSpur, dNotInterpoliert);
+        if(m_clDynDGM_Grid == null) return false;
+        return m_clDynDGM_Grid.SchnittspurInterpolieren_Data(clSpur, dNotInterpoliert);
       }
 
       private bool DynDGM_FindStartOfSequence()
@@ -508,7 +508,7 @@ namespace aldenor.DGM_VD
               Application.SaveCurrentPlotParameter();
               Application.m_bShowMitFarbe = bColored;
               Application.m_bShowDeltaAttribut = MitAttributen;
-              m_clVdHndlDynDGM_Grid = DrawGridNet(m_dDynDGM_Grid, CurrentColor, bColored, this.m_bDynDGM_Grid_CurrentAlphaBlending, Application.ColorScales.ColorScaleToUse, CurrentLayerDgm_DynDgm_Grid, false, m_clVdHndlDynDGM_Grid);
+              m_clVdHndlDynDGM_Grid = DrawGridNet(m_clDynDGM_Grid, CurrentColor, bColored, this.m_bDynDGM_Grid_CurrentAlphaBlending, Application.ColorScales.ColorScaleToUse, CurrentLayerDgm_DynDgm_Grid, false, m_clVdHndlDynDGM_Grid);
               Application.RestoreSavedPlotParameter();
               break;
           }

@@ -14,7 +14,7 @@ namespace aldenor.DGM_VD
       /// </summary>
       private void DynDGM_CheckRangeOfGrid(double dX_min, double dX_max, double dY_min, double dY_max, int nRand)
       {
-        aldenorGridNetExtended clAlt = m_dDynDGM_Grid;
+        aldenorGridNetExtended clAlt = m_clDynDGM_Grid;
         Point3D clUL = clAlt.Point_BottomLeft;
         double dStepRX = clAlt.Step_RX;
         double dStepHY = clAlt.Step_HY;
@@ -58,7 +58,7 @@ namespace aldenor.DGM_VD
                   }
               }
           }
-        m_dDynDGM_Grid = clNeu;
+        m_clDynDGM_Grid = clNeu;
       }
 
       /// <summary>
@@ -75,9 +75,9 @@ namespace aldenor.DGM_VD
         m_nDynDGM_End = -1;
         for(int nInd = 0; nInd < nCount - 1; ++nInd)
           {
-            bOk_Li = m_dDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Li[nInd], out dZ_Li);
-            bOk_Mi = m_dDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Mi[nInd], out dZ_Mi);
-            bOk_Re = m_dDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Re[nInd], out dZ_Re);
+            bOk_Li = m_clDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Li[nInd], out dZ_Li);
+            bOk_Mi = m_clDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Mi[nInd], out dZ_Mi);
+            bOk_Re = m_clDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Re[nInd], out dZ_Re);
             if(bOk_Li && bOk_Mi && bOk_Re) continue;
             if(!(bOk_Li || bOk_Mi || bOk_Re)) continue;
 
@@ -90,9 +90,9 @@ namespace aldenor.DGM_VD
               }
             else
               {
-                m_vclDynDGM_Pkt_Li[nInd - 1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd - 1]);
-                m_vclDynDGM_Pkt_Mi[nInd - 1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[nInd - 1]);
-                m_vclDynDGM_Pkt_Re[nInd - 1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd - 1]);
+                m_vclDynDGM_Pkt_Li[nInd - 1].Z = m_clDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd - 1]);
+                m_vclDynDGM_Pkt_Mi[nInd - 1].Z = m_clDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[nInd - 1]);
+                m_vclDynDGM_Pkt_Re[nInd - 1].Z = m_clDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd - 1]);
                 m_nDynDGM_Start = nInd - 1;
               }
             break;

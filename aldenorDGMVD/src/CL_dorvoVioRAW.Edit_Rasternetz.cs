@@ -641,7 +641,7 @@ namespace aldenor.DGM_VD
       double dHoehe;
 
       aldenor.GEO.Point3D clPoint = new aldenor.GEO.Point3D();
-      int nValueFound = -1;
+      int nTriang = -1;
       int nProgressCtrl = 0;
       int nCnt_Vertexes = 0;
 
@@ -670,7 +670,7 @@ namespace aldenor.DGM_VD
         {
           clGridNet.PunktKoordinaten(clPoint, sIndex, zIndex);
 
-          if (!base.InterpolPktHoehe(clPoint, out nValueFound))
+          if (!base.InterpolPktHoehe(clPoint, out nTriang))
             clPoint.Z = clGridNet.NullValue;
 
           if (clGridNet.ScaleZ != 1.0)
@@ -713,7 +713,7 @@ namespace aldenor.DGM_VD
             // Punkt 1
             clGridNet.PunktKoordinaten(clPoint, sIndex, zIndex);
 
-            if (!base.InterpolPktHoehe(clPoint, out nValueFound))
+            if (!base.InterpolPktHoehe(clPoint, out nTriang))
               clPoint.Z = clGridNet.NullValue;
 
             dHoehe += clPoint.Z;
@@ -721,7 +721,7 @@ namespace aldenor.DGM_VD
             // Punkt 2
             clGridNet.PunktKoordinaten(clPoint, sIndex + 1, zIndex);
 
-            if (!base.InterpolPktHoehe(clPoint, out nValueFound))
+            if (!base.InterpolPktHoehe(clPoint, out nTriang))
               clPoint.Z = clGridNet.NullValue;
 
             dHoehe += clPoint.Z;
@@ -729,7 +729,7 @@ namespace aldenor.DGM_VD
             // Punkt 3
             clGridNet.PunktKoordinaten(clPoint, sIndex, zIndex + 1);
 
-            if (!base.InterpolPktHoehe(clPoint, out nValueFound))
+            if (!base.InterpolPktHoehe(clPoint, out nTriang))
               clPoint.Z = clGridNet.NullValue;
 
             dHoehe += clPoint.Z;
@@ -737,7 +737,7 @@ namespace aldenor.DGM_VD
             // Punkt 4
             clGridNet.PunktKoordinaten(clPoint, sIndex + 1, zIndex + 1);
 
-            if (!base.InterpolPktHoehe(clPoint, out nValueFound))
+            if (!base.InterpolPktHoehe(clPoint, out nTriang))
               clPoint.Z = clGridNet.NullValue;
 
             dHoehe += clPoint.Z;
@@ -893,7 +893,7 @@ namespace aldenor.DGM_VD
 
       double dProgress = 0;
 
-      ElevatedGradientColors m_clGradientColor;
+      ElevatedGradientColors clGradientColor;
 
       aldenor.VDRAW.CL_aldenorVDRAW.AddNewLayer(strLayerRas, this.m_clVdDocument);
 
@@ -969,15 +969,15 @@ namespace aldenor.DGM_VD
       vdPoly.PenColor.ColorIndex = (short)nColor;
 
       // VectorDraw.Render.ElevatedGradientColors
-      m_clGradientColor = new ElevatedGradientColors();
+      clGradientColor = new ElevatedGradientColors();
       for (int nCnt = 0; nCnt < clColorScales.Count; nCnt++)
       {
-        m_clGradientColor.Elevations.Add(clColorScales[nCnt].Value);
-        m_clGradientColor.SetAt(clColorScales[nCnt].Value,
+        clGradientColor.Elevations.Add(clColorScales[nCnt].Value);
+        clGradientColor.SetAt(clColorScales[nCnt].Value,
                clColorScales[nCnt].Color.SysColor);
           }
 
-      vdPoly.GradientColors = m_clGradientColor;
+      vdPoly.GradientColors = clGradientColor;
 
       this.Add_XData_Standard(vdPoly, DGM_XDKZ_RAS);
 
@@ -991,7 +991,7 @@ namespace aldenor.DGM_VD
     public double[,] GetMidPointDataArray(aldenor.GEO.aldenorGridNet clGridNet)
     {
       aldenor.GEO.Point3D clPoint = new aldenor.GEO.Point3D();
-      int nValueFound = -1;
+      int nTriang = -1;
 
       double[,] dVdGrid = new double[clGridNet.Count_RX, clGridNet.Count_HY];
 
@@ -1003,28 +1003,28 @@ namespace aldenor.DGM_VD
 
           clGridNet.PunktKoordinaten(clPoint, sIndex, zIndex);
 
-          if (!base.InterpolPktHoehe(clPoint, out nValueFound))
+          if (!base.InterpolPktHoehe(clPoint, out nTriang))
             clPoint.Z = clGridNet.NullValue;
 
           dHoehe += clPoint.Z;
 
           clGridNet.PunktKoordinaten(clPoint, sIndex + 1, zIndex);
 
-          if (!base.InterpolPktHoehe(clPoint, out nValueFound))
+          if (!base.InterpolPktHoehe(clPoint, out nTriang))
             clPoint.Z = clGridNet.NullValue;
 
           dHoehe += clPoint.Z;
 
           clGridNet.PunktKoordinaten(clPoint, sIndex, zIndex + 1);
 
-          if (!base.InterpolPktHoehe(clPoint, out nValueFound))
+          if (!base.InterpolPktHoehe(clPoint, out nTriang))
             clPoint.Z = clGridNet.NullValue;
 
           dHoehe += clPoint.Z;
 
           clGridNet.PunktKoordinaten(clPoint, sIndex + 1, zIndex + 1);
 
-          if (!base.InterpolPktHoehe(clPoint, out nValueFound))
+          if (!base.InterpolPktHoehe(clPoint, out nTriang))
             clPoint.Z = clGridNet.NullValue;
 
           dHoehe += clPoint.Z;

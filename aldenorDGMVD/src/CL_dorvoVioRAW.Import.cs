@@ -143,18 +143,18 @@ namespace aldenor.DGM_VD
             // ((I18N)) changed the formatting to use an invariant culture ..
             csZ_Value = string.Format(System.Globalization.CultureInfo.InvariantCulture, sFormat, clPkt.m_clPoint.Z);
 
-            vdHandle FillerHandle = CL_aldenorVDRAW.BlockInsert_HDL(m_clVdDocument, csPktSymbol, clPkt.m_clPoint, clAktFileFormat.Massstab, 0.0, csLayerPS);
+            vdHandle vdSymbolHandle = CL_aldenorVDRAW.BlockInsert_HDL(m_clVdDocument, csPktSymbol, clPkt.m_clPoint, clAktFileFormat.Massstab, 0.0, csLayerPS);
 
             if (clPktSymbol.PositionPointNo == -1)
-              CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, FillerHandle, 0, clPkt.m_csPunktnr);
+              CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, vdSymbolHandle, 0, clPkt.m_csPunktnr);
             if (clPktSymbol.PositionAttribute == -1)
-              CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, FillerHandle, 0, csZ_Value);
+              CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, vdSymbolHandle, 0, csZ_Value);
 
             // block from library
             if (clPktSymbol.PositionPointNo == -2)
-              CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, FillerHandle, 1, clPkt.m_csPunktnr);
+              CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, vdSymbolHandle, 1, clPkt.m_csPunktnr);
             if (clPktSymbol.PositionAttribute == -2)
-              CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, FillerHandle, 1, csZ_Value);
+              CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, vdSymbolHandle, 1, csZ_Value);
 
 
             // text
@@ -331,7 +331,7 @@ namespace aldenor.DGM_VD
           // ((I18N)) changed the formatting to use an invariant culture ..
           csZ_Value = string.Format(System.Globalization.CultureInfo.InvariantCulture, sFormat, clPkt.m_clPoint.Z);
 
-          vdHandle FillerHandle = CL_aldenorVDRAW.BlockInsert_HDL(
+          vdHandle vdSymbolHandle = CL_aldenorVDRAW.BlockInsert_HDL(
             m_clVdDocument,
             csPktSymbol,
             clPkt.m_clPoint,
@@ -340,15 +340,15 @@ namespace aldenor.DGM_VD
             csLayerPS);
 
           if (clPktSymbol.PositionPointNo == -1)
-            CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, FillerHandle, 0, clPkt.m_csPunktnr);
+            CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, vdSymbolHandle, 0, clPkt.m_csPunktnr);
           if (clPktSymbol.PositionAttribute == -1)
-            CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, FillerHandle, 0, csZ_Value);
+            CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, vdSymbolHandle, 0, csZ_Value);
 
           // block from library
           if (clPktSymbol.PositionPointNo == -2)
-            CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, FillerHandle, 1, clPkt.m_csPunktnr);
+            CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, vdSymbolHandle, 1, clPkt.m_csPunktnr);
           if (clPktSymbol.PositionAttribute == -2)
-            CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, FillerHandle, 1, csZ_Value);
+            CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, vdSymbolHandle, 1, csZ_Value);
 
 
           // text
@@ -474,7 +474,7 @@ namespace aldenor.DGM_VD
       {
       string sFileName = this.FileName_Dg4x;
 
-      if (!m_dDynDGM_Grid.Serialize(sFileName))
+      if (!m_clDynDGM_Grid.Serialize(sFileName))
         return DGM_Result.ERR_DGM_WriteFile;
 
       return DGM_Result.DGM_SUCCESS;
@@ -495,10 +495,10 @@ namespace aldenor.DGM_VD
       {
       bool bErg = false;
       List<Line3D> HilfsLinienList = null;
-      PolyLine3D clBoemPoly = null;
+      PolyLine3D clBoeschungskante = null;
 
       if (CL_aldenorDGM_Boeschung.Create_BoeschungFromPoly(this, clPoly, clParamBoeschung,
-        ref clBoemPoly, ref HilfsLinienList))
+        ref clBoeschungskante, ref HilfsLinienList))
         {
         // Hilfslinien zeichnen
         if (clParamBoeschung.m_bPlotHilfslinien)
@@ -516,8 +516,8 @@ namespace aldenor.DGM_VD
           CL_aldenorVDRAW.CreatePolyline3D(this.m_clVdDocument, clPoly, clParamBoeschung.m_csLayer, clParamBoeschung.m_nFarbe);
 
         // Boeschungskante zeichnen
-        if (clBoemPoly.Count > 1)
-          CL_aldenorVDRAW.CreatePolyline3D(this.m_clVdDocument, clBoemPoly, clParamBoeschung.m_csLayer, clParamBoeschung.m_nFarbe);
+        if (clBoeschungskante.Count > 1)
+          CL_aldenorVDRAW.CreatePolyline3D(this.m_clVdDocument, clBoeschungskante, clParamBoeschung.m_csLayer, clParamBoeschung.m_nFarbe);
 
         bErg = true;
         }
@@ -529,22 +529,22 @@ namespace aldenor.DGM_VD
       {
       bool bErg = false;
       string csLayer = string.Empty;
-      PolyLine3D clPl3d_HH = null;
-      PolyLine3D clPl3d_BB = null;
+      PolyLine3D clPolyHorizont = null;
+      PolyLine3D clPolyBasis = null;
 
       if (CL_aldenorDGM_Boeschung.Create_BoeschungToHorizont(clPoly, clParamBoeschung,
-        ref clPl3d_HH, ref clPl3d_BB))
+        ref clPolyHorizont, ref clPolyBasis))
         {
         if (clParamBoeschung.m_csLayer.Length > 0)
           csLayer = clParamBoeschung.m_csLayer;
 
         // Linien zeichnen
-        if (clParamBoeschung.m_bPlotHilfslinien && clPl3d_HH.Count > 1)
+        if (clParamBoeschung.m_bPlotHilfslinien && clPolyHorizont.Count > 1)
           {
-          for (int i = 0; i < clPl3d_HH.Count; i++)
+          for (int i = 0; i < clPolyHorizont.Count; i++)
             {
-            if (!clPl3d_HH[i].IDENT_3D(clPl3d_BB[i]))
-              CL_aldenorVDRAW.CreatePolyline3D(this.m_clVdDocument, clPl3d_BB[i], clPl3d_HH[i], csLayer, clParamBoeschung.m_nFarbe);
+            if (!clPolyHorizont[i].IDENT_3D(clPolyBasis[i]))
+              CL_aldenorVDRAW.CreatePolyline3D(this.m_clVdDocument, clPolyBasis[i], clPolyHorizont[i], csLayer, clParamBoeschung.m_nFarbe);
             }
           }
 
@@ -555,8 +555,8 @@ namespace aldenor.DGM_VD
           }
 
         // Boeschungskante zeichnen
-        if (clPl3d_HH.Count > 1)
-          CL_aldenorVDRAW.CreatePolyline3D(this.m_clVdDocument, clPl3d_HH, csLayer, clParamBoeschung.m_nFarbe);
+        if (clPolyHorizont.Count > 1)
+          CL_aldenorVDRAW.CreatePolyline3D(this.m_clVdDocument, clPolyHorizont, csLayer, clParamBoeschung.m_nFarbe);
 
 
         bErg = true;

@@ -461,18 +461,18 @@ namespace aldenor.DGM_VD
             // Each new height is rounded to 6 decimals so repeated addition does not drift.
             // Example: Min 100 with Step 0.1 reaches exactly 101 after ten steps rather than a
             // value just below it.
-            double dErzeichnen = Application.Contours.MinContour;
-            while (dErzeichnen <= Application.Contours.MaxContour)
+            double dZaktuell = Application.Contours.MinContour;
+            while (dZaktuell <= Application.Contours.MaxContour)
             {
               // aktuelle Isoliniehoehe einstellen
               // Wertunterdrückung greift -> evtl. kann nicht wie gewünscht eingestellt werden
-              IsolinienBerechnen(dErzeichnen);
+              IsolinienBerechnen(dZaktuell);
               // A height that produced no segments is skipped silently.
               if (ContourLines.Count == 0) { /* nix berechnet*/ }
-              else if (!DrawContourLines(dErzeichnen, Application.Contours)) break;
+              else if (!DrawContourLines(dZaktuell, Application.Contours)) break;
 
               // Nächste Kontur berechnen
-              dErzeichnen = Math.Round(dErzeichnen + Application.Contours.Step, 6);
+              dZaktuell = Math.Round(dZaktuell + Application.Contours.Step, 6);
             }
           }
           break;
@@ -488,15 +488,15 @@ namespace aldenor.DGM_VD
             // alle Kotensprünge
             for (int li = 0; li < Application.Contours.Count; li++)
             {
-              double dErzeichnen = Application.Contours[li].Step;
+              double dZaktuell = Application.Contours[li].Step;
               // aktuelle Kote einstellen
               // Wertunterdrückung greift -> evtl. kann nicht wie gewünscht eingestellt werden
-              IsolinienBerechnen(dErzeichnen);
+              IsolinienBerechnen(dZaktuell);
               if (ContourLines.Count > 0)
               {
                 // This break leaves the whole table loop, while the break inside the intermediate
                 // loop further down only ends that entry's intermediate heights.
-                if (!DrawContourLines(dErzeichnen, Application.Contours))
+                if (!DrawContourLines(dZaktuell, Application.Contours))
                   break;
               }
 
@@ -510,19 +510,19 @@ namespace aldenor.DGM_VD
               else
               {
                 // das gleiche für alle anderen Konturen
-                dErzeichnen = Math.Round(dErzeichnen + Application.Contours[li].Step2, 6);
+                dZaktuell = Math.Round(dZaktuell + Application.Contours[li].Step2, 6);
                 // The upper bound is exclusive because the next entry's own height is drawn on its
                 // own pass. The loop ends only when Step2 is positive.
-                while (dErzeichnen < Application.Contours[li +1].Step)
+                while (dZaktuell < Application.Contours[li +1].Step)
                 {
                   // aktuelle Isoliniehoehe einstellen
                   // Wertunterdrückung greift -> evtl. kann nicht wie gewünscht eingestellt werden
-                  IsolinienBerechnen(dErzeichnen);
+                  IsolinienBerechnen(dZaktuell);
                   if (ContourLines.Count == 0) { /* nix berechnet*/ }
-                  else if (!DrawContourLines(dErzeichnen, Application.Contours)) break;
+                  else if (!DrawContourLines(dZaktuell, Application.Contours)) break;
 
                   // Nächste Kontur berechnen
-                  dErzeichnen = Math.Round(dErzeichnen + Application.Contours[li].Step2, 6);
+                  dZaktuell = Math.Round(dZaktuell + Application.Contours[li].Step2, 6);
                 };
               }
 
@@ -559,21 +559,21 @@ namespace aldenor.DGM_VD
 
       // Heights are walked from MaxContour down to MinContour, rounded to 6 decimals like
       // CreateContourLines, so the highest areas are created first.
-      double dErzeichnen = Application.Contours.MaxContour;
-      while (dErzeichnen >= Application.Contours.MinContour)
+      double dZaktuell = Application.Contours.MaxContour;
+      while (dZaktuell >= Application.Contours.MinContour)
       {
         // aktuelle Isoliniehoehe einstellen
         // Wertunterdrückung greift -> evtl. kann nicht wie gewünscht eingestellt werden
-        IsolinienBerechnen(dErzeichnen);
+        IsolinienBerechnen(dZaktuell);
         if (ContourLines.Count == 0) { /* nix berechnet*/ }
         else
         {
           // dem Style den Stil entsprechend der Höhe zuweisen
-          clStyle = Application.Contours.GetStyle(dErzeichnen);
+          clStyle = Application.Contours.GetStyle(dZaktuell);
           if (clStyle != null)
           {
             // jetzt ohne Texte
-            List<PolyLine3D> arrIsoLinien = GetContourLines(dErzeichnen, false, 10.0);
+            List<PolyLine3D> arrIsoLinien = GetContourLines(dZaktuell, false, 10.0);
             for (int i = 0; i < arrIsoLinien.Count; i++)
             {
               // Each filled area gets the same DGM_XDKZ_ISO tag as ordinary contour lines, so
@@ -581,12 +581,12 @@ namespace aldenor.DGM_VD
               CL_aldenorXData clData = new CL_aldenorXData(m_csApplicationName, BaseName, DGM_XDKZ_ISO);
               // Unlike DrawContourLinesAs, Z is always the height itself. The polyline is closed
               // and filled in the style's colour.
-              CL_aldenorVDRAW.CreatePolyline2D(m_clVdDocument, (List<Point3D>)arrIsoLinien[i], dErzeichnen, VdConstSplineFlag.VdSfitWEIGHT, true, VdConstFill.VdFillModeSolid, clStyle.LineWidth, clStyle.FullLayer, clStyle.Color.SysColor, clData);
+              CL_aldenorVDRAW.CreatePolyline2D(m_clVdDocument, (List<Point3D>)arrIsoLinien[i], dZaktuell, VdConstSplineFlag.VdSfitWEIGHT, true, VdConstFill.VdFillModeSolid, clStyle.LineWidth, clStyle.FullLayer, clStyle.Color.SysColor, clData);
             }
           }
         }
         // Nächste Kontur berechnen
-        dErzeichnen = Math.Round(dErzeichnen - Application.Contours.Step, 6);
+        dZaktuell = Math.Round(dZaktuell - Application.Contours.Step, 6);
       }
     }
 
@@ -751,10 +751,9 @@ namespace aldenor.DGM_VD
       aldenor.GEO.Point3D clPointBottomLeft, double dTextHeight, String csLayer, double dRotationMathRad)
     {
       // siegedaten
-      double dWide = 2.0 * dTextHeight;
-      // dHigh is used as the extent along X and dWide as the extent along Y before rotation. Both
-      // starting values are replaced once the texts are measured.
-      double dHigh = 10.0 * dTextHeight;
+      double dHoehe = 2.0 * dTextHeight;
+      // Both starting values are replaced once the texts are measured.
+      double dBreite = 10.0 * dTextHeight;
       double dMaxTextLength = 0.0;
       
       // Vorbereitungen
@@ -769,11 +768,11 @@ namespace aldenor.DGM_VD
       }
       // Example: 3 entries, TextHeight 1 and widest value text 4 give an X extent of 4 + 7 = 11
       // and a Y extent of 2 * 1.5 + 3 = 6, or 7.5 with a header.
-      dHigh = dMaxTextLength + 7.0 * dTextHeight;
-      dWide = ((clColorScale.Count - 1) * dSekHigh) + 3.0 * dTextHeight;;
+      dBreite = dMaxTextLength + 7.0 * dTextHeight;
+      dHoehe = ((clColorScale.Count - 1) * dSekHigh) + 3.0 * dTextHeight;;
 
       // Überschrift?
-      if (!String.IsNullOrEmpty(csHeader)) dWide += dSekHigh;
+      if (!String.IsNullOrEmpty(csHeader)) dHoehe += dSekHigh;
 
       // alle Punkte kreieren
       Point3D[] arrPoints = new Point3D[4];
@@ -789,9 +788,9 @@ namespace aldenor.DGM_VD
       arrPoints[0] = new Point3D(clPointBottomLeft);
       // The frame corners go counter-clockwise from the insertion point, which also serves as the
       // pivot, so corner 0 never moves when rotated.
-      arrPoints[1] = new Point3D(clPointBottomLeft.X + dHigh, clPointBottomLeft.Y, clPointBottomLeft.Z);
-      arrPoints[2] = new Point3D(clPointBottomLeft.X + dHigh, clPointBottomLeft.Y + dWide, clPointBottomLeft.Z);
-      arrPoints[3] = new Point3D(clPointBottomLeft.X, clPointBottomLeft.Y + dWide, clPointBottomLeft.Z);
+      arrPoints[1] = new Point3D(clPointBottomLeft.X + dBreite, clPointBottomLeft.Y, clPointBottomLeft.Z);
+      arrPoints[2] = new Point3D(clPointBottomLeft.X + dBreite, clPointBottomLeft.Y + dHoehe, clPointBottomLeft.Z);
+      arrPoints[3] = new Point3D(clPointBottomLeft.X, clPointBottomLeft.Y + dHoehe, clPointBottomLeft.Z);
       arrRotatePoints[0] = new Point3D();
       arrRotatePoints[1] = new Point3D();
       arrRotatePoints[2] = new Point3D();

@@ -618,8 +618,8 @@ public bool Load_aldenorDgmByNameFromDrawing(string csDgmName)
                 }
                 if (IstDGM(clFigure, CL_dorvoVioRAW.DGM_XDKZ_BRK, csDgmName))
                 {
-                    PolyLine3D clRandKanten = CL_aldenorVDRAW.GetPolyVekFromEntity(clFigure, true);
-                    this.ConvertToBrk(clRandKanten, ref clBRK, false);
+                    PolyLine3D clBruchKanten = CL_aldenorVDRAW.GetPolyVekFromEntity(clFigure, true);
+                    this.ConvertToBrk(clBruchKanten, ref clBRK, false);
 
                     this.CurrentLayerBrk = clFigure.Layer.Name;
                 }
@@ -828,7 +828,7 @@ public bool Load_aldenorDgmByNameFromDrawing(string csDgmName)
         //----------------------------------------------
         private void DrawText_PktSymbol(string szText, Point3D BasePoint, CL_aldenorDGM_PointSymbol clAktPktSymbol, int ePos, string csLayer, CL_aldenorDGM_FileFormat clAktFileFormat)
         {
-            aldenorVDraw_MTEXT_POS dPos;
+            aldenorVDraw_MTEXT_POS eMTextPos;
 
             Point3D OfPt = new Point3D();
             double dOfX, dOfY;
@@ -838,22 +838,22 @@ public bool Load_aldenorDgmByNameFromDrawing(string csDgmName)
                 case eDGM_PntSymAttrPosition.SM:
                     dOfX = clAktPktSymbol.Xplus * clAktFileFormat.Massstab;
                     dOfY = clAktPktSymbol.Yplus * clAktFileFormat.Massstab;
-                    dPos = aldenorVDraw_MTEXT_POS.LoRechtsbündig;
+                    eMTextPos = aldenorVDraw_MTEXT_POS.LoRechtsbündig;
                     break;
                 case eDGM_PntSymAttrPosition.LO:
                     dOfX = clAktPktSymbol.Xplus * clAktFileFormat.Massstab;
                     dOfY = -clAktPktSymbol.Yminus * clAktFileFormat.Massstab;
-                    dPos = aldenorVDraw_MTEXT_POS.OuRechtsbündig;
+                    eMTextPos = aldenorVDraw_MTEXT_POS.OuRechtsbündig;
                     break;
                 case eDGM_PntSymAttrPosition.LU:
                     dOfX = -clAktPktSymbol.Xminus * clAktFileFormat.Massstab;
                     dOfY = -clAktPktSymbol.Yminus * clAktFileFormat.Massstab;
-                    dPos = aldenorVDraw_MTEXT_POS.OuLinksbündig;
+                    eMTextPos = aldenorVDraw_MTEXT_POS.OuLinksbündig;
                     break;
                 case eDGM_PntSymAttrPosition.RO:
                     dOfX = -clAktPktSymbol.Xminus * clAktFileFormat.Massstab;
                     dOfY = clAktPktSymbol.Yplus * clAktFileFormat.Massstab;
-                    dPos = aldenorVDraw_MTEXT_POS.LoLinksbündig;
+                    eMTextPos = aldenorVDraw_MTEXT_POS.LoLinksbündig;
                     break;
                 default:
                     return;
@@ -862,7 +862,7 @@ public bool Load_aldenorDgmByNameFromDrawing(string csDgmName)
             OfPt.X = BasePoint.X + dOfX;
             OfPt.Y = BasePoint.Y + dOfY;
             OfPt.Z = BasePoint.Z;
-            CL_aldenorVDRAW.CreateMText(this.m_clVdDocument, OfPt, szText, dPos, clAktFileFormat.TextHeight, 0.0, "", csLayer, 256, null);
+            CL_aldenorVDRAW.CreateMText(this.m_clVdDocument, OfPt, szText, eMTextPos, clAktFileFormat.TextHeight, 0.0, "", csLayer, 256, null);
         }
 
 

@@ -42,23 +42,23 @@ namespace aldenor.DGM_VD
             clGridNet.PunktKoordinaten(clP3, clGridNet.Count_RX, clGridNet.Count_HY, 0);
             clGridNet.PunktKoordinaten(clP4, 0, clGridNet.Count_HY, 0);
             //Rand formuloeren:
-            vdPolyline m_clRandPlyLinie = new vdPolyline();
-            m_clRandPlyLinie.SetUnRegisterDocument(m_clVdDocument);
+            vdPolyline clRandPlyLinie = new vdPolyline();
+            clRandPlyLinie.SetUnRegisterDocument(m_clVdDocument);
             // Document defaults are applied first, so the layer, colour and flag set below
             // override them.
-            m_clRandPlyLinie.setDocumentDefaults();
-            m_clRandPlyLinie.AppendVertex(new Vertex(clP1.X, clP1.Y, clP1.Z));
+            clRandPlyLinie.setDocumentDefaults();
+            clRandPlyLinie.AppendVertex(new Vertex(clP1.X, clP1.Y, clP1.Z));
             // Every vertex takes clP1.Z, so the border lies flat at the height of the first corner
             // whatever heights the other corners have.
-            m_clRandPlyLinie.AppendVertex(new Vertex(clP2.X, clP2.Y, clP1.Z));
-            m_clRandPlyLinie.AppendVertex(new Vertex(clP3.X, clP3.Y, clP1.Z));
-            m_clRandPlyLinie.AppendVertex(new Vertex(clP4.X, clP4.Y, clP1.Z));
-            m_clRandPlyLinie.Layer = m_clVdDocument.Layers.FindName(LayerRas);
-            m_clRandPlyLinie.PenColor.SystemColor = System.Drawing.Color.Blue;
+            clRandPlyLinie.AppendVertex(new Vertex(clP2.X, clP2.Y, clP1.Z));
+            clRandPlyLinie.AppendVertex(new Vertex(clP3.X, clP3.Y, clP1.Z));
+            clRandPlyLinie.AppendVertex(new Vertex(clP4.X, clP4.Y, clP1.Z));
+            clRandPlyLinie.Layer = m_clVdDocument.Layers.FindName(LayerRas);
+            clRandPlyLinie.PenColor.SystemColor = System.Drawing.Color.Blue;
             // The close flag joins the fourth vertex back to the first, so four vertices are
             // enough for the rectangle.
-            m_clRandPlyLinie.Flag = VdConstPlineFlag.PlFlagCLOSE;
-            CL_aldenorVDRAW.AddToActiveLayoutEntities(m_clVdDocument, m_clRandPlyLinie);
+            clRandPlyLinie.Flag = VdConstPlineFlag.PlFlagCLOSE;
+            CL_aldenorVDRAW.AddToActiveLayoutEntities(m_clVdDocument, clRandPlyLinie);
             m_clVdDocument.Redraw(true);
         }
 
@@ -417,7 +417,7 @@ namespace aldenor.DGM_VD
             m_clVdDocument.Prompt(null);
         }
 
-        private void AddEntitiyToSelection(
+        private void AddEntityToSelection(
             vdHandle vdNewHandle,
             SelectionType eSelType,
             bool bDoMsg)

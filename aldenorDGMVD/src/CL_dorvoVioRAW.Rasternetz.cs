@@ -84,7 +84,7 @@ namespace aldenor.DGM_VD
             int nProgressCount = 0;
             int nProgressTotalCount = 0;
             double dPercent = 0;
-            Color p4System = Color.White;
+            Color clColor = Color.White;
 
             // Layer creation is skipped for a null or empty name, but Layers.FindName below is
             // still called with the same string.
@@ -126,7 +126,7 @@ namespace aldenor.DGM_VD
                         p4.Z = dNiveau;
                     }
                     // color
-                    p4System = clColorScales.GetColor(vdDataMidPoint[ni, nj]);
+                    clColor = clColorScales.GetColor(vdDataMidPoint[ni, nj]);
                     // draw
                     VectorDraw.Professional.vdFigures.vdPolyline poly = new VectorDraw.Professional.vdFigures.vdPolyline();
                     // The document and its defaults are applied first so the layer, colour and
@@ -143,7 +143,7 @@ namespace aldenor.DGM_VD
                     // hatch covers the whole quad.
                     poly.Flag = VectorDraw.Professional.Constants.VdConstPlineFlag.PlFlagCLOSE;
                     poly.Layer = m_clVdDocument.Layers.FindName(strLayerRas);
-                    poly.PenColor.FromSystemColor(p4System);
+                    poly.PenColor.FromSystemColor(clColor);
                     poly.HatchProperties = new vdHatchProperties();
                     poly.HatchProperties.DrawBoundary = bShowBoundary;
                     poly.HatchProperties.FillMode = VectorDraw.Professional.Constants.VdConstFill.VdFillModeSolid;
@@ -221,7 +221,7 @@ namespace aldenor.DGM_VD
             int nProgressTotalCount = 0;
             // Every face gets colour index 7 when Application.m_bShowMitFarbe is off; otherwise
             // each face overwrites it with its own index.
-            int nAnzahlColorsGlobal = 7;
+            int nColorIndex = 7;
             double dPercent = 0;
 
             CL_aldenorVDRAW.AddNewLayer(LayerRas, m_clVdDocument);
@@ -309,11 +309,11 @@ namespace aldenor.DGM_VD
                         dColorValue *= 0.25;
                         // GetColorIndex returns a palette index directly, which AddFaceItem takes
                         // as the face colour.
-                        nAnzahlColorsGlobal = Application.ColorScales.GetColorIndex(dColorValue);
+                        nColorIndex = Application.ColorScales.GetColorIndex(dColorValue);
                     }
 
                     nProgressCount++;
-                    oMesh.AddFaceItem(nr1, nr2, nr3, nr4, nAnzahlColorsGlobal);
+                    oMesh.AddFaceItem(nr1, nr2, nr3, nr4, nColorIndex);
                 }
                 // The base of nProgressTotalCount puts the second pass in the upper half of the
                 // bar. With 100 cells and nProgressCount = 49, (149 × 100) / 100 / 2 gives 74.5 %.
@@ -403,7 +403,7 @@ namespace aldenor.DGM_VD
             nProgressTotalCount = clGridNet.Count_HY * clGridNet.Count_RX;
             // Faces get colour index -1 unless delta colouring below sets a palette index. The
             // flags do not change inside the loop, so either all faces use -1 or all are computed.
-            int nAnzahlColorsGlobal = -1;
+            int nColorIndex = -1;
             bool bDrawFaceItem = true;
             // The vertices are the grid points themselves, so there are (Count_RX - 1) × (Count_HY
             // - 1) faces.
@@ -431,13 +431,13 @@ namespace aldenor.DGM_VD
                         dColorValue += (clGridNet.Data[i + 1][j + 1].Value - clGridNet.ValueZ[i + 1][j + 1].Value);
 
                         dColorValue /= 4;
-                        nAnzahlColorsGlobal = CL_aldenorVDRAW.SysColorToColorIndex(m_clVdDocument,
+                        nColorIndex = CL_aldenorVDRAW.SysColorToColorIndex(m_clVdDocument,
                             clColorScales.GetColor(dColorValue));
                     }
 
                     nProgressCount++;
                     if (bDrawFaceItem)
-                        vdGrid.AddFaceItem(nr1, nr2, nr3, nr4, nAnzahlColorsGlobal);
+                        vdGrid.AddFaceItem(nr1, nr2, nr3, nr4, nColorIndex);
                 }
                 if (bMeterProgress)
                 {
@@ -681,7 +681,7 @@ namespace aldenor.DGM_VD
             int nProgressCount = 0;
             int nProgressTotalCount = 0;
             double dPercent = 0;
-            Color p4System = Color.White;
+            Color clColor = Color.White;
 
             if (!String.IsNullOrEmpty(strLayerRas))
                 CL_aldenorVDRAW.AddNewLayer(strLayerRas, m_clVdDocument);
@@ -710,7 +710,7 @@ namespace aldenor.DGM_VD
                         p4.Z = dNiveau;
                     }
                     // color
-                    p4System = clColorScales.GetColor(vdDataMidPoint[ni, nj]);
+                    clColor = clColorScales.GetColor(vdDataMidPoint[ni, nj]);
                     // draw
                     VectorDraw.Professional.vdFigures.vdPolyline poly = new VectorDraw.Professional.vdFigures.vdPolyline();
                     poly.SetUnRegisterDocument(m_clVdDocument);
@@ -723,15 +723,15 @@ namespace aldenor.DGM_VD
                     poly.AppendVertex(new VectorDraw.Geometry.Vertex(p4.X, p4.Y, p1.Z));
                     poly.Flag = VectorDraw.Professional.Constants.VdConstPlineFlag.PlFlagCLOSE;
                     poly.Layer = m_clVdDocument.Layers.FindName(strLayerRas);
-                    poly.PenColor.FromSystemColor(p4System);
+                    poly.PenColor.FromSystemColor(clColor);
                     // The pen, the fill colour and the background fill colour all get the same
                     // scale colour and the fixed alpha value 100.
                     poly.PenColor.AlphaBlending = 100;
                     poly.HatchProperties = new vdHatchProperties();
                     poly.HatchProperties.FillMode = VectorDraw.Professional.Constants.VdConstFill.VdFillModeSolid;
-                    poly.HatchProperties.FillBkColor.FromSystemColor(p4System);
+                    poly.HatchProperties.FillBkColor.FromSystemColor(clColor);
                     poly.HatchProperties.FillBkColor.AlphaBlending = 100;
-                    poly.HatchProperties.FillColor.FromSystemColor(p4System);
+                    poly.HatchProperties.FillColor.FromSystemColor(clColor);
                     poly.HatchProperties.FillColor.AlphaBlending = 100;
                     poly.HatchProperties.DrawBoundary = bShowBoundary;
                     CL_aldenorVDRAW.AddToActiveLayoutEntities(m_clVdDocument, poly);

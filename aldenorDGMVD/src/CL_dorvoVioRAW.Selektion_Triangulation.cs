@@ -162,7 +162,7 @@ namespace aldenor.DGM_VD
                         m_clVdDocument.Prompt(null);
 
                         if (res == StatusCode.Success)
-                            if (aldenor.VDRAW.CL_aldenorVDRAW.Is3DLineObject(selEnt)) AddEntitiyToSelection(selEnt.Handle, SelectionType.SEL_BRUCH, true);
+                            if (aldenor.VDRAW.CL_aldenorVDRAW.Is3DLineObject(selEnt)) AddEntityToSelection(selEnt.Handle, SelectionType.SEL_BRUCH, true);
 
                     } while (res == StatusCode.Success);
 
@@ -180,7 +180,7 @@ namespace aldenor.DGM_VD
 
                     if (res == StatusCode.Success)
                     {
-                        if (aldenor.VDRAW.CL_aldenorVDRAW.Is3DLineObject(selEnt)) AddEntitiyToSelection(selEnt.Handle, SelectionType.SEL_RAND, true);
+                        if (aldenor.VDRAW.CL_aldenorVDRAW.Is3DLineObject(selEnt)) AddEntityToSelection(selEnt.Handle, SelectionType.SEL_RAND, true);
                     }
                     else
                     {
@@ -199,12 +199,12 @@ namespace aldenor.DGM_VD
                         m_clVdDocument.Prompt(null);
 
                         // Both tests are applied independently, so an object that meets both is
-                        // passed to AddEntitiyToSelection twice, each time with SEL_SONST.
+                        // passed to AddEntityToSelection twice, each time with SEL_SONST.
                         if (res == StatusCode.Success)
                         {
-                            if (aldenor.VDRAW.CL_aldenorVDRAW.Is3DLineObject(selEnt)) AddEntitiyToSelection(selEnt.Handle, SelectionType.SEL_SONST, true);
+                            if (aldenor.VDRAW.CL_aldenorVDRAW.Is3DLineObject(selEnt)) AddEntityToSelection(selEnt.Handle, SelectionType.SEL_SONST, true);
 
-                            if (aldenor.VDRAW.CL_aldenorVDRAW.IsPunktSymbol(m_clVdDocument, selEnt.Handle, base.Application.m_csDGMMatchPS)) AddEntitiyToSelection(selEnt.Handle, SelectionType.SEL_SONST, true);
+                            if (aldenor.VDRAW.CL_aldenorVDRAW.IsPunktSymbol(m_clVdDocument, selEnt.Handle, base.Application.m_csDGMMatchPS)) AddEntityToSelection(selEnt.Handle, SelectionType.SEL_SONST, true);
                         }
                         else
                         {
@@ -236,9 +236,9 @@ namespace aldenor.DGM_VD
 
                             // Here line objects go to SEL_BRUCH, whereas single picks under
                             // SOnstige put them into SEL_SONST.
-                            if (aldenor.VDRAW.CL_aldenorVDRAW.Is3DLineObject(selEnt)) AddEntitiyToSelection(selEnt.Handle, SelectionType.SEL_BRUCH, true);
+                            if (aldenor.VDRAW.CL_aldenorVDRAW.Is3DLineObject(selEnt)) AddEntityToSelection(selEnt.Handle, SelectionType.SEL_BRUCH, true);
 
-                            if (aldenor.VDRAW.CL_aldenorVDRAW.IsPunktSymbol(m_clVdDocument, selEnt.Handle, base.Application.m_csDGMMatchPS)) AddEntitiyToSelection(selEnt.Handle, SelectionType.SEL_SONST, true);
+                            if (aldenor.VDRAW.CL_aldenorVDRAW.IsPunktSymbol(m_clVdDocument, selEnt.Handle, base.Application.m_csDGMMatchPS)) AddEntityToSelection(selEnt.Handle, SelectionType.SEL_SONST, true);
                         }
                     }
 
@@ -336,11 +336,11 @@ namespace aldenor.DGM_VD
                 // The three tests run independently. Unlike interactive picking, plain VectorDraw
                 // points found by IsVDrawPoint also go to SEL_SONST, and nothing goes to SEL_RAND
                 // in this overload.
-                if (aldenor.VDRAW.CL_aldenorVDRAW.Is3DLineObject(selEnt)) AddEntitiyToSelection(selEnt.Handle, SelectionType.SEL_BRUCH, false);
+                if (aldenor.VDRAW.CL_aldenorVDRAW.Is3DLineObject(selEnt)) AddEntityToSelection(selEnt.Handle, SelectionType.SEL_BRUCH, false);
 
-                if (aldenor.VDRAW.CL_aldenorVDRAW.IsPunktSymbol(m_clVdDocument, selEnt.Handle, base.Application.m_csDGMMatchPS)) AddEntitiyToSelection(selEnt.Handle, SelectionType.SEL_SONST, false);
+                if (aldenor.VDRAW.CL_aldenorVDRAW.IsPunktSymbol(m_clVdDocument, selEnt.Handle, base.Application.m_csDGMMatchPS)) AddEntityToSelection(selEnt.Handle, SelectionType.SEL_SONST, false);
 
-                if (aldenor.VDRAW.CL_aldenorVDRAW.IsVDrawPoint(m_clVdDocument, selEnt.Handle)) AddEntitiyToSelection(selEnt.Handle, SelectionType.SEL_SONST, false);
+                if (aldenor.VDRAW.CL_aldenorVDRAW.IsVDrawPoint(m_clVdDocument, selEnt.Handle)) AddEntityToSelection(selEnt.Handle, SelectionType.SEL_SONST, false);
             }
 
             aldenor.VDRAW.CL_aldenorVDRAW.HighLightEntities(m_clVdDocument, m_SS_Sonst, false);
@@ -420,16 +420,16 @@ namespace aldenor.DGM_VD
                 // into SEL_BRUCH.
                 if (selEnt.Handle == clHdlPolyRand) continue;
 
-                if (aldenor.VDRAW.CL_aldenorVDRAW.Is3DLineObject(selEnt)) AddEntitiyToSelection(selEnt.Handle, SelectionType.SEL_BRUCH, false);
+                if (aldenor.VDRAW.CL_aldenorVDRAW.Is3DLineObject(selEnt)) AddEntityToSelection(selEnt.Handle, SelectionType.SEL_BRUCH, false);
 
-                if (aldenor.VDRAW.CL_aldenorVDRAW.IsPunktSymbol(m_clVdDocument, selEnt.Handle, base.Application.m_csDGMMatchPS)) AddEntitiyToSelection(selEnt.Handle, SelectionType.SEL_SONST, false);
+                if (aldenor.VDRAW.CL_aldenorVDRAW.IsPunktSymbol(m_clVdDocument, selEnt.Handle, base.Application.m_csDGMMatchPS)) AddEntityToSelection(selEnt.Handle, SelectionType.SEL_SONST, false);
 
-                if (aldenor.VDRAW.CL_aldenorVDRAW.IsVDrawPoint(m_clVdDocument, selEnt.Handle)) AddEntitiyToSelection(selEnt.Handle, SelectionType.SEL_SONST, false);
+                if (aldenor.VDRAW.CL_aldenorVDRAW.IsVDrawPoint(m_clVdDocument, selEnt.Handle)) AddEntityToSelection(selEnt.Handle, SelectionType.SEL_SONST, false);
             }
 
             // The boundary is added as the only SEL_RAND entry, even if it is not part of
             // clSelSet. With null, the method works like the overload without a boundary.
-            if (clHdlPolyRand != null) AddEntitiyToSelection(clHdlPolyRand, SelectionType.SEL_RAND, false);
+            if (clHdlPolyRand != null) AddEntityToSelection(clHdlPolyRand, SelectionType.SEL_RAND, false);
 
             aldenor.VDRAW.CL_aldenorVDRAW.HighLightEntities(m_clVdDocument, m_SS_Sonst, false);
             aldenor.VDRAW.CL_aldenorVDRAW.HighLightEntities(m_clVdDocument, m_SS_Bruch, false);

@@ -400,14 +400,14 @@ namespace aldenor.DGM_VD
       {
          double value;
 
-         string csSymbol;
+         string csLayer;
 
-         csSymbol = LayerPkt;
+         csLayer = LayerPkt;
          // The symbol name can be replaced through the out parameter of CheckFilePunktsymbol.
          string pktSymbol = Application.m_csPktSymbol;
 
          // nur falls dies nicht in Zeichne gemacht wurde
-         CurrentLayerPkt = csSymbol;
+         CurrentLayerPkt = csLayer;
 
 
          // Lookup order: a block of that name in the document, then a file of that name, then
@@ -438,7 +438,7 @@ namespace aldenor.DGM_VD
             // Each insert sits at the raw Koordinaten on LayerPkt, is scaled by m_dPktMasstab, and
             // is tagged with DGM_XDKZ_PUNKT, the application name, BaseName and the point number.
             CL_aldenorVDRAW.BlockInsert(m_clVdDocument, pktSymbol, Punkte[i].Koordinaten, Application.m_dPktMasstab, 0,
-               csSymbol, DGM_XDKZ_PUNKT, m_csApplicationName, BaseName, Punkte[i].PunktNr);
+               csLayer, DGM_XDKZ_PUNKT, m_csApplicationName, BaseName, Punkte[i].PunktNr);
 
             value = i * 100.0 / CountPoints;
             m_clVdDocument.MeterProgress.SetProgressBarPercent(value);
@@ -608,26 +608,26 @@ namespace aldenor.DGM_VD
          try
          {
             int nDGM_DGXversion = 0;
-            string strVerion = "";
+            string strVersion = "";
 
             // If the first of 18 characters is 'G', those 18 characters are the version text.
             // Otherwise the stream is rewound and a length-prefixed string is read with ReadString.
             char[] szID = reader.ReadChars(18);
 
             if (szID[0] == 'G') // aldenorDGM_DGXversion
-               strVerion = new string(szID);
+               strVersion = new string(szID);
             else
             {
                reader.BaseStream.Position = 0;
-               strVerion = reader.ReadString();
+               strVersion = reader.ReadString();
             }
 
 
             // When the text contains DgmDGXversion, the three characters from index 11 are parsed as
             // the version number; int.Parse throws if they are not digits, and any other header
             // leaves the version at 0.
-            if (strVerion.Contains(CL_aldenorDGM.DgmDGXversion))  // Version 3 und größer
-               nDGM_DGXversion = int.Parse(strVerion.Substring(11, 3));
+            if (strVersion.Contains(CL_aldenorDGM.DgmDGXversion))  // Version 3 und größer
+               nDGM_DGXversion = int.Parse(strVersion.Substring(11, 3));
 
 
             // Versions below 3, including headers that were not recognised, close the reader and draw

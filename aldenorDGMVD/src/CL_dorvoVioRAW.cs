@@ -93,7 +93,7 @@ namespace aldenor.DGM_VD
       internal int m_nDynDGM_CountPoints = 0;
       internal double m_dDynDGM_GlobalDirection = 0.00;
 
-      internal aldenorGridNetExtended m_dDynDGM_Grid = null;
+      internal aldenorGridNetExtended m_clDynDGM_Grid = null;
       internal vdHandle m_clVdHndlDynDGM_Grid = null;
 
       internal byte m_bDynDGM_Grid_CurrentAlphaBlending = 255;

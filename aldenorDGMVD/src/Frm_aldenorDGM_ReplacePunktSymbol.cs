@@ -275,12 +275,12 @@ namespace aldenor.DGM_VD
         private void BUT_SelectSymbol_Click(object sender, EventArgs e)
         {
             // A null result leaves the current edit text unchanged.
-            string csDummy = (string)m_clVdDocument.GetOpenFileNameDlg(
+            string csDatei = (string)m_clVdDocument.GetOpenFileNameDlg(
                 0,
                 EDT_Symbol.Text,
                 0,
                 this);
-            if (csDummy != null) EDT_Symbol.Text = csDummy;
+            if (csDatei != null) EDT_Symbol.Text = csDatei;
         }
         
         #endregion Buttons

@@ -100,7 +100,7 @@ namespace aldenorDGMVD.Tests
 
             CL_dorvoVioRAW clGeladen = new CL_dorvoVioRAW(new CL_aldenorDGM_App(), clDoc) { FileName_Pkt = clDgm.FileName_Pkt };
             Assert.Equal(DGM_Result.S_OK, clGeladen.DynDGM_Init(false, false, false, eDynDGM_Algorithmus.Using_Grid2D));
-            aldenorGridNetExtended g1 = clDgm.m_dDynDGM_Grid, g2 = clGeladen.m_dDynDGM_Grid;
+            aldenorGridNetExtended g1 = clDgm.m_clDynDGM_Grid, g2 = clGeladen.m_clDynDGM_Grid;
             Assert.True(g1.Count_RX == g2.Count_RX && g1.Count_HY == g2.Count_HY && g1.Point_BottomLeft.IDENT_3D(g2.Point_BottomLeft));
             for (int i = 0; i < g1.Count_RX; i++)
                 Assert.True(g1.Data[i].SequenceEqual(g2.Data[i]) && g1.ValueZ[i].SequenceEqual(g2.ValueZ[i]));
@@ -125,7 +125,7 @@ namespace aldenorDGMVD.Tests
             CL_dorvoVioRAW clDgm = Eben(out clDoc);
             clDgm.DynDGM_Init(false, false, false, eDynDGM_Algorithmus.Using_Grid2D, 2.5);
             Werkzeugweg(clDgm);
-            aldenorGridNetExtended g = clDgm.m_dDynDGM_Grid;
+            aldenorGridNetExtended g = clDgm.m_clDynDGM_Grid;
             Assert.NotEqual(g.Count_RX, g.Count_HY);
             // die Zelle unten in der letzten Spalte mit drei Ecken (die linke untere fehlt)
             for (int i = g.Count_RX - 2; i < g.Count_RX; i++)
@@ -152,7 +152,7 @@ namespace aldenorDGMVD.Tests
             vdDocument clDoc;
             CL_dorvoVioRAW clDgm = Eben(out clDoc);
             clDgm.DynDGM_Init(false, false, false, eDynDGM_Algorithmus.Using_Grid2D, 1.0);
-            clDgm.m_dDynDGM_Grid.Data[3][2].Value = 90;
+            clDgm.m_clDynDGM_Grid.Data[3][2].Value = 90;
             CL_aldenorProfilePoly clSpur = new CL_aldenorProfilePoly { new Point3D(1.5, 2, 0), new Point3D(4.5, 2, 0) };
             Assert.True(clDgm.DynDGM_SchnittspurErweitern(clSpur, -1));
             Assert.Equal(new[] { 1.5, 2, 3, 4, 4.5 }, clSpur.Select(p => p.X));
@@ -220,7 +220,7 @@ namespace aldenorDGMVD.Tests
             vdDocument clDoc;
             CL_dorvoVioRAW d = Eben(out clDoc);
             d.DynDGM_Init(false, false, false, eDynDGM_Algorithmus.Using_Grid2D, 1.0, new Point3D(20, 20, 0), 5);
-            aldenorGridNetExtended g = d.m_dDynDGM_Grid;
+            aldenorGridNetExtended g = d.m_clDynDGM_Grid;
             Assert.True(g.Count_RX == 11 && g.Point_BottomLeft.X == 15);
             g.Data[5][5].Value = 98;
             g.Data[2][2].Defined = false;
@@ -234,7 +234,7 @@ namespace aldenorDGMVD.Tests
             Assert.True(g.PunktUnterhalbVomOderAufRaster_Data(new Point3D(22, 22, 100), out dZ) && !g.PunktUnterhalbVomRaster_Data(new Point3D(22, 22, 100), out dZ));
 
             d.DynDGM_Add_Points(new Point3D(30, 23, 101), new Point3D(30, 22, 101), new Point3D(30, 21, 101), false, false);
-            g = d.m_dDynDGM_Grid;
+            g = d.m_clDynDGM_Grid;
             Assert.True(g.Count_RX == 26 && g.Count_HY == 23 && g.Point_BottomLeft.Y == 11);
             Assert.Equal(98, g.Data[5][9].Value);
             Assert.False(g.Data[2][6].Defined);
