@@ -824,7 +824,7 @@ namespace aldenor.DGM_VD
           vdPoly.VertexList.Add(new VectorDraw.Geometry.gPoint(clPoint.X, clPoint.Y, clPoint.Z)); //?z
         }
 
-        dProgress = ((nProgressCtrl) * 100.0) / (double)(nCnt_Vertexes) / 2;
+        dProgress = ((nProgressCtrl) * 100.0) / (nCnt_Vertexes) / 2;
 
         m_clVdDocument.MeterProgress.SetProgressBarPercent(dProgress);
       }
@@ -934,7 +934,7 @@ namespace aldenor.DGM_VD
               new VectorDraw.Geometry.gPoint(clPoint.X, clPoint.Y, clPoint.Z)); //?z
         }
 
-        dProgress = ((nProgressCtrl) * 100.0) / (double)(nCnt_Vertexes) / 2;
+        dProgress = ((nProgressCtrl) * 100.0) / (nCnt_Vertexes) / 2;
 
         m_clVdDocument.MeterProgress.SetProgressBarPercent(dProgress);
       }

@@ -581,7 +581,7 @@ namespace aldenor.DGM_VD
               CL_aldenorXData clData = new CL_aldenorXData(m_csApplicationName, BaseName, DGM_XDKZ_ISO);
               // Unlike DrawContourLinesAs, Z is always the height itself. The polyline is closed
               // and filled in the style's colour.
-              CL_aldenorVDRAW.CreatePolyline2D(m_clVdDocument, (List<Point3D>)arrIsoLinien[i], dZaktuell, VdConstSplineFlag.VdSfitWEIGHT, true, VdConstFill.VdFillModeSolid, clStyle.LineWidth, clStyle.FullLayer, clStyle.Color.SysColor, clData);
+              CL_aldenorVDRAW.CreatePolyline2D(m_clVdDocument, arrIsoLinien[i], dZaktuell, VdConstSplineFlag.VdSfitWEIGHT, true, VdConstFill.VdFillModeSolid, clStyle.LineWidth, clStyle.FullLayer, clStyle.Color.SysColor, clData);
             }
           }
         }
@@ -982,7 +982,7 @@ namespace aldenor.DGM_VD
       Double dWert = 0.0;
       // The current height is formatted with the invariant culture, so the prompt always shows a
       // dot as the decimal separator.
-      String csPrompt = String.Format(((IFormatProvider)(CultureInfo.InvariantCulture)), aldenor.DGM_VD.Properties.dorvoVioRes.IDS_DGM_32165, csCmdText, dAktHoehe);
+      String csPrompt = String.Format(CultureInfo.InvariantCulture, aldenor.DGM_VD.Properties.dorvoVioRes.IDS_DGM_32165, csCmdText, dAktHoehe);
 
       // The keyword is registered as an accepted answer, so typing it returns the keyword instead
       // of being rejected as a number.
@@ -990,7 +990,7 @@ namespace aldenor.DGM_VD
       String csString = String.Empty;
 
       // Fragen
-      m_clVdDocument.ActionUtility.SetAcceptedStringValues(arrAccessWords, (Object)String.Empty);
+      m_clVdDocument.ActionUtility.SetAcceptedStringValues(arrAccessWords, String.Empty);
       m_clVdDocument.Prompt(csPrompt);
       csString = m_clVdDocument.ActionUtility.getUserString();
       m_clVdDocument.Prompt(null);

@@ -317,7 +317,7 @@ namespace aldenor.DGM_VD
             }
 
             this.CurrentColor = VdPolyface.PenColor.SystemColor;
-            this.m_nCurrentColorIndex = (int)VdPolyface.PenColor.ColorIndex;
+            this.m_nCurrentColorIndex = VdPolyface.PenColor.ColorIndex;
             this.CurrentAlphaBlending = VdPolyface.PenColor.AlphaBlending;
             this.CurrentLayerDgm = VdPolyface.Layer.Name;
             this.FileName_Pkt = DgmNameFromLayerName(VdPolyface.Layer.Name);

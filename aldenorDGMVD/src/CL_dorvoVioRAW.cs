@@ -209,10 +209,10 @@ namespace aldenor.DGM_VD
             }
             m_clCurrentColor = CL_aldenorVDRAW.ColorIndexToSysColor(m_clVdDocument, m_nCurrentColorIndex);
             m_clCurrentColor = Color.FromArgb(
-                (int)m_sCurrentAlphaBlending,
-                (int)m_clCurrentColor.R,
-                (int)m_clCurrentColor.G,
-                (int)m_clCurrentColor.B);
+                m_sCurrentAlphaBlending,
+                m_clCurrentColor.R,
+                m_clCurrentColor.G,
+                m_clCurrentColor.B);
         }
         #endregion // Clear
 
@@ -435,10 +435,10 @@ namespace aldenor.DGM_VD
                 m_nCurrentColorIndex = value;
                 m_clCurrentColor = CL_aldenorVDRAW.ColorIndexToSysColor(m_clVdDocument, m_nCurrentColorIndex);
                 m_clCurrentColor = Color.FromArgb(
-                    (int)m_sCurrentAlphaBlending,
-                    (int)m_clCurrentColor.R,
-                    (int)m_clCurrentColor.G,
-                    (int)m_clCurrentColor.B);
+                    m_sCurrentAlphaBlending,
+                    m_clCurrentColor.R,
+                    m_clCurrentColor.G,
+                    m_clCurrentColor.B);
             }
         }
         #endregion // CurrentColorIndex
@@ -456,10 +456,10 @@ namespace aldenor.DGM_VD
                 m_sCurrentAlphaBlending = value;
                 m_clCurrentColor = CL_aldenorVDRAW.ColorIndexToSysColor(m_clVdDocument, m_nCurrentColorIndex);
                 m_clCurrentColor = Color.FromArgb(
-                    (int)m_sCurrentAlphaBlending,
-                    (int)m_clCurrentColor.R,
-                    (int)m_clCurrentColor.G,
-                    (int)m_clCurrentColor.B);
+                    m_sCurrentAlphaBlending,
+                    m_clCurrentColor.R,
+                    m_clCurrentColor.G,
+                    m_clCurrentColor.B);
             }
         }
         #endregion // CurrentAlphaBlending
