@@ -98,8 +98,7 @@ namespace aldenor.DGM_VD
 
         public DGM_Result DynDGM_Add_Points(aldenor.GEO.Point3D clPointLi, aldenor.GEO.Point3D clPointMi, aldenor.GEO.Point3D clPointRe, bool bRedrawDGM, bool bColored)
         {
-            DGM_Result nResult = DynDGM_Add_Points(clPointLi, clPointMi, clPointRe, bRedrawDGM, bColored, false, false);
-            return nResult;
+            return DynDGM_Add_Points(clPointLi, clPointMi, clPointRe, bRedrawDGM, bColored, false, false);
         }
         #endregion
 
@@ -278,7 +277,6 @@ namespace aldenor.DGM_VD
         public bool SelectInDwg()
         {
             string csFileName = string.Empty;
-            Point3D clPoint3D_Pkt = new Point3D();
             gPoint clGPoint = new gPoint();
             vdFigure clVdFigure = null;
             StatusCode nStatus = StatusCode.Error;
@@ -770,7 +768,6 @@ namespace aldenor.DGM_VD
             bool bAbbruch = false;
             Point3D clPoint3D_Dreieck = new Point3D();
             int nI_Dreieck = -1;
-            int nI_Pkt1, nI_Pkt2, nI_Pkt3;
             // -------------------------------
             // Schlüsselwörter für Linie und Abbruch
             // -------------------------------
@@ -890,10 +887,6 @@ namespace aldenor.DGM_VD
                         GrDraw(CL_aldenorDGM_App.Defaults.EditColor, false, bRegenDGM);
                     continue;
                 }
-
-                nI_Pkt1 = this.Dreiecke[nI_Dreieck].m_lIndPkt1;
-                nI_Pkt2 = this.Dreiecke[nI_Dreieck].m_lIndPkt2;
-                nI_Pkt3 = this.Dreiecke[nI_Dreieck].m_lIndPkt3;
 
                 if (EditAktViewModified(ref clAktView, false) && bAutoNeuzeich)
                     GrDraw(CL_aldenorDGM_App.Defaults.EditColor, false, bRegenDGM);

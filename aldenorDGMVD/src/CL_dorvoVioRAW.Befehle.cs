@@ -162,8 +162,7 @@ namespace aldenor.DGM_VD
 
                 // Offset Parameter abfragen
                 Frm_aldenorDGM_Poly3D_Versetzen frmAbfrage = new Frm_aldenorDGM_Poly3D_Versetzen(this, clOffsetParameter);
-                DialogResult eFrmResult = frmAbfrage.ShowDialog();
-                if (eFrmResult == DialogResult.OK)
+                if (frmAbfrage.ShowDialog() == DialogResult.OK)
                 {
                     clOffsetParameter = frmAbfrage.OffsetParameter;
 
@@ -263,8 +262,7 @@ namespace aldenor.DGM_VD
 
                 // Offset Parameter abfragen
                 Frm_aldenorDGM_Poly3D_Versetzen frmAbfrage = new Frm_aldenorDGM_Poly3D_Versetzen(this, clOffsetParameter);
-                DialogResult eFrmResult = frmAbfrage.ShowDialog();
-                if (eFrmResult == DialogResult.OK)
+                if (frmAbfrage.ShowDialog() == DialogResult.OK)
                 {
                     clOffsetParameter = frmAbfrage.OffsetParameter;
 
@@ -492,8 +490,7 @@ namespace aldenor.DGM_VD
         }
         public DGM.DGM_Result DynDGM_Init(bool bRedrawDGM, bool bColored)
         {
-            DGM.DGM_Result eRes = DynDGM_Init(bRedrawDGM, bColored, false, eDynDGM_Algorithmus.Using_DGM);
-            return eRes;
+            return DynDGM_Init(bRedrawDGM, bColored, false, eDynDGM_Algorithmus.Using_DGM);
         }
         #endregion DynDGM erzeugen
     }

@@ -292,8 +292,8 @@ namespace aldenor.DGM_VD
                                     double dEinfallen = 0.0;
                                     double dHorizontal = 0.0;
 
-                                    double dEinfBias = 0.0, dEinfLiMi = 0.0, dEinfLiRe = 0.0, dEinfZiMi = 0.0, dEinfZiRe = 0.0;
-                                    double dStreBias = 0.0, dStreLiMi = 0.0, dStreLiRe = 0.0, dStreZiMi = 0.0, dStreZiRe = 0.0;
+                                    double dEinfBias = 0.0, dEinfLiMi = 0.0, dEinfLiRe = 0.0, dEinfZiMi = 0.0;
+                                    double dStreBias = 0.0, dStreLiMi = 0.0, dStreLiRe = 0.0, dStreZiMi = 0.0;
                                     double dDiff = 0;
 
                                     vPkt[0] = Punkte[nPntFromGrd[nHy, nRx]].Koordinaten;
@@ -302,9 +302,7 @@ namespace aldenor.DGM_VD
                                     vPkt[3] = Punkte[nPntFromGrd[nHy + 1, nRx + 1]].Koordinaten;
 
 
-                                    int nRet_EinfallStreichen;
-                                    nRet_EinfallStreichen = aldenorGeo.EinfallenStreichen(vPkt, 4, out dHorizontal, out dEinfallen, out dStreichen);
-                                    if (nRet_EinfallStreichen == 0)
+                                    if (aldenorGeo.EinfallenStreichen(vPkt, 4, out dHorizontal, out dEinfallen, out dStreichen) == 0)
                                     {
                                     Punkte.Einfallen(nPntFromGrd[nHy + 1, nRx], nPntFromGrd[nHy, nRx], nPntFromGrd[nHy, nRx + 1],
                                                          true, out dEinfBias, out dStreBias, out dDiff);
@@ -377,10 +375,9 @@ namespace aldenor.DGM_VD
             string strLayer = string.Format("aldenorDGM_DynTest_OrgPKT_{0}", nCountLayer);
             for (int i = nStart; i <= nEnde; i++)
             {
-                VectorDraw.Professional.vdObjects.vdHandle vHdl;
-                vHdl = CL_aldenorVDRAW.BlockInsert_HDL(m_clVdDocument, csSymbol, m_vclDynDGM_Pkt_Li[i], 0.01, 0.0, strLayer);
-                vHdl = CL_aldenorVDRAW.BlockInsert_HDL(m_clVdDocument, csSymbol, m_vclDynDGM_Pkt_Mi[i], 0.01, 0.0, strLayer);
-                vHdl = CL_aldenorVDRAW.BlockInsert_HDL(m_clVdDocument, csSymbol, m_vclDynDGM_Pkt_Re[i], 0.01, 0.0, strLayer);
+                CL_aldenorVDRAW.BlockInsert_HDL(m_clVdDocument, csSymbol, m_vclDynDGM_Pkt_Li[i], 0.01, 0.0, strLayer);
+                CL_aldenorVDRAW.BlockInsert_HDL(m_clVdDocument, csSymbol, m_vclDynDGM_Pkt_Mi[i], 0.01, 0.0, strLayer);
+                CL_aldenorVDRAW.BlockInsert_HDL(m_clVdDocument, csSymbol, m_vclDynDGM_Pkt_Re[i], 0.01, 0.0, strLayer);
             }
 
             CL_aldenorVDRAW.LayerFreeze(strLayer, true, m_clVdDocument);
@@ -523,13 +520,13 @@ namespace aldenor.DGM_VD
                 while (((dDiffLi > 100)||(dDiffMi > 100)||(dDiffRe > 100)) && (m_nDynDGM_Start < m_nDynDGM_End - 1))
                 {
                     m_nDynDGM_Start++;
-                    dDir = m_vclDynDGM_Pkt_Li[m_nDynDGM_Start].Richtungswinkel(m_vclDynDGM_Pkt_Li[m_nDynDGM_Start + 1]); ;
+                    dDir = m_vclDynDGM_Pkt_Li[m_nDynDGM_Start].Richtungswinkel(m_vclDynDGM_Pkt_Li[m_nDynDGM_Start + 1]);
                     dDiffLi = aldenorGeo.MinAbsDiffWinkel(m_dDynDGM_GlobalDirection, dDir);
 
-                    dDir = m_vclDynDGM_Pkt_Mi[m_nDynDGM_Start].Richtungswinkel(m_vclDynDGM_Pkt_Mi[m_nDynDGM_Start + 1]); ;
+                    dDir = m_vclDynDGM_Pkt_Mi[m_nDynDGM_Start].Richtungswinkel(m_vclDynDGM_Pkt_Mi[m_nDynDGM_Start + 1]);
                     dDiffMi = aldenorGeo.MinAbsDiffWinkel(m_dDynDGM_GlobalDirection, dDir);
 
-                    dDir = m_vclDynDGM_Pkt_Re[m_nDynDGM_Start].Richtungswinkel(m_vclDynDGM_Pkt_Re[m_nDynDGM_Start + 1]); ;
+                    dDir = m_vclDynDGM_Pkt_Re[m_nDynDGM_Start].Richtungswinkel(m_vclDynDGM_Pkt_Re[m_nDynDGM_Start + 1]);
                     dDiffRe = aldenorGeo.MinAbsDiffWinkel(m_dDynDGM_GlobalDirection, dDir);
                 }
             }
@@ -548,13 +545,13 @@ namespace aldenor.DGM_VD
                 while (((dDiffLi > 100) || (dDiffMi > 100) || (dDiffRe > 100)) && (m_nDynDGM_Start < m_nDynDGM_End - 1))
                 {
                     m_nDynDGM_End--;
-                    dDir = m_vclDynDGM_Pkt_Li[m_nDynDGM_End - 1].Richtungswinkel(m_vclDynDGM_Pkt_Li[m_nDynDGM_End]); ;
+                    dDir = m_vclDynDGM_Pkt_Li[m_nDynDGM_End - 1].Richtungswinkel(m_vclDynDGM_Pkt_Li[m_nDynDGM_End]);
                     dDiffLi = aldenorGeo.MinAbsDiffWinkel(m_dDynDGM_GlobalDirection, dDir);
 
-                    dDir = m_vclDynDGM_Pkt_Mi[m_nDynDGM_End - 1].Richtungswinkel(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End]); ;
+                    dDir = m_vclDynDGM_Pkt_Mi[m_nDynDGM_End - 1].Richtungswinkel(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End]);
                     dDiffMi = aldenorGeo.MinAbsDiffWinkel(m_dDynDGM_GlobalDirection, dDir);
 
-                    dDir = m_vclDynDGM_Pkt_Re[m_nDynDGM_End - 1].Richtungswinkel(m_vclDynDGM_Pkt_Re[m_nDynDGM_End]); ;
+                    dDir = m_vclDynDGM_Pkt_Re[m_nDynDGM_End - 1].Richtungswinkel(m_vclDynDGM_Pkt_Re[m_nDynDGM_End]);
                     dDiffRe = aldenorGeo.MinAbsDiffWinkel(m_dDynDGM_GlobalDirection, dDir);
                 }
             }

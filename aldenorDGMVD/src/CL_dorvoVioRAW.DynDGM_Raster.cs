@@ -21,9 +21,6 @@ namespace aldenor.DGM_VD
         bool bOk_Li, bOk_Mi, bOk_Re;
         double dZ_Li, dZ_Mi, dZ_Re;
         int nCount = m_vclDynDGM_Pkt_Li.Count;
-        Point3D clPktNew = new Point3D();
-        Point3D clPktNew_Li = new Point3D();
-        Point3D clPktNew_Mi = new Point3D();
 
         m_nDynDGM_End = -1;
         m_dDynDGM_GlobalDirection = 0.0;
@@ -138,7 +135,6 @@ namespace aldenor.DGM_VD
         double dDistMaxToSkip = 0.01;
         double dRiWkl;
         Point3D clPktInnen = new Point3D();
-        int nCountTriangles = 0;
         int nLastTriangIndex = -1;
         bool bEinhaengen_Schnitt = false;
         bool bSkipSameCoordPkt = false;
@@ -151,7 +147,6 @@ namespace aldenor.DGM_VD
             if(!clCreatedPNetz.Punkte.AddNewPunkt(new Point3D(m_vclDynDGM_Pkt_Li[m_nDynDGM_Start]), null, ref nPnt_Li_1)) return false;
             if(!clCreatedPNetz.Punkte.AddNewPunkt(new Point3D(m_vclDynDGM_Pkt_Mi[m_nDynDGM_Start]), null, ref nPnt_Mi_1)) return false;
             if(!clCreatedPNetz.Punkte.AddNewPunkt(new Point3D(m_vclDynDGM_Pkt_Re[m_nDynDGM_Start]), null, ref nPnt_Re_1)) return false;
-            nCountTriangles = 1;
 
             int nIndLastCreated = m_nDynDGM_Start;
 
@@ -160,10 +155,6 @@ namespace aldenor.DGM_VD
                 bSkipSameCoordPkt = false;
                 try
                   {
-                    double dDist_Li = (m_vclDynDGM_Pkt_Li[nIndLastCreated]).Distance2D(m_vclDynDGM_Pkt_Li[nInd]);
-                    double dDist_Mi = (m_vclDynDGM_Pkt_Mi[nIndLastCreated]).Distance2D(m_vclDynDGM_Pkt_Mi[nInd]);
-                    double dDist_Re = (m_vclDynDGM_Pkt_Re[nIndLastCreated]).Distance2D(m_vclDynDGM_Pkt_Re[nInd]);
-
                     if((m_vclDynDGM_Pkt_Li[nIndLastCreated].Distance2D(m_vclDynDGM_Pkt_Li[nInd]) <= dDistMaxToSkip)
                       || (m_vclDynDGM_Pkt_Mi[nIndLastCreated].Distance2D(m_vclDynDGM_Pkt_Mi[nInd]) <= dDistMaxToSkip)
                       || (m_vclDynDGM_Pkt_Re[nIndLastCreated].Distance2D(m_vclDynDGM_Pkt_Re[nInd]) <= dDistMaxToSkip))
@@ -253,7 +244,6 @@ namespace aldenor.DGM_VD
 
                         if(!clCreatedPNetz.Punkte.AddNewPunkt(clPktInnen, null, ref nPnt_Mi_4)) return false;
                         if(!clCreatedPNetz.Punkte.AddNewPunkt(m_vclDynDGM_Pkt_Re[nInd], null, ref nPnt_Re_3)) return false;
-                        ++nCountTriangles;
 
                         if(nPnt_Li_2 < 0)
                           {

@@ -25,7 +25,7 @@ namespace aldenor.DGM_VD
 
       // Workvariablen 
       aldenor.GEO.Point3D clPoint = new aldenor.GEO.Point3D();
-      int nIndTriang_Start, nIndPkt1, nIndPkt2, nIndPkt3;
+      int nIndTriang_Start;
       int nIndPktNew = -1;
 
       gPoint pt = null;
@@ -129,10 +129,6 @@ namespace aldenor.DGM_VD
           continue;
         }
 
-        nIndPkt1 = Dreiecke[nIndTriang_Start].m_lIndPkt1;
-        nIndPkt2 = Dreiecke[nIndTriang_Start].m_lIndPkt2;
-        nIndPkt3 = Dreiecke[nIndTriang_Start].m_lIndPkt3;
-
         if (EditAktViewModified(ref clAktView, false) && bAutoNeuzeich)
         {
           this.GrDraw(CL_aldenorDGM_App.Defaults.EditColor, false);
@@ -192,7 +188,6 @@ namespace aldenor.DGM_VD
 
       string csPrompt = String.Empty;
       string csUserInput = String.Empty;
-      string strLayer = this.LayerDgm;
 
       // Command-Options erstellen für voreingestellte Liste
       string[] CmdOptions =
@@ -852,9 +847,7 @@ namespace aldenor.DGM_VD
             dHoehe += vdData[sIndex + 1, zIndex + 1];
             dHoehe *= 0.25;
 
-            int nColorIndex = clColorScales.GetColorIndex(dHoehe);
-
-            nColor = nColorIndex;
+            nColor = clColorScales.GetColorIndex(dHoehe);
           }
 
           nProgressCtrl++;

@@ -472,9 +472,7 @@ namespace aldenor.DGM_VD
     public DGM_Result SaveGridExtendedToFile()
       //-------------------------------
       {
-      string sFileName = this.FileName_Dg4x;
-
-      if (!m_clDynDGM_Grid.Serialize(sFileName))
+      if (!m_clDynDGM_Grid.Serialize(this.FileName_Dg4x))
         return DGM_Result.ERR_DGM_WriteFile;
 
       return DGM_Result.DGM_SUCCESS;
@@ -693,9 +691,7 @@ namespace aldenor.DGM_VD
               clCircle.cp.Set(PolyPkt[ie]);
 
               int i;
-              bool bInterSec = CLgtcTG.intcircleln_ls(clCircle, PolyPkt[it - 1], PolyPkt[it], PktLinie, ErsatzPkt1, out i);
-
-              if (!bInterSec)
+              if (!CLgtcTG.intcircleln_ls(clCircle, PolyPkt[it - 1], PolyPkt[it], PktLinie, ErsatzPkt1, out i))
                 CutKante(PolyPkt[ie], PolyPkt[it], WeiterAbPkt, dTxtLaenge);
               else
                 {

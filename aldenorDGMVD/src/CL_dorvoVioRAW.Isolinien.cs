@@ -725,10 +725,9 @@ namespace aldenor.DGM_VD
       else if (eResult == DialogResult.No) return DialogResult.OK;
 
       Frm_aldenorDGM_DelLayerIso dlgDelLayer = new Frm_aldenorDGM_DelLayerIso(this);
-      DialogResult eDlgResult = dlgDelLayer.ShowDialog();
       // Anything other than OK from the dialog leaves the layers untouched and the flags as
       // Prepare_DelIsoLayer set them.
-      if (eDlgResult != DialogResult.OK) return DialogResult.Cancel;
+      if (dlgDelLayer.ShowDialog() != DialogResult.OK) return DialogResult.Cancel;
       DelIsoLayer(dlgDelLayer.DelLayer, dlgDelLayer.DelLayerItems);
       return DialogResult.OK;
     }
@@ -769,7 +768,7 @@ namespace aldenor.DGM_VD
       // Example: 3 entries, TextHeight 1 and widest value text 4 give an X extent of 4 + 7 = 11
       // and a Y extent of 2 * 1.5 + 3 = 6, or 7.5 with a header.
       dBreite = dMaxTextLength + 7.0 * dTextHeight;
-      dHoehe = ((clColorScale.Count - 1) * dSekHigh) + 3.0 * dTextHeight;;
+      dHoehe = ((clColorScale.Count - 1) * dSekHigh) + 3.0 * dTextHeight;
 
       // Überschrift?
       if (!String.IsNullOrEmpty(csHeader)) dHoehe += dSekHigh;
@@ -1020,10 +1019,9 @@ namespace aldenor.DGM_VD
           // prüfen, ob der Text angekreuzt wurde
           if (CL_aldenorVDRAW.IsTextObject(pFigure))
           {
-            String csTemp = CL_aldenorVDRAW.GetText(pFigure);
             // Text in the drawing is parsed with the invariant culture and NumberStyles.Number, so
             // "1,234.5" is read as 1234.5.
-            if (Double.TryParse(csTemp, NumberStyles.Number, CultureInfo.InvariantCulture, out dWert))
+            if (Double.TryParse(CL_aldenorVDRAW.GetText(pFigure), NumberStyles.Number, CultureInfo.InvariantCulture, out dWert))
               // in Zielparameter übergeben
               dAktHoehe = dWert;
           }

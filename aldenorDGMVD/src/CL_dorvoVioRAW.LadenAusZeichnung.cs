@@ -732,7 +732,6 @@ public bool Load_aldenorDgmByNameFromDrawing(string csDgmName)
         /// <returns></returns>
         public static string TrimPunktsymbol_Filename(CL_aldenorDGM_App clDgmApplication, string csPktSymbol)
         {
-            string csTrimPktSym = csPktSymbol;
             string csPktPath = Path.GetDirectoryName(csPktSymbol);
 
             // nur Dateiname ohne Pfadangabe als PSY (aus AppData) zuweisen
@@ -743,7 +742,7 @@ public bool Load_aldenorDgmByNameFromDrawing(string csDgmName)
             if (csPktPath.Equals(clDgmApplication.AppPath, StringComparison.InvariantCultureIgnoreCase))
                 return Path.GetFileName(csPktSymbol);
 
-            return csTrimPktSym;
+            return csPktSymbol;
         }
 
         public static bool CheckFilePunktsymbol_AppExact(CL_aldenorDGM_App clDgmApplication, string csPktSymbol, out string csPktSymbolFileName)
@@ -778,9 +777,7 @@ public bool Load_aldenorDgmByNameFromDrawing(string csDgmName)
             }
 
             List<string> lPfad = new List<string>();
-            string csAppPath = Path.GetDirectoryName(csPktSymbol);
-
-            lPfad.Add(csAppPath);
+            lPfad.Add(Path.GetDirectoryName(csPktSymbol));
             lPfad.Add(clDgmApplication.UserIniPath);
             lPfad.Add(clDgmApplication.AppPath);
 

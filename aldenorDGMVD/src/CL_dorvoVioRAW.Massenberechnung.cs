@@ -232,7 +232,6 @@ namespace aldenor.DGM_VD
         public DGM_Result Action_Massenberechnung(CL_dorvoVioRAW clDgm2, ref CL_aldenorDGM_Parameter_Massen clParamMassen, bool bDefaultGrid)
         {
             bool bResult;
-            string newLayerName = string.Empty;
             double dAuftrag;
             double dAbtrag;
             double dGrundflaecheAuftrag;
@@ -412,8 +411,7 @@ namespace aldenor.DGM_VD
         {
             // The message shows the total count of selected items, then break lines, then border
             // lines.
-            string str = string.Format("\r\n" + dorvoVioRes.IDS_DGM_32324, (m_SS_Rand.Count + m_SS_Bruch.Count + m_SS_Sonst.Count), m_SS_Bruch.Count, m_SS_Rand.Count);
-            m_clVdDocument.Prompt(str);
+            m_clVdDocument.Prompt(string.Format("\r\n" + dorvoVioRes.IDS_DGM_32324, (m_SS_Rand.Count + m_SS_Bruch.Count + m_SS_Sonst.Count), m_SS_Bruch.Count, m_SS_Rand.Count));
             m_clVdDocument.Prompt(null);
         }
 
@@ -546,8 +544,7 @@ namespace aldenor.DGM_VD
                     // against the current points.
                     GeoPolyLine1.CheckClosed();
                     // Bruchkanten angeben
-                    var clCheckPoly = new CL_aldenorDGM_POLYGON(GeoPolyLine1, E_aldenorDGM_Poly.eDgmPoly_Break, Punkte, 0.0);
-                    Bruchkanten.Add(clCheckPoly);
+                    Bruchkanten.Add(new CL_aldenorDGM_POLYGON(GeoPolyLine1, E_aldenorDGM_Poly.eDgmPoly_Break, Punkte, 0.0));
                     // The flag is updated after each add, so it is true once any break line is
                     // added.
                     MitBruchkanten = Bruchkanten.Count > 0;
@@ -562,8 +559,7 @@ namespace aldenor.DGM_VD
                     var GeoPolyLine = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, vdObjHandleBorder, false);
                     GeoPolyLine.Closed = true;
                     // Randkante angeben
-                    var clCheckPoly = new CL_aldenorDGM_POLYGON(GeoPolyLine, E_aldenorDGM_Poly.eDgmPoly_Border, Punkte, 0.0);
-                    Rand = clCheckPoly;
+                    Rand = new CL_aldenorDGM_POLYGON(GeoPolyLine, E_aldenorDGM_Poly.eDgmPoly_Border, Punkte, 0.0);
                     MitAussenrand = Rand.Count > 0;
                 }
             }

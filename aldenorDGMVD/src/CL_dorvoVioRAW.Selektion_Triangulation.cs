@@ -222,7 +222,7 @@ namespace aldenor.DGM_VD
                     // The Fenster and FPoly keywords run the same selection command. Its outcome
                     // is read back from the selection set named VDRAW_PREVIOUS_SELSET, not from
                     // the returned bool.
-                    bool bDummy = m_clVdDocument.CommandAction.CmdSelect("USERwp");
+                    m_clVdDocument.CommandAction.CmdSelect("USERwp");
 
                     vdSelection vdSelPrevious = m_clVdDocument.Selections.FindName("VDRAW_PREVIOUS_SELSET");
                     m_clVdDocument.Prompt(null);

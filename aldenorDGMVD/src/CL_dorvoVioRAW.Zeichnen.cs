@@ -80,7 +80,7 @@ namespace aldenor.DGM_VD
 
          // nColorIndex stays -1 unless the delta-attribute branch sets it, and whatever value it
          // holds is passed as the colour of every face.
-         int iPolyColorIndex = -1, nColorIndex = -1;
+         int nColorIndex = -1;
 
          for (int i = 0; i < Dreiecke.Count; i++)
          {
@@ -113,8 +113,6 @@ namespace aldenor.DGM_VD
 
                   nColorIndex = CL_aldenorVDRAW.SysColorToColorIndex(m_clVdDocument, Application.ColorScales.GetColor(deltaAtt));
                }
-
-               iPolyColorIndex++;
 
                // Vertex references are one-based, and the first index is repeated as a fourth
                // corner, so triangle (0, 5, 7) becomes face 1, 6, 8, 1.
@@ -206,8 +204,7 @@ namespace aldenor.DGM_VD
          // Draws each valid triangle as its own vd3DFace on LayerDgm, always with a progress bar.
          // The default colour is palette entry m_nDgmColorIndex, which is replaced per triangle
          // when m_bShowMitFarbe is set.
-         int nPolyColorIndex = Application.m_nDgmColorIndex;
-         vdColor itemColor = m_clVdDocument.Palette[nPolyColorIndex];
+         vdColor itemColor = m_clVdDocument.Palette[Application.m_nDgmColorIndex];
          double value = 0;
 
          CL_aldenorVDRAW.AddNewLayer(LayerDgm, m_clVdDocument);
@@ -219,8 +216,6 @@ namespace aldenor.DGM_VD
          int iPktIndex;
          int iPktIndex2;
          int iPktIndex3;
-
-         int nPolyIndex = -1;
 
          for (int i = 0; i < Dreiecke.Count; i++)
          {
@@ -251,7 +246,6 @@ namespace aldenor.DGM_VD
                   double middleHeightOfDreieck = (ptWcs0.Z + ptWcs1.Z + ptWcs2.Z) / 3;
                   itemColor = new vdColor(Application.ColorScales.GetColor(middleHeightOfDreieck));
                }
-               nPolyIndex++;
                // Repeating the third corner as the fourth turns the four-corner face into a
                // triangle.
                vd3DFace cl3DFace = new vd3DFace(m_clVdDocument, pt3D0, pt3D1, pt3D2, pt3D2);
@@ -530,8 +524,7 @@ namespace aldenor.DGM_VD
          double x, y, z;
          x = y = z = 0;
 
-         int nPolyColorIndex = Application.m_nDgmColorIndex;
-         vdColor itemColor = m_clVdDocument.Palette[nPolyColorIndex];
+         vdColor itemColor = m_clVdDocument.Palette[Application.m_nDgmColorIndex];
 
          CL_aldenorVDRAW.AddNewLayer(szLayer, m_clVdDocument);
          CL_aldenorVDRAW.DeleteAllEntitiesOfLayer(szLayer, m_clVdDocument);
