@@ -17,8 +17,6 @@ using aldenor.DGM_VD.Properties;
 
 namespace aldenor.DGM_VD
 {
-    #region NESTED CLASS __dorvoVioRAW
-
     public partial class CL_dorvoVioRAW : CL_aldenorDGM
     {
         #region "dyn_DGM_METHODS"
@@ -947,6 +945,5 @@ namespace aldenor.DGM_VD
         #endregion // end region ----- Edit Data
         #endregion // end region ----- PUBLIC INSTANCE METHODS VdApplication
     }
-    #endregion // end region ----- NESTED CLASS __dorvoVioRAW
 
 }

@@ -54,7 +54,7 @@ namespace aldenor.DGM_VD
                     CmdLineDlg_DigitizePoints();
                     eStatus = StatusCode.KeyWord;
                 }
-                #endregion PUnkte
+                #endregion PUnkt
 
                 #region POlygon
                 else if (csAbwahl.Equals(KeyWord(dorvoVioRes.KeyWord_POlygon)))
@@ -108,7 +108,7 @@ namespace aldenor.DGM_VD
         }
         #endregion STATIC Create offset polyline
 
-        #region Befehl: aldenorDGM_Poly3D_Veretzen
+        #region Befehl: aldenorDGM_Poly3D_Versetzen
         private CL_aldenorPolyOffsetParameter CreateOffsetParameterFrom(DGM.CL_aldenorDGM_BoeschParameter clFromItem)
         {
             CL_aldenorPolyOffsetParameter clResult = new CL_aldenorPolyOffsetParameter();

@@ -18,13 +18,6 @@ namespace aldenor.DGM_VD
   public partial class CL_dorvoVioRAW : CL_aldenorDGM
     {
 
-    #region "Variablen "
-    //------------------
-
-
-    #endregion "allgemeine Variablen"
-
-
     //---------------------------------------------
     #region "Maßnahmen zur Darstellung von ..."
     //---------------------------------------------
@@ -140,7 +133,6 @@ namespace aldenor.DGM_VD
 
           if (clAktFileFormat.ShowSymbols)
             {
-            // ((I18N)) changed the formatting to use an invariant culture ..
             csZ_Value = string.Format(System.Globalization.CultureInfo.InvariantCulture, sFormat, clPkt.m_clPoint.Z);
 
             vdHandle vdSymbolHandle = CL_aldenorVDRAW.BlockInsert_HDL(m_clVdDocument, csPktSymbol, clPkt.m_clPoint, clAktFileFormat.Massstab, 0.0, csLayerPS);
@@ -328,7 +320,6 @@ namespace aldenor.DGM_VD
 
         if (clAktFileFormat.ShowSymbols)
           {
-          // ((I18N)) changed the formatting to use an invariant culture ..
           csZ_Value = string.Format(System.Globalization.CultureInfo.InvariantCulture, sFormat, clPkt.m_clPoint.Z);
 
           vdHandle vdSymbolHandle = CL_aldenorVDRAW.BlockInsert_HDL(

@@ -276,7 +276,7 @@ namespace aldenor.DGM_VD
 
 
 
-        #region .
+        #region Polyfaces laden
         internal DGM_Result Convert_Polyface(vdPolyface VdPolyface)
         {
             Point3D clPktActiv = null;
@@ -547,7 +547,7 @@ public bool Load_aldenorDgmByNameFromDrawing(string csDgmName)
 
 
 
-        #region .
+        #region DGM mit Rand- und Bruchkanten laden
         //---------------------------------------------------------------------------------------------
         // lade DGM mit Rand- und Bruchkanten mit als ersten Parameter übergebenen Namen
         //---------------------------------------------------------------------------------------------

@@ -15,7 +15,6 @@ using aldenor.GEO;
 using aldenor.VDRAW;
 using aldenor.DGM;
 using aldenor.DGM_VD.Properties;
-//unmanaged
 
 using VectorDraw.Geometry;
 using VectorDraw.Professional.vdFigures;

@@ -38,9 +38,6 @@ namespace aldenor.DGM_VD
             // values, and vdData[4, 3] is the last one written.
             double[,] vdData = new double[clGridNet.Count_RX + 1, clGridNet.Count_HY + 1];
 
-            // The same nNr is passed by ref to every InterpolPktHoehe call and is never reset, so
-            // whatever the interpolation stores there carries over from one raster point to the
-            // next.
             int nNr = -1;
             for (int nj = 0; nj <= clGridNet.Count_HY; nj++)
             {
@@ -211,8 +208,6 @@ namespace aldenor.DGM_VD
         public void DrawGridNet(aldenorGridNet3D clGridNet)
         {
             Point3D p = new Point3D();
-            // This nNr is shared by the vertex pass and the colour pass below, so interpolation
-            // state carries across both passes.
             int nNr = -1;
 
             int nr1, nr2, nr3, nr4;

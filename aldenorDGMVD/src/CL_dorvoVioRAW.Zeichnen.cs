@@ -197,7 +197,7 @@ namespace aldenor.DGM_VD
       }
       #endregion DrawAsPNetz
 
-      #region DrawAs3DLChen
+      #region DrawAs3DFlaeche
       // ********************************************************************
       public void DrawAs3DFlaeche()
       {
@@ -269,7 +269,7 @@ namespace aldenor.DGM_VD
 
          m_clVdDocument.MeterProgress.stop();
       }
-      #endregion DrawAsPGitter
+      #endregion DrawAs3DFlaeche
 
       #region DrawBrk
       // ********************************************************************
@@ -907,7 +907,7 @@ namespace aldenor.DGM_VD
          else
             GrDraw(nColor, bHighLight);
       }
-      #endregion Region
+      #endregion GrDraw
 
       public void Zoom()
       {

@@ -410,7 +410,7 @@ namespace aldenor.DGM_VD
         }
         #endregion // LayerRas_Exists
 
-        #region CL_dorvoVio.LoadedFromDrawing
+        #region LoadedFromDrawing
         /// <summary>
         /// bestimmt ob der Bereich und der CurrentLayer aus der Zeichnung übernommen wird
         /// </summary>
@@ -420,7 +420,7 @@ namespace aldenor.DGM_VD
             get { return (m_bLoadedFromDrawing); }
             set { m_bLoadedFromDrawing = value; }
         }
-        #endregion // CL_dorvoVio.LoadedFromDrawing
+        #endregion // LoadedFromDrawing
 
         #region CurrentColorIndex
         /// <summary>

@@ -19,7 +19,7 @@ using aldenor.DGM;
 namespace aldenor.DGM_VD
 {
     // ----------------------------------------------------------------------------------------
-    // KLASSE aldenor_GEO_STA
+    // KLASSE CL_dorvoVioRAW_GeoStat
     // ----------------------------------------------------------------------------------------
     /// <summary>
     /// Diese Klasse wird für die VD-Applikation gebraucht
