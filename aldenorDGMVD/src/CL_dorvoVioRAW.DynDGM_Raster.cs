@@ -1,11 +1,4 @@
 using System;
-// Using für VDraw
-using VectorDraw.Geometry;
-using VectorDraw.Professional.vdCollections;
-using VectorDraw.Professional.vdFigures;
-using VectorDraw.Professional.vdObjects;
-using VectorDraw.Professional.vdPrimaries;
-using VectorDraw.Render;
 using aldenor.GEO;
 using aldenor.TG;
 // Using für aldenor.DGM

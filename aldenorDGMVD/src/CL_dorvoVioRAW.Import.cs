@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using VectorDraw.Professional.vdObjects;
-using VectorDraw.Professional.vdCollections;
-using VectorDraw.Professional.vdPrimaries;
-using VectorDraw.Professional.Constants;
-using VectorDraw.Geometry;
 
 // VG Klassen
 using aldenor.GEO;

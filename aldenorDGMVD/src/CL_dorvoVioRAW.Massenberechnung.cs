@@ -19,7 +19,6 @@ using aldenor.DGM_VD.Properties;
 using VectorDraw.Geometry;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdObjects;
-using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.Constants;
 
 namespace aldenor.DGM_VD

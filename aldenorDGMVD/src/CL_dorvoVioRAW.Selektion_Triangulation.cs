@@ -10,10 +10,6 @@
  */
 using System.Collections.Generic;
 using System.IO;
-using System.Resources;
-using System.Windows.Forms;
-
-using C1.C1Excel;
 
 using VectorDraw.Actions;
 using VectorDraw.Geometry;

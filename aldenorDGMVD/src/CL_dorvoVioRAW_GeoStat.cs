@@ -4,16 +4,8 @@
  * calculation with the argument false.
  */
 
-using C1.C1Excel;
-
-using VectorDraw.Actions;
-using VectorDraw.Geometry;
-using VectorDraw.Professional.Constants;
-using VectorDraw.Professional.vdCollections;
-using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdObjects;
 
-using aldenor.Achse;
 using aldenor.DGM;
 
 namespace aldenor.DGM_VD
